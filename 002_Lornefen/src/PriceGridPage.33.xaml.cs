@@ -1,0 +1,255 @@
+using System;
+using System.Collections.Generic;
+using DataAccess.Models;
+using Microsoft.AppCenter.Analytics;
+using Syncfusion.SfDataGrid.XForms;
+using Xamarin.CommunityToolkit.Helpers;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Lornefen
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PriceGridPage : ContentPage
+    {
+        public PriceGridPage()
+        {
+            string methodName = "PriceGridPage";
+            try
+            {
+                InitializeComponent();
+            }
+            catch (Exception ex)
+            {
+                // The failure is logged but not rethrown. The page is still created, though
+                // controls defined in XAML may be missing.
+                Analytics.TrackEvent(methodName, new Dictionary<string, string>
+                {
+                    { "Method Name", methodName },
+                    { "exception Message", ex.Message },
+                    { "exception Source", ex.Source },
+                    { "exception Stack Trace", ex.StackTrace },
+                });
+            }
+        }
+
+        /// <summary>
+        /// The DataTemplate factory runs once per realized cell, so each cell gets its own icon,
+        /// label and layout.
+        /// </summary>
+        private static DataTemplate CreateGrade32CellTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var icon = new Image
+                {
+                    WidthRequest = 14,
+                    HeightRequest = 14,
+                    Margin = new Thickness(0, 0, 0, 0),
+                };
+                // Index 31 is the zero-based position of the 32nd grade, so this cell matches the
+                // "32" header. If GradeItems has fewer than 32 entries, the binding path cannot
+                // resolve and the icon stays empty.
+                icon.SetBinding(Image.SourceProperty, "GradeItems[31].Icon");
+
+                var valueLabel = new Label
+                {
+                    FontSize = new OnIdiom<double> { Phone = 13, Tablet = 15 },
+                    HorizontalTextAlignment = TextAlignment.End,
+                    VerticalTextAlignment = TextAlignment.Center,
+                    FontAttributes = FontAttributes.None,
+                    TextColor = Color.FromRgb(41, 28, 100),
+                };
+                // Uses the same GradeItems[31] position as the icon, so the icon and the value
+                // always describe the same grade.
+                valueLabel.SetBinding(Label.TextProperty, "GradeItems[31].Value");
+
+                var stack = new StackLayout
+                {
+                    Orientation = StackOrientation.Horizontal,
+                    HorizontalOptions = LayoutOptions.EndAndExpand,
+                };
+                Grid.SetRow(stack, 0);
+                // A headless layout is not created as a native view, which keeps cells lighter. In
+                // exchange it cannot show a background or take gestures.
+                CompressedLayout.SetIsHeadless(stack, true);
+                stack.Children.Add(icon);
+                stack.Children.Add(valueLabel);
+
+                var grid = new Grid
+                {
+                    RowSpacing = 0,
+                    Padding = new Thickness(0, 1, 2, 1),
+                };
+                CompressedLayout.SetIsHeadless(grid, true);
+                grid.Children.Add(stack);
+                return grid;
+            });
+        }
+
+        private static DataTemplate CreateGrade32HeaderTemplate()
+        {
+            // The header uses the same text color as the cell value, and a larger phone/tablet
+            // font size than the cell.
+            return new DataTemplate(() => new Label
+            {
+                Text = "32",
+                Padding = new Thickness(14, 0, 0, 0),
+                FontSize = new OnIdiom<double> { Phone = 14, Tablet = 16 },
+                BackgroundColor = Color.White,
+                HorizontalTextAlignment = TextAlignment.Center,
+                VerticalTextAlignment = TextAlignment.Center,
+                FontAttributes = FontAttributes.Bold,
+                TextColor = Color.FromRgb(41, 28, 100),
+            });
+        }
+
+        private void GoToDetailPageHandler(object sender, EventArgs e)
+        {
+        }
+
+        private void TapGestureRecognizer_Tapped(object sender, EventArgs e)
+        {
+            DetailPageNavigation();
+        }
+
+        private void DetailPageNavigation()
+        {
+            string methodName = "DetailPageNavigation";
+            try
+            {
+                BindingContext = (LineItemParameter)BindingContext;
+
+                if (PriceGrids.SelectedItem != null && AppUtils.DataMangagerInstance.IsDataGridTapEnabled == true)
+                {
+                    (BindingContext as LineItemParameter).SelectedPriceForSeries = PriceGrids.SelectedItem as PriceForSeries;
+                    PriceGrids.SelectedItem = null;
+
+                    DetailPopupNavigation();
+                }
+            }
+            catch(Exception ex)
+            {
+                Analytics.TrackEvent(methodName, new Dictionary<string, string>
+                {
+                { "Method Name", methodName },
+                { "exception Message", ex.Message },
+                { "exception Source", ex.Source },
+                { "exception Stack Trace", ex.StackTrace },
+                });                
+              }
+
+        }
+
+        private void ScrollLeftButton_Clicked(object sender, EventArgs e)
+        {
+            PriceGrids.ScrollInfo.NotificationSubscriptionMode = NotificationSubscriptionMode.StateChange;
+            // With exactly 4 frozen columns the grid scrolls to index 2. Otherwise it scrolls to
+            // FreezeColumnCount - 2, so 6 frozen columns gives index 4. With 3 or fewer frozen
+            // columns nothing scrolls.
+            if (FreezeColumnCount > 3 && FreezeColumnCount == 4)
+            {
+                PriceGrids.ScrollColumnToIndex(2, DataGridScrollToPosition.Start);
+            }
+            else if (FreezeColumnCount > 3)
+            {
+                PriceGrids.ScrollColumnToIndex(FreezeColumnCount - 2, DataGridScrollToPosition.Start);
+
+            }
+        }
+        private void ScrollRightButton_Clicked(object sender, EventArgs e)
+        {
+            PriceGrids.ScrollInfo.NotificationSubscriptionMode = NotificationSubscriptionMode.StateChange;
+            // The column is aligned to the end of the view. With 20 columns it scrolls to index 14
+            // (20 - 6). With 10 columns it scrolls to index 8 (10 - 2).
+            PriceGrids.ScrollColumnToIndex(PriceGrids.Columns.Count - (PriceGrids.Columns.Count > 16 ? 6 : 2), DataGridScrollToPosition.End);
+        }
+        private void DataGrid_GridTapped(object sender, DataGridTappedEventArgs e)
+        {
+            // Only GridTextColumn cells outside the "Item" column open details. Taps on the item
+            // name or on any other column type are ignored.
+            if (e.Column != null && e.Column.GridColumn.MappingName != "Item" && e.Column.GridColumn.GetType() == typeof(GridTextColumn))
+            {
+                DetailPageNavigation();
+            }
+        }
+
+        private void Click_StarNumismaticTypes(object sender, EventArgs e)
+        {
+            AppUtils.PopupPageNavigation();
+        }
+
+        #region new methods for DetailPopup page
+        /// <summary>
+        /// This is async void, so callers cannot await it. Every failure, including one after an
+        /// await, has to be caught by the try below.
+        /// </summary>
+        private async void DetailPopupNavigation()
+        {
+            string methodName = "DetailPopupNavigation";
+            try
+            {
+                if (BindingContext is LineItemParameter itemParams)
+                {
+                    if (PriceGrids.SelectedItem != null && AppUtils.DataMangagerInstance.IsDataGridTapEnabled == true && AppUtils.DataMangagerInstance.IsDetailPageOpen == false)
+                    {
+                        // Both flags are set before the first await. A second tap that arrives
+                        // while the popup is opening then fails the check above and is ignored.
+                        AppUtils.DataMangagerInstance.IsDataGridTapEnabled = false;
+                        AppUtils.DataMangagerInstance.IsDetailPageOpen = true;
+                        string category = itemParams.Category;
+                        string CurrentSelectedCategory = itemParams.CurrentSelectedCategory;
+                        int SeriesId = itemParams.SeriesID;
+                        var CurrentLineItem = itemParams.CurrentLineItem;
+                        (BindingContext as LineItemParameter).SelectedPriceForSeries = PriceGrids.SelectedItem as PriceForSeries;
+                        // The tapped row is captured here because SelectedItem is cleared further
+                        // down, before the popup is filled.
+                        PriceForSeries tappedItem = PriceGrids.SelectedItem as PriceForSeries;
+                        PriceForSeries firstTappedItem = (BindingContext as LineItemParameter).FirstSelectedPriceForSeries;
+                        Grade PriceMargin = itemParams.PriceMargins;
+
+                        AppUtils.DataMangagerInstance.CategoriesData = itemParams.CategoriesData;
+
+                        // This must come after tappedItem is captured. After this line,
+                        // SelectedItem is null.
+                        PriceGrids.SelectedItem = null;
+                        // The preloader is hidden before the popup is shown, so the preloader does
+                        // not stay up under the popup.
+                        await AppUtils.HidePreloader();
+                        ((AppShell)AppUtils.AppShellInstance).DetailPagePopup.DetailPageType = DetailPageType.Info;
+                        ((AppShell)AppUtils.AppShellInstance).DetailPagePopup.FirstTapItem = firstTappedItem;
+                        await AppUtils.ShowPopup(((AppShell)AppUtils.AppShellInstance).DetailPagePopup);
+                        // The popup is filled only if it is still visible once ShowPopup finishes.
+                        if (((AppShell)AppUtils.AppShellInstance).DetailPagePopup.IsVisible == true)
+                        {
+                            await ((AppShell)AppUtils.AppShellInstance).DetailPagePopup.UpdateInfoInPopup(
+                                  category,
+                                  CurrentSelectedCategory,
+                                  SeriesId,
+                                  CurrentLineItem,
+                                  tappedItem,
+                                  PriceMargin
+                                  );
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // Both flags are reset on failure. Otherwise grid taps would stay disabled and the
+                // popup would count as open after an error.
+                AppUtils.DataMangagerInstance.IsDataGridTapEnabled = true;
+                AppUtils.DataMangagerInstance.IsDetailPageOpen = false;
+                ((AppShell)AppUtils.AppShellInstance).DetailPagePopup.DetailPageType = DetailPageType.None;
+                Analytics.TrackEvent(methodName, new Dictionary<string, string>
+                    {
+                        { "Method Name", methodName },
+                        { "exception Message", ex.Message },
+                        { "exception Source", ex.Source },
+                        { "exception Stack Trace", ex.StackTrace },
+                    });                
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+
+namespace Lornefen
+{
+    public partial class SeriesResultsPage : ContentPage
+    {
+        public SeriesResultsPage()
+        {
+            InitializeComponent();
+            NavigationPage.SetHasNavigationBar(this, false);
+            // Keeps content out of areas covered by iOS system bars.
+            On<iOS>().SetUseSafeArea(true);
+        }
+
+        private void listView_SizeChanged(object sender, EventArgs e)
+        {
+            // Size changes are ignored until a SeriesResultsPageModel is the binding context.
+            if (base.BindingContext is SeriesResultsPageModel viewModel)
+            {
+                viewModel.OnSizeChanged();
+            }
+        }
+    }
+}
