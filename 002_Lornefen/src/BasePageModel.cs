@@ -141,11 +141,9 @@ namespace Lornefen
             }
         }
 
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        protected void OnPropertyChanged(string property_name)
+        protected void OnPropertyChanged([CallerMemberName] string property_name = null)
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(property_name));
+            RaisePropertyChanged(property_name);
         }
 
         CancellationTokenSource cts;
