@@ -5,6 +5,8 @@ using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using NavigationPage = Xamarin.Forms.NavigationPage;
+using SearchBar = Xamarin.Forms.SearchBar;
 using Xamarin.Forms.Xaml;
 
 namespace Lornefen {

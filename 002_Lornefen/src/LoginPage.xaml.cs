@@ -1,6 +1,7 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.TizenSpecific;
+using NavigationPage = Xamarin.Forms.NavigationPage;
 
 namespace Lornefen
 {

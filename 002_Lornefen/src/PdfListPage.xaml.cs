@@ -3,6 +3,7 @@ namespace Lornefen
     using Syncfusion.ListView.XForms;
     using Xamarin.Forms;
     using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+    using NavigationPage = Xamarin.Forms.NavigationPage;
     using Xamarin.Forms.Xaml;
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
