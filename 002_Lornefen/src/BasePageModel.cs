@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using FreshMvvm;
 using Lornefen.Models;
-using Lornefen.Source;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Page = Xamarin.Forms.Page;

@@ -1,7 +1,4 @@
 using FreshMvvm;
-using Lornefen.Helper;
-using Lornefen.Interfaces;
-using Lornefen.PageModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

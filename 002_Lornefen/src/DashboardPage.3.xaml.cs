@@ -1,15 +1,5 @@
 using System;
-using Lornefen.Abstractions;
 using Lornefen.Controls;
-using Lornefen.Core;
-using Lornefen.Core.BaseClasses;
-using Lornefen.Core.Constants;
-using Lornefen.Core.Languages;
-using Lornefen.Core.Model.BaseClasses;
-using Lornefen.Core.Model.Helpers;
-using Lornefen.Core.Services;
-using Lornefen.Core.Services.Helpers;
-using Lornefen.Entities.Models.BaseClasses.User;
 using Plugin.StoreReview;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.CommunityToolkit.Extensions;

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 using System.Runtime.CompilerServices;
-using Lornefen.ViewModels;
 using Syncfusion.SfChart.XForms;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;

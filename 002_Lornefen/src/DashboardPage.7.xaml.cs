@@ -1,16 +1,11 @@
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms;
 using DataAccess;
-using Lornefen.Repository;
-using Lornefen.Util;
 using Lornefen.Converters;
 using Lornefen.Controls;
-using Lornefen.DataObject;
 using Syncfusion.ListView.XForms;
 using System.Net.Http;
 using Xamarin.Essentials;
-using Lornefen.Dominio;
-using Lornefen.Repository.RepositoryImpl;
 
 namespace Lornefen
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Lornefen.PageModels;
 using Syncfusion.ListView.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,6 +1,3 @@
-using Lornefen.Helpers;
-using Lornefen.Model;
-using Lornefen.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 using Lornefen.Models;
 using Syncfusion.SfChart.XForms;
 using Syncfusion.XForms.TextInputLayout;
-using Lornefen.AppResources;
 
 
 namespace Lornefen

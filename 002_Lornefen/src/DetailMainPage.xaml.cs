@@ -1,7 +1,4 @@
-using AppStore;
-using GreyAlgorithm;
 using Lottie.Forms;
-using MVVM.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

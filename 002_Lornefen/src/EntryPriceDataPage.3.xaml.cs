@@ -3,9 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Syncfusion.SfDataGrid.XForms;
 
-using Lornefen.DB;
-using DataAccess.Model;
-using DataAccess.DataManager;
 using Xamarin.Essentials;
 using Syncfusion.XForms.PopupLayout;
 using AutoMapper;

@@ -1,6 +1,5 @@
 namespace Lornefen
 {
-    using Lornefen.CustomRenderer;
     using Newtonsoft.Json;
     using Xamarin.Essentials;
     using Xamarin.Forms;

@@ -1,8 +1,5 @@
 using System.Threading.Tasks;
-using Lornefen.Controllers;
-using Lornefen.Helpers;
 using Lornefen.Models;
-using Lornefen.Models.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;

@@ -1,9 +1,5 @@
 using AutoMapper;
-using Lornefen.ApiLibrary.Models.Responses;
 using Lornefen.Controls;
-using Lornefen.Enums;
-using Lornefen.ViewModels;
-using Lornefen.ViewModels.Group;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

@@ -1,11 +1,6 @@
-using Genesis.Models;
-using Lornefen.Constants;
 using Lornefen.Controls;
 using Lornefen.Converters;
-using Lornefen.Helpers;
 using Lornefen.Models;
-using Lornefen.Resx;
-using Lornefen.ViewModels;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using Syncfusion.ListView.XForms;

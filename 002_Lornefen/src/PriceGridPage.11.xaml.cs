@@ -1,9 +1,6 @@
 using DataAccess;
-using DataAccess.BLL;
 using DataAccess.Models;
 using FreshMvvm;
-using Lornefen.Events;
-using Lornefen.ViewModels;
 using Newtonsoft.Json;
 using Syncfusion.SfDataGrid.XForms;
 using System;

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using DataAccess.Models;
 using Syncfusion.SfDataGrid.XForms;
 using Syncfusion.XForms.TextInputLayout;
-using Lornefen.ViewModels;
 using Microsoft.AppCenter.Crashes;
 using Lornefen.Controls;
 using DataAccess.Helpers;

@@ -1,8 +1,5 @@
 using AutoMapper;
 using DataAccess.Models;
-using Lornefen.EventArgModels;
-using Lornefen.Extensions;
-using Lornefen.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

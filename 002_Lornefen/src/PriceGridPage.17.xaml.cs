@@ -1,15 +1,6 @@
-using DataAccess.Constants;
-using DataAccess.Enums;
-using DataAccess.Interfaces;
 using DataAccess.Models;
-using DataAccess.Repositories;
 using FreshMvvm;
-using Lornefen.Common;
 using Lornefen.Controls;
-using Lornefen.Helpers;
-using Lornefen.PageModels;
-using Lornefen.Resx;
-using Lornefen.Services;
 using Newtonsoft.Json;
 using Syncfusion.Licensing;
 using Syncfusion.SfDataGrid.XForms;
@@ -17,7 +8,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.Xaml;
-using static DataAccess.Constants.Globals;
 
 namespace Lornefen
 {

@@ -1,5 +1,4 @@
 using DataAccess.Models;
-using Lornefen.Controls.Grids;
 using Microsoft.AppCenter.Analytics;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;

@@ -5,7 +5,6 @@ using Lornefen.Models;
 using Xamarin.Essentials;
 
 
-using Lornefen.ViewModels;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Application = Xamarin.Forms.Application;

@@ -1,12 +1,6 @@
 using System.Threading;
 using System.Timers;
-using DataAccess.Managers;
-using DataAccess.Mappers;
-using DataAccess.Snapshots;
 using Lornefen.Controls;
-using Lornefen.Helpers;
-using Lornefen.Resx;
-using Lornefen.ViewModels;
 using syncfusion = Syncfusion.SfDataGrid.XForms; 
  
 using Xamarin.Essentials;

@@ -1,5 +1,4 @@
 using DataAccess.Models;
-using Grades.Models;
 using Lornefen.Models;
 using Syncfusion.DataSource.Extensions;
 using Syncfusion.SfDataGrid.XForms;

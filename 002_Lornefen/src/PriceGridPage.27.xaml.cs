@@ -1,6 +1,4 @@
-using DataAccess.Helper;
 using DataAccess.Models;
-using Lornefen.ViewModels;
 using Newtonsoft.Json;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;

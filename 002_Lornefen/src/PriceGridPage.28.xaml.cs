@@ -1,12 +1,10 @@
 using DataAccess;
 using DataAccess.Models;
-using Lornefen.MethodClasses;
 using Lornefen.Models;
 using Syncfusion.Licensing;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static Lornefen.MethodClasses.SettingsActions;
 
 namespace Lornefen
 {

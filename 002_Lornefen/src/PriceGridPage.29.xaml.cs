@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using FreshMvvm;
 using DataAccess.Models;
 using Syncfusion.SfDataGrid.XForms;
-using DataAccess.Responses;
 using Xamarin.Essentials;
 using Syncfusion.Pdf;
 using Exception = System.Exception;

@@ -2,8 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DataAccess.Models;
 using Lornefen.Converters;
-using Lornefen.Helpers;
-using Lornefen.Services;
 using Microsoft.AppCenter.Analytics;
 using Xamarin.Essentials;
 using System.Windows.Input;

@@ -1,9 +1,6 @@
 using AutoMapper;
-using DataAccess.Interfaces;
 using DataAccess.Models;
-using DataAccess.ViewModels;
 using FreshMvvm;
-using Lornefen.Helpers;
 using Plugin.StoreReview;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;

@@ -6,9 +6,7 @@ using Xamarin.Essentials;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.CommunityToolkit.Extensions;
 using Syncfusion.SfPdfViewer.XForms;
-using DataAccess.Models.Other;
 using Newtonsoft.Json;
-using Lornefen.Services; 
 
 namespace Lornefen
 {

@@ -1,9 +1,5 @@
-using DataAccess.Classes.Transactions;
-using DataAccess.Classes;
 using DataAccess.Models;
 using Lornefen.Controls;
-using Lornefen.Styles;
-using Lornefen.Utils;
 using Plugin.StoreReview;
 using Syncfusion.SfDataGrid.XForms;
 using Syncfusion.SfDataGrid.XForms.Renderers;

@@ -12,7 +12,6 @@ using Xamarin.Essentials;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.CommunityToolkit.UI.Views.Options;
-using Lornefen.Helper;
 using Syncfusion.SfChart.XForms;
 using Syncfusion.Core.XForms;
 using Newtonsoft.Json.Linq;

@@ -9,7 +9,6 @@ using Syncfusion.Pdf.Grid;
 using Xamarin.Forms.PlatformConfiguration;
 using Syncfusion.XForms.PopupLayout;
 using Syncfusion.SfDataGrid.XForms;
-using SoldListingsAvrSummary = DataAccess.SoldListingsAvrSummary;
 
 namespace Lornefen
 {

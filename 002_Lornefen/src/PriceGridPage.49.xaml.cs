@@ -1,6 +1,5 @@
 using System;
 using Lornefen.Models;
-using Lornefen.Services;
 using DataAccess.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

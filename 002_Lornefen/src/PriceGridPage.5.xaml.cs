@@ -1,5 +1,4 @@
 using DataAccess.Models;
-using DataAccess.Services.Infrastructure;
 using FreshMvvm;
 using Syncfusion.SfDataGrid.XForms;
 using System;
@@ -12,9 +11,6 @@ using Syncfusion.DataSource;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using System.Drawing;
-using static Lornefen.Controls.GridListViewControl;
-using static Lornefen.ViewModels.PriceGridViewModel;
-using static Lornefen.ViewModels.AdImageViewModel;
 using Sharpnado.Presentation.Forms.RenderedViews;
 using Color = Xamarin.Forms.Color;
 using Page = Xamarin.Forms.Page;
@@ -23,8 +19,6 @@ using Point = System.Drawing.Point;
 using Microsoft.AppCenter.Analytics;
 using Sharpnado.Presentation.Forms;
 using Syncfusion.Pdf.Graphics;
-using RotateTransition = Lornefen.Animations.RotateTransition;
-using TranslateTransition = Lornefen.Animations.TranslateTransition;
 using Enum = System.Enum;
 using System.Reflection;
 

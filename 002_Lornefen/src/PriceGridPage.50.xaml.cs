@@ -1,7 +1,5 @@
 using AutoMapper;
 using DataAccess.Models;
-using Lornefen.Core.ViewModels;
-using Lornefen.Helpers;
 using Lottie.Forms;
 using Syncfusion.SfDataGrid.XForms;
 using Syncfusion.Data.Extensions;

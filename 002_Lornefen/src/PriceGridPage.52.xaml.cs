@@ -1,9 +1,6 @@
 using System;
 using DataAccess.Models;
-using Lornefen.Pages.Detail;
-using DataAccess.Repositories;
 using FreshMvvm;
-using Lornefen.Core.Helpers;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms;

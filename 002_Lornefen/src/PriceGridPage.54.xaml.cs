@@ -5,16 +5,11 @@ using DataAccess.Models;
 using Xamarin.Essentials;
 using Syncfusion.SfDataGrid.XForms;
 using Syncfusion.SfDataGrid.XForms.Control;
-using Lornefen.ViewModels;
 using System.ComponentModel;
 using Xamarin.Forms.Shapes;
-using DataAccess.Services;
 using Syncfusion.Licensing;
 using Lornefen.Models;
-using static Lornefen.Controls.PriceGridColumn;
 using Plugin.StoreReview;
-using Lornefen.Core.Extensions;
-using Lornefen.Computed;
 
 namespace Lornefen
 {

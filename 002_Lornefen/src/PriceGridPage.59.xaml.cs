@@ -1,9 +1,6 @@
 using DataAccess.Models;
 using FreshMvvm;
-using Lornefen.Interfaces;
 using Lornefen.Models;
-using Lornefen.Utility;
-using Lornefen.ViewModels;
 using Xamarin.Forms;
 
 namespace Lornefen

@@ -2,7 +2,6 @@ using System;
 using DataAccess;
 using DataAccess.Models;
 using Lornefen.Controls;
-using Lornefen.ViewModels;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;

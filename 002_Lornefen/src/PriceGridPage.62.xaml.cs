@@ -2,7 +2,6 @@ using System.Linq;
 using DataAccess;
 using DataAccess.Models;
 using Lornefen.Converters;
-using Lornefen.CustomRenderers;
 using Lornefen.Models;
 using Xamarin.Essentials;
 using Xamarin.Forms;

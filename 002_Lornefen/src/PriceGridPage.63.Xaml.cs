@@ -1,19 +1,14 @@
 using DataAccess;
 using DataAccess.Models;
-using DataAccess.Services;
 using FreshMvvm;
 using Lornefen.Converters;
 using Lornefen.Models;
-using Lornefen.Services;
-using Lornefen.ViewModels;
 using Plugin.StoreReview;
 using Syncfusion.SfDataGrid.XForms;
 using Syncfusion.XForms.Comboboxes;
-using Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Constants = Lornefen.Models.Constants;
 
 namespace Lornefen
 {

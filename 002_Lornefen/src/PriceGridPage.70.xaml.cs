@@ -1,4 +1,3 @@
-using DataAccess.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,6 +1,4 @@
 using DataAccess.Models;
-using DataAccess.Repos;
-using Lornefen.Commands;
 using Plugin.StoreReview;
 using Syncfusion.DataSource;
 using Syncfusion.SfDataGrid.XForms;

@@ -7,7 +7,6 @@ using DataAccess.Models;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using Syncfusion.SfDataGrid.XForms;
-using DataAccess.Data;
 using Microsoft.AppCenter.Crashes;
 using Newtonsoft.Json;
 using Syncfusion.Data.Extensions;

@@ -1,5 +1,3 @@
-using Lornefen.Interfaces;
-using Lornefen.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,20 +1,14 @@
 using System;
 using Lornefen.Controls;
 using Lornefen.Models;
-using Lornefen.Services;
-using Lornefen.Utilities;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using DataAccess.DataModels;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.CommunityToolkit.Effects;
-using DataAccess.Interface;
 using FreshMvvm;
-using Lornefen.PageModels;
-using DataAccess.DataRepositories;
 
 namespace Lornefen
 {

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using AutoMapper;
 using FreshMvvm;
 using Lornefen.Models;
-using Lornefen.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using CatalogItem = Lornefen.Models.CatalogItem;
