@@ -19,6 +19,6 @@ namespace Lornefen
         /// <summary>
         /// Exactly one of the two callbacks is expected per call.
         /// </summary>
-        void Authenticate(string userId, System.Action onSuccess, System.Action onFailure);
+        void Authenticate(string userId, System.Action onSuccess, System.Action onFailure = null);
     }
 }
