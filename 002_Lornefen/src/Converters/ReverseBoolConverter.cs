@@ -1,0 +1,22 @@
+namespace Lornefen.Converters
+{
+    using System;
+    using System.Globalization;
+    using Xamarin.Forms;
+
+    /// <summary>
+    /// Negates a bool; anything that is not true (null included) gives true.
+    /// </summary>
+    public class ReverseBoolConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return !(value is bool b && b);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return !(value is bool b && b);
+        }
+    }
+}
