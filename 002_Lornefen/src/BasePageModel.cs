@@ -122,7 +122,7 @@ namespace Lornefen
         }
 
         //check internet
-        bool isInternet;
+        bool isInternet = true;
 
         public bool IsInternet
         {

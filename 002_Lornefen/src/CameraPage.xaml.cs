@@ -155,7 +155,7 @@ namespace Lornefen
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
-            noInternetGrid.SetBinding(VisualElement.IsVisibleProperty, "IsInternet", BindingMode.OneWay);
+            noInternetGrid.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsInternet", BindingMode.OneWay, new ReverseBoolConverter()));
             noInternetGrid.Children.Add(new NoInternet());
 
             var layoutRoot = new Grid

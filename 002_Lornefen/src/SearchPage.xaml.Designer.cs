@@ -209,7 +209,7 @@ namespace Lornefen
             var noInternetGrid = new Grid();
             Grid.SetRow(noInternetGrid, 0);
             Grid.SetRowSpan(noInternetGrid, 4);
-            noInternetGrid.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsInternet", BindingMode.OneWay));
+            noInternetGrid.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsInternet", BindingMode.OneWay, new ReverseBoolConverter()));
             noInternetGrid.VerticalOptions = LayoutOptions.FillAndExpand;
             noInternetGrid.HorizontalOptions = LayoutOptions.FillAndExpand;
             noInternetGrid.Children.Add(noInternet);

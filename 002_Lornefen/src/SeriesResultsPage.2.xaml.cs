@@ -288,7 +288,7 @@ namespace Lornefen {
             };
             Grid.SetRow(noInternetGrid, 0);
             Grid.SetRowSpan(noInternetGrid, 4);
-            noInternetGrid.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsInternet", BindingMode.OneWay));
+            noInternetGrid.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsInternet", BindingMode.OneWay, new ReverseBoolConverter()));
             noInternetGrid.Children.Add(new NoInternet());
             rootGrid.Children.Add(noInternetGrid);
 
