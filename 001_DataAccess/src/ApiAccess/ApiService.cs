@@ -20,7 +20,7 @@ namespace DataAccess.ApiAccess
         /// only on first use.
         /// </summary>
         public static HttpClient client;
-        private const string baseUrl = "https://mobileapi.pricing.example/json/reply/";
+        private static readonly string baseUrl = Environment.GetEnvironmentVariable("LORNEFEN_API_URL") ?? "https://mobileapi.pricing.example/json/reply/";
 
         public HttpClient GetHttpClient(string contentType = "application/json")
         {

@@ -64,7 +64,7 @@ namespace DataAccess.BusinessLogic
 
             // Saved only after a successful login, so a failed attempt leaves the previous
             // customer's values in Preferences.
-            Preferences.Set("CustId", loginResponse.CustId);
+            Preferences.Set("custId", loginResponse.CustId);
             Preferences.Set("IsBetaTester", loginResponse.IsBetaTester);
 
             return loginResponse;

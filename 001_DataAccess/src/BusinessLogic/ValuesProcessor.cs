@@ -112,7 +112,7 @@ namespace DataAccess.BusinessLogic
         {
             // A fresh Guid makes each URL unique, so no cache can hand back an older copy. This
             // call goes to a different host through the basePath overload.
-            return await apiService.Get<BankNoteBookCountryList>($"banknotebook.json?b={System.Guid.NewGuid().ToString()}", "https://www.pricing-content.example/content/json/");
+            return await apiService.Get<BankNoteBookCountryList>($"banknotebook.json?b={System.Guid.NewGuid().ToString()}", System.Environment.GetEnvironmentVariable("LORNEFEN_CONTENT_URL") ?? "https://www.pricing-content.example/content/json/");
         }
 
         #endregion

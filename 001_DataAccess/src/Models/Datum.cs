@@ -66,7 +66,7 @@ namespace DataAccess.Models
         public string Instagram { get; set; }
         public List<Address> Addresses { get; set; }
         public List<Phone> Phones { get; set; }
-        public List<Email> Emails { get; set; }
+        public List<CustomerEmail> Emails { get; set; }
         public List<object> CreditCards { get; set; }
         public List<CustomerLog> CustomerLogs { get; set; }
         public List<object> FeedBack { get; set; }

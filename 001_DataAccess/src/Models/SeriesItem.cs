@@ -47,7 +47,7 @@ namespace DataAccess.Models
         /// Entries are left untyped, so they have to be converted before use.
         /// </summary>
         public List<object> CatalogEntries { get; set; }
-        public List<Image> Images { get; set; }
+        public List<PriceDataImage> Images { get; set; }
         public string DisplayName { get; set; }
         /// <summary>
         /// When true, SponsorLogo and SponsorWebUrl supply the sponsor branding.

@@ -44,7 +44,9 @@ namespace DataAccess.Models.News
                 PostDate = DatePosted,
                 PostTitle = Title,
                 CatalogEntries = new List<object> { Categories },
-                PostMainImageUrl = FeaturedImageUrl
+                PostMainImageUrl = FeaturedImageUrl,
+                FeaturedYouTubeId = FeaturedYouTubeId,
+                PostDateToPublishDisplay = DateToPublishDisplay
             };
 
             return blog;

@@ -3,7 +3,7 @@ namespace DataAccess.Models
     /// <summary>
     /// Customer email; IsPrimary marks the main address among several.
     /// </summary>
-    public class Email
+    public class CustomerEmail
     {
         public long Id { get; set; }
         public bool Active { get; set; }

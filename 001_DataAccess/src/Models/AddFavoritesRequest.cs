@@ -1,0 +1,9 @@
+namespace DataAccess.Models
+{
+    /// <summary>
+    /// Body of the older PricingToolFavoritesRequest call.
+    /// </summary>
+    public class AddFavoritesRequest
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace DataAccess.Models
+{
+    /// <summary>
+    /// Base of request bodies.
+    /// </summary>
+    public class BaseRequest
+    {
+    }
+}

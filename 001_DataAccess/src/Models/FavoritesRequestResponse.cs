@@ -1,0 +1,9 @@
+namespace DataAccess.Models
+{
+    /// <summary>
+    /// Reply of the older PricingToolFavoritesRequest call.
+    /// </summary>
+    public class FavoritesRequestResponse : BaseResponse
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace DataAccess.Models.News
+{
+    /// <summary>
+    /// Base of the news DTOs: the record id.
+    /// </summary>
+    public class DtoBase
+    {
+        public int Id { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+namespace DataAccess.Models
+{
+    /// <summary>
+    /// One entry the customer viewed, as the server keeps it.
+    /// </summary>
+    public class RecentlyViewed
+    {
+        public long Id { get; set; }
+        public long CustomerId { get; set; }
+        public long CatalogEntryId { get; set; }
+        public int XCatalogId { get; set; }
+        public string DisplayTitle { get; set; }
+        public string CatalogName { get; set; }
+        public string ImageUrl { get; set; }
+        public bool IsType { get; set; }
+        public bool IsSet { get; set; }
+    }
+}
