@@ -13,7 +13,7 @@ namespace Xamarin.Essentials
 
         // LocalApplicationData follows XDG_DATA_HOME, so tests can move the file to a temp folder.
         static string FilePath =>
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "xamarin-essentials.json");
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "xamarin-essentials.json");
 
         internal static T Read<T>(string section, string key, T defaultValue)
         {
@@ -35,7 +35,6 @@ namespace Xamarin.Essentials
                     part.Remove(key);
                 else
                     part[key] = value;
-                Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
                 File.WriteAllText(FilePath, root.ToJsonString());
             }
         }
