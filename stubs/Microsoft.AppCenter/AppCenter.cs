@@ -1,0 +1,40 @@
+// Stand-in for Microsoft.AppCenter, Microsoft.AppCenter.Analytics and Microsoft.AppCenter.Crashes (not served): prints what they are given.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Microsoft.AppCenter
+{
+    public static class AppCenter
+    {
+        public static void Start(string appSecret, params Type[] services)
+        {
+            Console.WriteLine($"AppCenter.Start: {string.Join(", ", services.Select(s => s.Name))}");
+        }
+
+        internal static string Format(IDictionary<string, string> properties) =>
+            properties == null ? "" : " {" + string.Join(", ", properties.Select(p => p.Key + "=" + p.Value)) + "}";
+    }
+}
+
+namespace Microsoft.AppCenter.Analytics
+{
+    public static class Analytics
+    {
+        public static void TrackEvent(string name, IDictionary<string, string> properties = null)
+        {
+            Console.WriteLine($"Analytics.TrackEvent: {name}{AppCenter.Format(properties)}");
+        }
+    }
+}
+
+namespace Microsoft.AppCenter.Crashes
+{
+    public static class Crashes
+    {
+        public static void TrackError(Exception exception, IDictionary<string, string> properties = null)
+        {
+            Console.WriteLine($"Crashes.TrackError: {exception.GetType().Name}: {exception.Message}{AppCenter.Format(properties)}");
+        }
+    }
+}
