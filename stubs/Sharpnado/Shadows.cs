@@ -11,11 +11,9 @@ namespace Sharpnado.Shades
 {
     public static class Initializer
     {
-        public static bool LoggingEnabled { get; private set; }
-
+        /// <summary>Nothing to set up off a phone; the call also makes the app reference this assembly, so XAML finds its xmlns.</summary>
         public static void Initialize(bool loggerEnable, bool debugLogEnable)
         {
-            LoggingEnabled = loggerEnable || debugLogEnable;
         }
     }
 

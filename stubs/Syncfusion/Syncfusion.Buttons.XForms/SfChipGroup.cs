@@ -8,7 +8,7 @@ using Xamarin.Forms;
 
 namespace Syncfusion.XForms.Buttons
 {
-    public enum SfChipsType { Input, Choice, Filter, Action }
+    public enum SfChipsType { Input, Action }
 
     /// <summary>One chip of a group: its BindingContext is the item and its text the item's DisplayMemberPath.</summary>
     public class SfChip : SfButton

@@ -10,8 +10,8 @@ using Xamarin.Forms;
 
 namespace Syncfusion.SfDataGrid.XForms
 {
-    public enum ColumnSizer { None, Auto, Star }
-    public enum SortingMode { None, Single, Multiple }
+    public enum ColumnSizer { None, Star }
+    public enum SortingMode { None, Single }
 
     public class GridTappedEventArgs : EventArgs
     {

@@ -10,8 +10,8 @@ namespace Syncfusion.ListView.XForms
     public enum SelectionMode { None, Single, Multiple }
     public enum AutoFitMode { None, Height, DynamicHeight }
     public enum Orientation { Vertical, Horizontal }
-    public enum ScrollToPosition { MakeVisible, Start, Center, End }
-    public enum LoadMoreOption { None, Manual, Auto, AutoOnScroll }
+    public enum ScrollToPosition { MakeVisible, Start, Center }
+    public enum LoadMoreOption { None, AutoOnScroll }
     public enum LoadMorePosition { Top, Bottom }
 
     public class ItemTappedEventArgs : EventArgs

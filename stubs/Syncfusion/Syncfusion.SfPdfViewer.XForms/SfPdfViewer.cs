@@ -9,7 +9,7 @@ using Xamarin.Forms;
 namespace Syncfusion.SfPdfViewer.XForms
 {
     public enum PageViewMode { Continuous, PageByPage }
-    public enum AnnotationMode { None, Highlight, Underline, Strikethrough, Ink }
+    public enum AnnotationMode { None, Highlight }
 
     public class PageChangedEventArgs : EventArgs
     {
