@@ -834,7 +834,7 @@ namespace Lornefen
                             CustomerId = CustId,
                         };
 
-                        var response = await _valuesProcessor.AddCustomerPricingToolFavorites(favorites);
+                        await _valuesProcessor.AddCustomerPricingToolFavorites(favorites);
                         // The icon, opacity and disabled state change only after the add call
                         // returns without throwing.
                         HeartIcon = "purpleHeart.png";

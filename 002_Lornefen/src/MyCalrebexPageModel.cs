@@ -441,7 +441,7 @@ namespace Lornefen
                     {
                         CheckInternet();
 
-                        var res = await valuesProcessor.DeleteCustomerPricingToolFavorites(new DeleteCustomerPricingToolFavoritesRequest
+                        await valuesProcessor.DeleteCustomerPricingToolFavorites(new DeleteCustomerPricingToolFavoritesRequest
                         {
                             CatalogEntryId = item.CatalogEntryId,
                             CustomerId = item.CustomerId,

@@ -9,7 +9,6 @@ using Xamarin.Essentials;
 using Syncfusion.SfDataGrid.XForms;
 using Microsoft.AppCenter.Crashes;
 using Newtonsoft.Json;
-using Syncfusion.Data.Extensions;
 using System.Windows.Input;
 using Lornefen.Models;
 

@@ -5,6 +5,8 @@ namespace Lornefen
 {
     public partial class PriceGridStyle : DataGridStyle
     {
+        Color _fg_color;
+
         public override float GetBorderWidth()
         {
             return 0;

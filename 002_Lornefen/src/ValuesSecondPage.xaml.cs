@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Syncfusion.SfDataGrid.XForms;
-using Xamarin.CommunityToolkit.Effects;
 using FreshMvvm;
 
 namespace Lornefen

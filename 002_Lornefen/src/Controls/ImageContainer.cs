@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using Xamarin.CommunityToolkit.Core;
 
 namespace Lornefen.Controls
 {

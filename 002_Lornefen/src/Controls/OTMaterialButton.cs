@@ -61,6 +61,7 @@ namespace Lornefen.Controls
         BindableProperty.CreateAttached(propertyName: nameof(UnFocussedTintColor),
                                 returnType: typeof(Color),
                                 declaringType: typeof(OTMaterialButton),
+                                defaultValue: Color.Default,
                                 defaultValueCreator: bindable => new ColorTypeConverter().ConvertFromInvariantString(App.Current.Resources.TryGetValue("IconTintColor", out object val) ? val.ToString() : "#563E66"));
 
         public Color UnFocussedTintColor

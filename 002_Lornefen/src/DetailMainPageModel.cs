@@ -1,0 +1,6 @@
+namespace Lornefen
+{
+    public class DetailMainPageModel : BasePageModel
+    {
+    }
+}

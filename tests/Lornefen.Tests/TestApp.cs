@@ -1,0 +1,78 @@
+using System.Windows.Input;
+using StubPlatform;
+using Xamarin.Forms;
+
+namespace Lornefen.Tests
+{
+    /// <summary>
+    /// Starts the real App on the platform stand-in against the test run's API stand-in, as the
+    /// host does, and drives it as a user would.
+    /// </summary>
+    static class TestApp
+    {
+        /// <summary>Starts a new App; with a customer id it starts signed in, as after a log-in.</summary>
+        public static App Start(long? custId = null)
+        {
+            if (custId is long id)
+                TestApi.SignIn(id);
+            else
+                TestApi.SignOut();
+            PhonePlatform.Init();
+            DeviceServices.Register();
+            PhonePlatform.Alerts.Clear();
+            PhonePlatform.Answers.Clear();
+            Xamarin.Essentials.Opened.Log.Clear();
+            var app = new App();
+            PhonePlatform.Start(app);
+            return app;
+        }
+
+        /// <summary>The page on top: the last modal, else the current page of MainPage's navigation.</summary>
+        public static Page Top
+        {
+            get
+            {
+                var main = Application.Current.MainPage;
+                var page = main.Navigation.ModalStack.LastOrDefault() ?? main;
+                return page is NavigationPage navigation ? navigation.CurrentPage : page;
+            }
+        }
+
+        public static T Model<T>() where T : class => Top.BindingContext as T;
+
+        /// <summary>Does what a tap on a view bound to the command does: runs it only when it can execute.</summary>
+        public static void Tap(ICommand command, object parameter = null)
+        {
+            if (command.CanExecute(parameter))
+                command.Execute(parameter);
+        }
+
+        /// <summary>Waits until the condition holds (async commands finish on their own).</summary>
+        public static async Task Until(Func<bool> condition, int seconds = 15)
+        {
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.UtcNow > end)
+                    throw new TimeoutException($"Still on {Top?.GetType().Name}; alerts: {string.Join(" / ", PhonePlatform.Alerts.Select(a => a.Message))}");
+                await Task.Delay(20);
+            }
+        }
+
+        /// <summary>Waits until a page of type T is on top and gives its page model.</summary>
+        public static async Task<TModel> On<TPage, TModel>() where TPage : Page where TModel : class
+        {
+            await Until(() => Top is TPage && !((BasePageModel)Top.BindingContext).IsBusy);
+            return Model<TModel>();
+        }
+
+        /// <summary>Waits until the dashboard is on top and has finished loading (its last list is set, or it alerted).</summary>
+        public static async Task<DashboardPageModel> Dashboard()
+        {
+            await Until(() => Top is DashboardPage);
+            var model = Model<DashboardPageModel>();
+            await Until(() => model.SponsoredDealers != null || PhonePlatform.Alerts.Count > 0);
+            return model;
+        }
+    }
+}
