@@ -154,10 +154,10 @@ namespace Lornefen
                                                + $" Device Type: {DeviceInfo.DeviceType}\n\r" +
                                                " Timestamp: " + DateTime.Now.ToLongDateString()
                                                + "\n\r";
-                smtpServer.Port = 587;
+                smtpServer.Port = int.TryParse(Environment.GetEnvironmentVariable("LORNEFEN_SMTP_PORT"), out var smtpPort) ? smtpPort : 587;
                 // Setting Host replaces the host given to the SmtpClient constructor. This value
                 // is the one Send uses.
-                smtpServer.Host = "smtp.mandrillapp.com";
+                smtpServer.Host = Environment.GetEnvironmentVariable("LORNEFEN_SMTP_HOST") ?? "smtp.mandrillapp.com";
 
                 smtpServer.EnableSsl = true;
                 smtpServer.UseDefaultCredentials = false;

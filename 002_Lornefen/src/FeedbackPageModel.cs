@@ -152,8 +152,8 @@ namespace Lornefen
                                 $"\n\r Device Type: {DeviceInfo.DeviceType}\n\r" +
                                 " Timestamp: " + DateTime.Now.ToLongDateString() +
                                 "\n\r";
-                            SmtpServer.Port = 587;
-                            SmtpServer.Host = "smtp.mandrillapp.com";
+                            SmtpServer.Port = int.TryParse(Environment.GetEnvironmentVariable("LORNEFEN_SMTP_PORT"), out var smtpPort) ? smtpPort : 587;
+                            SmtpServer.Host = Environment.GetEnvironmentVariable("LORNEFEN_SMTP_HOST") ?? "smtp.mandrillapp.com";
                             SmtpServer.EnableSsl = true;
                             SmtpServer.UseDefaultCredentials = false;
                             SmtpServer.Credentials = new NetworkCredential("<SMTP_USERNAME>", "<SMTP_PASSWORD>");
