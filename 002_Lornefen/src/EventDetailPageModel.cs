@@ -237,7 +237,7 @@ namespace Lornefen
                     }
                     else
                     {
-                        await CoreMethods.DisplayAlert("LorneFen", "No email address is available for this dealer.", "Dismiss");
+                        await CoreMethods.DisplayAlert("LorneFen", "No email address is available for this event.", "Dismiss");
                     }
                     tcs?.SetResult(true);
                     // The email branch completes the task and returns early, so it never reaches
@@ -255,7 +255,7 @@ namespace Lornefen
             }
             else
             {
-                await CoreMethods.DisplayAlert("LorneFen", "Not available for this dealer.", "Dismiss");
+                await CoreMethods.DisplayAlert("LorneFen", "Not available for this event.", "Dismiss");
             }
             tcs?.SetResult(true);
         });

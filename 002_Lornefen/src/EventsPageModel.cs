@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using DataAccess.BusinessLogic;
@@ -23,9 +24,9 @@ namespace Lornefen
             _dealersProcessor = dealersProcessor;
         }
 
-        List<Event> _events = new List<Event>();
+        ObservableCollection<Event> _events = new ObservableCollection<Event>();
 
-        public List<Event> Events
+        public ObservableCollection<Event> Events
         {
             get => _events;
             set
@@ -94,7 +95,7 @@ namespace Lornefen
                         SponsorsShown = 0;
                     }
                 }
-                Events = events;
+                Events = new ObservableCollection<Event>(events);
             }
 
             catch (System.Exception ex)
@@ -112,17 +113,12 @@ namespace Lornefen
             try
             {
                 CheckInternet();
-                // Events.Count is used as the paging offset, and it includes the sponsor items
-                // inserted into the list. The offset therefore exceeds the number of real events
-                // fetched.
-                EventsResponse res = await _valuesProcessor.GetEvents(Events.Count, 25);
+                // The paging offset counts the real events only, not the inserted sponsor items.
+                EventsResponse res = await _valuesProcessor.GetEvents(Events.Count(t => !t.IsSponsor), 25);
                 if (res.Data != null && res.Data.Any())
                 {
                     foreach (var evn in res.Data)
                     {
-                        // Events is a plain List, not an ObservableCollection, and no property
-                        // change is raised. Items appended here reach the UI only if the view
-                        // refreshes by some other route.
                         Events.Add(evn);
 
                         // After each event is added, a sponsor is appended whenever the list

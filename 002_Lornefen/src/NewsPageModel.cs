@@ -87,7 +87,7 @@ namespace Lornefen
 						{
 							// Line breaks are removed and double spaces cut to single ones so the
 							// summaries show as one flowing line.
-							t.PostSummary = t.PostSummary.Replace("\n", "").Replace("  ", " ").Trim();
+							t.PostSummary = t.PostSummary?.Replace("\n", "").Replace("  ", " ").Trim();
 							return t;
 						}));
 
@@ -140,13 +140,14 @@ namespace Lornefen
 				{
 					CheckInternet();
 
-					var res = await _newsProcessor.GetFeed(NewsItems.Count, 25);
+					// The offset counts the articles only, not the inserted sponsor items.
+					var res = await _newsProcessor.GetFeed(NewsItems.Count(t => !t.IsSponsor), 25);
 
 					if (res.Blogs != null && res.Blogs.Any())
 					{
 						foreach (var item in res.Blogs)
 						{
-							item.PostSummary = item.PostSummary.Replace("\n", "").Replace("  ", " ").Trim();
+							item.PostSummary = item.PostSummary?.Replace("\n", "").Replace("  ", " ").Trim();
 							NewsItems.Add(item);
 
 							if (NewsItems.Count % 4 == 0 && Sponsors.Count > SponsorsShown)

@@ -320,7 +320,7 @@ public sealed class ApiServer : IAsyncDisposable
                 return Hits(db.News.Where(n => Matches($"{n.Title} {n.Summary} {n.Content} {n.Categories}", words)).OrderByDescending(n => n.DatePosted).Select(n => new
                 {
                     n.Id, n.Title, n.Summary, n.Content, n.DatePosted, DateToPublish = n.DatePosted, FeaturedImageUrl = Img(web, n.Image),
-                    Permalink = $"{web}/news/{n.Id}", n.Categories, n.Author, NumberOfComments = 0,
+                    Permalink = $"{n.Id}", n.Categories, n.Author, NumberOfComments = 0,
                 }), skip, take);
             }
             case ("GET", "GetNewsRequest"):
@@ -331,7 +331,7 @@ public sealed class ApiServer : IAsyncDisposable
                 var news = new
                 {
                     n.Id, n.Title, n.Summary, n.DatePosted, DateToPublish = n.DatePosted, DateToPublishDisplay = n.DatePosted.ToString("MMMM d, yyyy", Inv),
-                    FeaturedImageUrl = Img(web, n.Image), Permalink = $"{web}/news/{n.Id}", Status = "Published", n.Categories, IsApproved = true,
+                    FeaturedImageUrl = Img(web, n.Image), Permalink = $"{n.Id}", Status = "Published", n.Categories, IsApproved = true,
                     Customer = new { FirstName = author[0], LastName = author.ElementAtOrDefault(1) ?? "" },
                     NewsContents = new[] { new { n.Id, n.Content, SortOrder = 1 } },
                 };

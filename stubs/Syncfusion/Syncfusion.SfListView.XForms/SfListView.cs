@@ -40,8 +40,11 @@ namespace Syncfusion.ListView.XForms
         public int SpanCount { get => (int)GetValue(SpanCountProperty); set => SetValue(SpanCountProperty, value); }
     }
 
-    public class SfListView : ContentView
+    /// <summary>A Grid, as the real control is (pages set Grid.RowSpacing on it); it holds one panel of the item views.</summary>
+    public class SfListView : Grid
     {
+        View Content { get => Children.Count > 0 ? Children[0] : null; set { Children.Clear(); Children.Add(value); } }
+
         public static readonly BindableProperty ItemsSourceProperty =
             BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(SfListView), null,
                 propertyChanged: (bindable, oldValue, newValue) => ((SfListView)bindable).OnItemsSourceChanged());
