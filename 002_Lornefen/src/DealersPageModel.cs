@@ -98,7 +98,7 @@ namespace Lornefen
                                 resData.Insert(i, new Dealer
                                 {
                                     Company = sponsor.CustomerName,
-                                    AvatarUrl = new Uri(sponsor.ImageUrl),
+                                    AvatarUrl = Uri.TryCreate(sponsor.ImageUrl, UriKind.Absolute, out var image) ? image : null,
                                     IsSponsor = true,
                                     SponsorWebUrl = sponsor.DestinationUrl,
                                     SponsorText = sponsor.BodyText
@@ -130,10 +130,8 @@ namespace Lornefen
                   try
                   {
                       CheckInternet();
-                      // The offset is Dealers.Count, and that count includes the inserted sponsor
-                      // rows. The server offset therefore moves ahead of the real dealer count by
-                      // the number of sponsors shown.
-                      var res = await _dealersProcessor.GetDealers(Dealers.Count, 25);
+                      // The offset counts the real dealers only, not the inserted sponsor rows.
+                      var res = await _dealersProcessor.GetDealers(Dealers.Count(d => !d.IsSponsor), 25);
                       if (res.Data != null && res.Data.Any())
                       {
                           foreach (var value in res.Data)
@@ -147,7 +145,7 @@ namespace Lornefen
                                   Dealers.Add(new Dealer
                                   {
                                       Company = sponsor.CustomerName,
-                                      AvatarUrl = new Uri(sponsor.ImageUrl),
+                                      AvatarUrl = Uri.TryCreate(sponsor.ImageUrl, UriKind.Absolute, out var image) ? image : null,
                                       IsSponsor = true,
                                       SponsorWebUrl = sponsor.DestinationUrl,
                                       SponsorText = sponsor.BodyText
