@@ -85,7 +85,7 @@ namespace Lornefen
 
                 var res = await _newsProcessor.GetNewsItem(NewsItem.Id);
 
-                res.PostSummary = res.PostSummary?.Trim().Replace(Environment.NewLine, "");
+                res.PostSummary = res.PostSummary.Trim().Replace(Environment.NewLine, "");
 
 				if (res != null)
 				{

@@ -87,7 +87,7 @@ namespace Lornefen
 						{
 							// Line breaks are removed and double spaces cut to single ones so the
 							// summaries show as one flowing line.
-							t.PostSummary = t.PostSummary?.Replace("\n", "").Replace("  ", " ").Trim();
+							t.PostSummary = t.PostSummary.Replace("\n", "").Replace("  ", " ").Trim();
 							return t;
 						}));
 
@@ -147,7 +147,7 @@ namespace Lornefen
 					{
 						foreach (var item in res.Blogs)
 						{
-							item.PostSummary = item.PostSummary?.Replace("\n", "").Replace("  ", " ").Trim();
+							item.PostSummary = item.PostSummary.Replace("\n", "").Replace("  ", " ").Trim();
 							NewsItems.Add(item);
 
 							if (NewsItems.Count % 4 == 0 && Sponsors.Count > SponsorsShown)
