@@ -65,51 +65,5 @@ namespace Lornefen
 
         // iPhone Landscape Mode Bool
         public bool iPhoneLandscapeMode = false;
-
-        // Gallery item: picture above a centred white description
-        private static DataTemplate CreateGalleryItemTemplate()
-        {
-            return new DataTemplate(() =>
-            {
-                var grid = new Grid
-                {
-                    VerticalOptions = LayoutOptions.CenterAndExpand,
-                    Margin = new Thickness(25, 0, 25, 0)
-                };
-                // The picture row takes the remaining height while the caption row sizes to its
-                // text, so a long caption shrinks the picture rather than being cut off.
-                grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
-                grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-
-                var image = new Image
-                {
-                    Aspect = Aspect.AspectFit,
-                    WidthRequest = 300
-                };
-                // Binding paths are strings, so renaming ImageUrl or GalItemDescription on the
-                // item type breaks the binding with no compile error.
-                image.SetBinding(Image.SourceProperty, "ImageUrl");
-                grid.Children.Add(image);
-
-                var descriptionStack = new StackLayout
-                {
-                    Margin = new Thickness(0, 18, 0, 0)
-                };
-                // Row 1 places the caption below the picture, which stays in the default row 0.
-                Grid.SetRow(descriptionStack, 1);
-
-                var descriptionLabel = new Label
-                {
-                    FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)),
-                    HorizontalTextAlignment = TextAlignment.Center,
-                    TextColor = Color.White
-                };
-                descriptionLabel.SetBinding(Label.TextProperty, "GalItemDescription");
-                descriptionStack.Children.Add(descriptionLabel);
-
-                grid.Children.Add(descriptionStack);
-                return grid;
-            });
-        }
     }
 }

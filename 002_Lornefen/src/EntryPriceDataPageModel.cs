@@ -550,6 +550,12 @@ namespace Lornefen
             }
         }
 
+        protected override async void ViewIsAppearing(object sender, EventArgs e)
+        {
+            base.ViewIsAppearing(sender, e);
+            await LoadData();
+        }
+
 
         public FreshAwaitCommand OnBackImageTapped
         {
@@ -885,6 +891,53 @@ namespace Lornefen
             }
 
             return "";
+        }
+
+        /// <summary>
+        /// Loads the grade's auction records and their pictures, and whether the entry is already
+        /// one of the signed-in customer's favorites.
+        /// </summary>
+        private async Task LoadData()
+        {
+            if (IsBusy)
+                return;
+
+            IsBusy = true;
+            try
+            {
+                CheckInternet();
+                CustId = Preferences.Get("custId", 0L);
+                IsLoggedIn = CustId > 0;
+
+                EntryPrice = await _detailsProcessor.GetEntryPriceData(entryId, grade, isCac);
+                PageTitle = EntryPrice.EntryData?.Title ?? InitData?.ItemName;
+                ListPrices = EntryPrice.Prices ?? new List<PriceDate>();
+                HasAuctionResults = ListPrices.Any();
+                AllImages = EntryPrice.Images ?? new List<PriceDataImage>();
+                Images = AllImages;
+                HasImages = AllImages.Any();
+                CanViewMore = HasImages;
+
+                if (IsLoggedIn)
+                {
+                    // The whole list is read, as the entry may be an older favorite.
+                    var favorites = await _valuesProcessor.GetCustomerPricingToolFavorites(0, 1000);
+                    if (favorites.Data != null && favorites.Data.Any(HadFavorites))
+                    {
+                        HeartIcon = "purpleHeart.png";
+                        HeartOpacity = 0.5;
+                        HeartDisabled = true;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                await CoreMethods.DisplayAlert("Lornefen", e.Message, "Dismiss");
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         #region Fields

@@ -238,10 +238,10 @@ public sealed class ApiServer : IAsyncDisposable
                 var row = Row(e, web);
                 row["Designer"] = e.Designer;
                 row["Composition"] = e.Composition;
-                row["Images"] = new[] { new { ImageUrl = Img(web, e.Image), ItemDescription = FullTitle(e), PriceRealized = 0.0, AuctionHouse = "" } }
+                var images = new[] { new { ImageUrl = Img(web, e.Image), ItemDescription = FullTitle(e), PriceRealized = 0.0, AuctionHouse = "" } }
                     .Where(i => i.ImageUrl != null).Concat(e.Auctions.Where(a => a.Image != null).OrderByDescending(a => a.Date).Select(a => Picture(a, web))).ToList();
                 row["CoinDateList"] = CoinDates(e.SeriesId);
-                return List(new[] { row });
+                return new { Data = row, Images = images, Total = 1 };
             }
             case ("GET", "PricingToolEntryPricingRequest"):
             {
@@ -250,9 +250,9 @@ public sealed class ApiServer : IAsyncDisposable
                 var data = e.Prices.OrderBy(p => p.Cac).ThenBy(p => p.Grade).Select(p => new
                 {
                     p.Grade, GradeLabel = GradeLabel(p.Grade, p.Cac), IsCac = p.Cac,
-                    CpgVal = Money(p.Cpg), CpgPlusMinusValue = Move(p.Cpg), GreyVal = Money(p.Grey), GreyPlusMinusValue = Move(p.Grey),
-                    GreenVal = Money(p.Green), GreenPlusMinusValue = Move(p.Green), BluePVal = Money(p.BlueP), BluePPlusMinusValue = Move(p.BlueP),
-                    BlueNVal = Money(p.BlueN), BlueNPlusMinusValue = Move(p.BlueN),
+                    CPG = Money(p.Cpg), CpgPlusMinus = Move(p.Cpg), Grey = Money(p.Grey), GreyPlusMinus = Move(p.Grey),
+                    Green = Money(p.Green), GreenPlusMinus = Move(p.Green), BlueP = Money(p.BlueP), BluePPlusMinus = Move(p.BlueP),
+                    BlueN = Money(p.BlueN), BlueNPlusMinus = Move(p.BlueN),
                 }).ToList();
                 return new { Data = data, Total = data.Count, r.AllowRetail, r.AllowWholesale, r.AllowedCatalogsRetail, r.AllowedCatalogsWholesale };
             }
@@ -269,7 +269,7 @@ public sealed class ApiServer : IAsyncDisposable
                     Prices = sales.Select(a => new
                     {
                         a.Title, ImageUrl = Img(web, a.Image), a.Date, DisplayDate = a.Date.ToString("MMM d, yyyy", Inv), AuctionHouse = a.House, LotNumber = a.Lot,
-                        PriceRealized = a.Price, DisplayPrice = a.Price.ToString("$#,0.00", Inv), a.Url, a.Grade, IsCac = a.Cac,
+                        Price = a.Price, DisplayPrice = a.Price.ToString("$#,0.00", Inv), a.Url, a.Grade, IsCac = a.Cac,
                     }).ToList(),
                     Images = sales.Where(a => a.Image != null).Select(a => Picture(a, web)).ToList(),
                     r.AllowRetail, r.AllowWholesale, r.AllowedCatalogsRetail, r.AllowedCatalogsWholesale,
@@ -280,10 +280,9 @@ public sealed class ApiServer : IAsyncDisposable
                 var e = Entry(Id("entryId"));
                 var (grade, cac) = ((int)Id("grade"), Flag("Cac"));
                 var p = e.Prices.FirstOrDefault(x => x.Grade == grade && x.Cac == cac) ?? new PriceRow();
-                var n = new[] { p.Cpg, p.Grey, p.Green }.Max(h => h?.Length ?? 0);
                 // Histories end together at HistoryEnd, one value a month.
-                double? At(double[]? h, int i) => h != null && i - (n - h.Length) >= 0 ? h[i - (n - h.Length)] : null;
-                return List(Enumerable.Range(0, n).Select(i => new { Date = db.HistoryEnd.AddMonths(i - n + 1), Cpg = At(p.Cpg, i), Grey = At(p.Grey, i), Green = At(p.Green, i) }));
+                List<object> At(double[]? h) => (h ?? new double[0]).Select((v, i) => (object)new { Date = db.HistoryEnd.AddMonths(i - h!.Length + 1), Price = v }).ToList();
+                return new { CpgPrices = At(p.Cpg), GreyPrices = At(p.Grey), GreenPrices = At(p.Green) };
             }
             case ("GET", "PricingToolSeriesPricingRequest"):
             {

@@ -60,7 +60,9 @@ namespace StubPlatform
 
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => http.GetStreamAsync(uri, cancellationToken);
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("The phone stand-in has no isolated storage.");
+        /// <summary>The app's own storage (UriImageSource's image cache): a folder under the local data folder.</summary>
+        public IIsolatedStorageFile GetUserStoreForApplication() =>
+            new FolderStorage(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "IsolatedStorage"));
 
         public void OpenUriAction(Uri uri) => Console.WriteLine($"Open: {uri}");
 
@@ -89,6 +91,28 @@ namespace StubPlatform
 
             protected override void DisableTimer() => running?.Cancel();
         }
+    }
+
+    class FolderStorage : IIsolatedStorageFile
+    {
+        readonly string root;
+
+        public FolderStorage(string root) => this.root = root;
+
+        string PathOf(string path) => Path.Combine(root, path);
+
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(PathOf(path)));
+
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(PathOf(path)));
+
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(PathOf(path)));
+
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(PathOf(path))));
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => Task.FromResult<Stream>(File.Open(PathOf(path), mode, access));
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
+            Task.FromResult<Stream>(File.Open(PathOf(path), mode, access, share));
     }
 
     class SystemResources : ISystemResourcesProvider
