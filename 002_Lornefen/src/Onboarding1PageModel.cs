@@ -130,14 +130,13 @@ namespace Lornefen
 		{
 			base.ViewIsAppearing(sender, e);
 
-			IsBusy = true;
-
-			// The tutorial is fetched only once. IsBusy was set to true just before this return
-			// and is not cleared on this path.
+			// The tutorial is fetched only once.
 			if (Tutorial != null)
 			{
 				return;
 			}
+
+			IsBusy = true;
 
 			try
 			{

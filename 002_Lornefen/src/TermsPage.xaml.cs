@@ -1,0 +1,19 @@
+using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using NavigationPage = Xamarin.Forms.NavigationPage;
+using Xamarin.Forms.Xaml;
+
+namespace Lornefen
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class TermsPage : ContentPage
+    {
+        public TermsPage()
+        {
+            InitializeComponent();
+            NavigationPage.SetHasNavigationBar(this, false);
+            On<iOS>().SetUseSafeArea(true);
+        }
+    }
+}
