@@ -111,6 +111,11 @@ namespace Lornefen {
             searchTap.SetBinding(TapGestureRecognizer.CommandProperty, "OnSearchTapped");
             searchImage.GestureRecognizers.Add(searchTap);
             searchStack.Children.Add(searchImage);
+            var filterImage = new Image { Source = "filter.png", WidthRequest = 32, HeightRequest = 32 };
+            var filterTap = new TapGestureRecognizer();
+            filterTap.SetBinding(TapGestureRecognizer.CommandProperty, "OnFilterButtonTapped");
+            filterImage.GestureRecognizers.Add(filterTap);
+            searchStack.Children.Add(filterImage);
             headerGrid.Children.Add(searchStack);
 
             var cameraStack = new StackLayout
@@ -239,9 +244,7 @@ namespace Lornefen {
                 SpanCount = Device.Idiom == TargetIdiom.Tablet ? 2 : 1
             };
 
-            var templateLoader = new pi { root = this };
-            var itemTemplate = new DataTemplate(templateLoader.LoadDataTemplate);
-            templateLoader.parentValues = new object[] { itemTemplate, resultsListView, resultsGrid, contentGrid, rootGrid, this };
+            var itemTemplate = new DataTemplate(CreateSeriesItemView);
             resultsListView.ItemTemplate = itemTemplate;
             resultsGrid.Children.Add(resultsListView);
 

@@ -291,6 +291,7 @@ namespace Lornefen
                 {
                     // Breadcrumb is shared and mutated, so the detail page receives this page's
                     // current object with the tapped item set.
+                    Breadcrumb.EntryId = item.Id;
                     Breadcrumb.ItemId = item.Id;
                     Breadcrumb.ItemName = item.Title;
                     Breadcrumb.CoinDateList = CoinDateList;
@@ -375,12 +376,12 @@ namespace Lornefen
         public double PrefixTranslationY => _featured_translation_y;
         
         /// <summary>
-        /// Rough width estimate: character count times font size, with an empty string counted as
-        /// one character.
+        /// Rough width estimate: character count times font size, with an empty or null string
+        /// counted as one character.
         /// </summary>
         public int TextWidth(string prefix)
         {
-            var width = prefix.Length;
+            var width = prefix?.Length ?? 0;
             if (width == 0) width = 1;
             return width * default_font_size;
         }

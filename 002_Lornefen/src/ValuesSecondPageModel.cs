@@ -346,6 +346,7 @@ namespace Lornefen
             // new navigation replaces this page's stack.
             Xamarin.Essentials.Preferences.Set("PreselectedCatalogItem", item.Id);
             await CoreMethods.PushPageModelWithNewNavigation<ValuesPageModel>(null, false);
+            tcs?.SetResult(true);
         });
 
         public string SelectedCategoryName

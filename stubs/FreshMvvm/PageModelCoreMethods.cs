@@ -29,11 +29,11 @@ namespace FreshMvvm
             return _page.DisplayAlert(title, message, cancel);
         }
 
-        /// <summary>Pushes T's page on this page's navigation stack, or on the modal stack; data goes to T's Init.</summary>
+        /// <summary>Pushes T's page on this page's navigation stack, or on the modal stack in a navigation container of its own; data goes to T's Init.</summary>
         public Task PushPageModel<T>(object data = null, bool modal = false, bool animate = true) where T : FreshBasePageModel
         {
             var page = FreshPageModelResolver.ResolvePageModel(typeof(T), data, _pageModel);
-            return modal ? _page.Navigation.PushModalAsync(page, animate) : _page.Navigation.PushAsync(page, animate);
+            return modal ? _page.Navigation.PushModalAsync(new FreshNavigationContainer(page), animate) : _page.Navigation.PushAsync(page, animate);
         }
 
         /// <summary>Shows T's page modally as the root of a navigation stack of its own.</summary>
