@@ -1,6 +1,5 @@
 using System.ComponentModel;
 
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -8,19 +7,8 @@ using DataAccess.Models;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
     {
-        /// <summary>
-        /// Shared by the cell and the header so the grade text colours match.
-        /// </summary>
-        static readonly Color GradeTextColor = Color.FromRgb(41, 28, 100);
-
-        public PriceGridPage()
-        {
-            InitializeComponent();
-        }
-
         static double IdiomFontSize(double phone, double tablet)
         {
             switch (Device.Idiom)

@@ -22,7 +22,6 @@ namespace Lornefen
         private Color _darkColor = Color.FromHex("#DCD7FF");
         private Color _whiteColor = Color.FromHex("#FFFFFF");
 
-        private static readonly Color _gradeTextColor = Color.FromHex("#291C64");
 
         private BuyingPriceGridViewModel vm;
 
@@ -56,75 +55,6 @@ namespace Lornefen
 
         #region Templates
 
-        /// <summary>
-        /// Builds the grade 10 cell with the status icon placed before the price and both
-        /// right-aligned.
-        /// </summary>
-        private DataTemplate CreateGradeTenCellTemplate()
-        {
-            return new DataTemplate(() =>
-            {
-                var grid = new Grid
-                {
-                    RowSpacing = 0,
-                    Padding = new Thickness(0, 1, 2, 1)
-                };
-                // Headless layouts get no native view, so they must not be given a background
-                // colour or gesture recognisers.
-                CompressedLayout.SetIsHeadless(grid, true);
-
-                var stack = new StackLayout
-                {
-                    Orientation = StackOrientation.Horizontal,
-                    HorizontalOptions = LayoutOptions.EndAndExpand
-                };
-                Grid.SetRow(stack, 0);
-                CompressedLayout.SetIsHeadless(stack, true);
-
-                var icon = new Image
-                {
-                    WidthRequest = 14,
-                    HeightRequest = 14,
-                    Margin = new Thickness(0, 0, 0, 0)
-                };
-                // GradeItems is zero-based, so index 9 is the tenth grade, matching the "10"
-                // header.
-                icon.SetBinding(Image.SourceProperty, "GradeItems[9].Icon");
-                stack.Children.Add(icon);
-
-                var value = new Label
-                {
-                    FontSize = Device.Idiom == TargetIdiom.Tablet ? 15 : 13,
-                    HorizontalTextAlignment = TextAlignment.End,
-                    VerticalTextAlignment = TextAlignment.Center,
-                    FontAttributes = FontAttributes.None,
-                    TextColor = _gradeTextColor
-                };
-                value.SetBinding(Label.TextProperty, "GradeItems[9].Value");
-                stack.Children.Add(value);
-
-                grid.Children.Add(stack);
-                return grid;
-            });
-        }
-
-        private DataTemplate CreateGradeTenHeaderTemplate()
-        {
-            return new DataTemplate(() =>
-            {
-                return new Label
-                {
-                    Text = "10",
-                    Padding = new Thickness(14, 0, 0, 0),
-                    FontSize = Device.Idiom == TargetIdiom.Tablet ? 16 : 14,
-                    BackgroundColor = Color.White,
-                    HorizontalTextAlignment = TextAlignment.Center,
-                    VerticalTextAlignment = TextAlignment.Center,
-                    FontAttributes = FontAttributes.Bold,
-                    TextColor = _gradeTextColor
-                };
-            });
-        }
 
         #endregion
 

@@ -19,11 +19,6 @@ namespace Lornefen
             }
         }
 
-        /// <summary>
-        /// Opaque colour shared by cell text and headers, with components in the 0–1 range.
-        /// </summary>
-        private static readonly Color GridTextColor = new Color(0.16078431904315948d, 0.10980392247438431d, 0.3921568691730499d, 1d);
-
         private sealed partial class GradeTenCellTemplate
         {
             internal object LoadDataTemplate()

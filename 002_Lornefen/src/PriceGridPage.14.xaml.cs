@@ -3,11 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Lornefen
 {
-    [XamlCompilation (XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
     { 
-        private static readonly Color GradeTextColor = Color.FromHex("#291C64");
-
         private DataTemplate CreateGrade13CellTemplate() {
             // The factory runs once per realized cell, so each cell gets its own view tree.
             return new DataTemplate(() => {

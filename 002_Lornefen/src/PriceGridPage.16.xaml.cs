@@ -3,11 +3,6 @@ using Xamarin.Forms;
 namespace Lornefen {
     public partial class PriceGridPage : global::Xamarin.Forms.ContentPage {
 
-        /// <summary>
-        /// Shared by cells and header so both keep one colour.
-        /// </summary>
-        private static readonly Color GradeTextColor = Color.FromRgb(41, 28, 100);
-
         private static DataTemplate CreateGradeItem14CellTemplate() {
             return new DataTemplate(() => {
                 var grid = new Grid {

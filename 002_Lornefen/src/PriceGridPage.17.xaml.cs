@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
     {
         private static DataTemplate CreateGrade16CellTemplate()

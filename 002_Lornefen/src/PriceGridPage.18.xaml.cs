@@ -10,7 +10,6 @@ using Xamarin.Forms.PlatformConfiguration;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
     {
         /// <summary>

@@ -1,5 +1,4 @@
 using DataAccess.Models;
-using Syncfusion.Data.Extensions;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -9,15 +9,9 @@ using Sharpnado.Shades;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
     {
         private static readonly Color GridTextColor = Color.FromHex("#291C64");
-
-        public PriceGridPage()
-        {
-            InitializeComponent();
-        }
 
         private static DataTemplate CreateDescriptionHeaderTemplate()
         {

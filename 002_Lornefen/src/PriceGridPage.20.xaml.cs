@@ -3,11 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
     {
-        private static readonly Color GradeTextColor = Color.FromRgb(41, 28, 100);
-
         /// <summary>
         /// Builds the cell for the column that shows the item at index 18 of GradeItems, which is
         /// the 19th grade. The bindings resolve against each row's binding context, so GradeItems

@@ -4,25 +4,6 @@ namespace Lornefen
 
     public partial class PriceGridPage : ContentPage
     {
-        private static readonly Color GradeTextColor = Color.FromRgb(41, 28, 100);
-
-        /// <summary>
-        /// Picks a font size by device idiom; desktop, TV, watch and any other idiom fall back to
-        /// the Label default, so the phone and tablet sizes apply only on those two.
-        /// </summary>
-        private static double IdiomFontSize(double phone, double tablet)
-        {
-            switch (Device.Idiom)
-            {
-                case TargetIdiom.Phone:
-                    return phone;
-                case TargetIdiom.Tablet:
-                    return tablet;
-                default:
-                    return (double)Label.FontSizeProperty.DefaultValue;
-            }
-        }
-
         /// <summary>
         /// Each call to the factory builds a fresh grid, so every cell gets its own views and
         /// bindings resolve against that cell's row object.

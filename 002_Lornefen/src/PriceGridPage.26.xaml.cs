@@ -1,22 +1,12 @@
 using DataAccess.Models;
 using Lornefen.Models;
-using Syncfusion.DataSource.Extensions;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;
-using static Syncfusion.SfDataGrid.XForms.NavigationDirection;
 
 namespace Lornefen
 {
-	[Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
 	public partial class PriceGridPage : ContentPage
 	{
-		private static readonly Color GradeTextColor = Color.FromRgb(41, 28, 100);
-
-		public PriceGridPage()
-		{
-			InitializeComponent();
-		}
-
 		private static void ApplyIdiomFontSize(Label label, double phoneSize, double tabletSize)
 		{
 			// Only phones and tablets get a size, so on any other idiom the label keeps its

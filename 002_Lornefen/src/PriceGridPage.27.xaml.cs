@@ -9,25 +9,6 @@ namespace Lornefen
 {
     public partial class PriceGridPage : ContentPage
     {
-        private static readonly Color GridTextColor = Color.FromRgb(41, 28, 100);
-
-        /// <summary>
-        /// Returns the phone or tablet size by idiom; any other idiom (desktop, TV, watch) falls
-        /// back to the platform default Label size and ignores both arguments.
-        /// </summary>
-        private static double IdiomFontSize(double phone, double tablet)
-        {
-            switch (Device.Idiom)
-            {
-                case TargetIdiom.Phone:
-                    return phone;
-                case TargetIdiom.Tablet:
-                    return tablet;
-                default:
-                    return Device.GetNamedSize(NamedSize.Default, typeof(Label));
-            }
-        }
-
         /// <summary>
         /// Each call of the factory builds a fresh cell, so the grid can create one per row without
         /// sharing controls.

@@ -8,16 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
     {
-        public PriceGridPage()
-        {
-            InitializeComponent();
-        }
-
-        private static readonly Color GradeTextColor = Color.FromRgb(41, 28, 100);
-
         private static DataTemplate CreateGrade27CellTemplate()
         {
             return new DataTemplate(() =>

@@ -4,7 +4,6 @@ using FreshMvvm;
 using DataAccess.Models;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Essentials;
-using Syncfusion.Pdf;
 using Exception = System.Exception;
 using DataAccess;
 
@@ -12,11 +11,6 @@ namespace Lornefen
 {
     public partial class PriceGridPage : ContentPage
     {
-        public PriceGridPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds a fresh cell view for the grade 28 column each time the grid asks for one; every
         /// cell binds to the row's GradeItems list, so each row must have at least 28 entries.

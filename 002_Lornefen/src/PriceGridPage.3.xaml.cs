@@ -11,13 +11,6 @@ namespace Lornefen
 {
 	public partial class PriceGridPage : ContentPage
 	{
-		private static readonly Color GridTextColor = Color.FromHex("#291C64");
-
-		public PriceGridPage()
-		{
-			InitializeComponent();
-		}
-
 		private static void SetIdiomFontSize(Label label, double phoneSize, double tabletSize)
 		{
 			// Only phones and tablets get a set size; any other idiom keeps the label's default

@@ -8,30 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
     {
-        private static readonly Color GradeTextColor = Color.FromRgb(41, 28, 100);
-
-        public PriceGridPage()
-        {
-            InitializeComponent();
-        }
-
-        private static void ApplyIdiomFontSize(Label label, double phoneSize, double tabletSize)
-        {
-            // Only phone and tablet idioms set a size; on any other idiom the label keeps its
-            // default font size.
-            if (Device.Idiom == TargetIdiom.Phone)
-            {
-                label.FontSize = phoneSize;
-            }
-            else if (Device.Idiom == TargetIdiom.Tablet)
-            {
-                label.FontSize = tabletSize;
-            }
-        }
-
         // Cell of the grade 29 column: change icon followed by the price.
         private static DataTemplate CreateGrade29CellTemplate()
         {

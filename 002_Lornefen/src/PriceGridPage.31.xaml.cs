@@ -5,12 +5,11 @@ using DataTemplate = Xamarin.Forms.DataTemplate;
 namespace Lornefen
 {
     #region
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     #endregion
     public partial class PriceGridPage : ContentPage
     {
         #region header loader
-        private DataTemplate LoadDataTemplate()
+        private DataTemplate LoadGrade29DataTemplate()
         {
             // The factory runs once per cell, so every cell gets its own fresh view tree and
             // binding set.

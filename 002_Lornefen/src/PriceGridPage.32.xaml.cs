@@ -4,13 +4,11 @@ using DataAccess.Models;
 using FreshMvvm;
 using Xamarin.Essentials;
 using Syncfusion.SfDataGrid.XForms;
-using Xamarin.CommunityToolkit.Extensions;
 using Syncfusion.SfPdfViewer.XForms;
 using Newtonsoft.Json;
 
 namespace Lornefen
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PriceGridPage : ContentPage
 	{
 		/// <summary>

@@ -7,14 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
     {
-        /// <summary>
-        /// One shared color keeps grade cells and header text matching.
-        /// </summary>
-        private static readonly Color GridTextColor = Color.FromRgb(41, 28, 100);
-
         // Cell of the grade column at index 32: status icon followed by the price.
         private static DataTemplate CreateGradeCell32Template()
         {
@@ -66,12 +60,12 @@ namespace Lornefen
             });
         }
 
-        // Header cell showing "3".
+        // Header cell showing "33".
         private static DataTemplate CreateGradeHeader3Template()
         {
             return new DataTemplate(() => new Label
             {
-                Text = "3",
+                Text = "33",
                 Padding = new Thickness(14, 0, 0, 0),
                 FontSize = new OnIdiom<double> { Phone = 14, Tablet = 16 },
                 BackgroundColor = Color.White,

@@ -4,8 +4,6 @@ namespace Lornefen
 {
 	public partial class PriceGridPage : ContentPage
 	{
-		static readonly Color GradeTextColor = Color.FromRgb(41, 28, 100);
-
 		static DataTemplate CreateGrade34CellTemplate()
 		{
 			return new DataTemplate(() =>

@@ -22,9 +22,9 @@ namespace Lornefen
             // "35".
             Image4.SetBinding(Image.SourceProperty, new Binding() { Path="GradeItems[34].Icon",Mode=BindingMode.Default });
             StackLayout3.Children.Add(Image4);
-            // Device.OnIdiom picks 13 on phone and 15 on tablet; the header uses 14 and 16 so it
+            // OnIdiom picks 13 on phone and 15 on tablet; the header uses 14 and 16 so it
             // stays one point larger.
-            var Label5 = new Label() { FontSize=Device.OnIdiom<double>(13,15),HorizontalTextAlignment=TextAlignment.End,VerticalTextAlignment=TextAlignment.Center,FontAttributes=FontAttributes.None,TextColor=Color.FromRgba(41,28,100,255) };
+            var Label5 = new Label() { FontSize=new OnIdiom<double> { Phone=13,Tablet=15 },HorizontalTextAlignment=TextAlignment.End,VerticalTextAlignment=TextAlignment.Center,FontAttributes=FontAttributes.None,TextColor=Color.FromRgba(41,28,100,255) };
             
             Label5.SetBinding(Label.TextProperty, new Binding() { Path="GradeItems[34].Value",Mode=BindingMode.Default });
             StackLayout3.Children.Add(Label5);
@@ -34,7 +34,7 @@ namespace Lornefen
         private object LoadGrade34HeaderTemplate()
         {
             // The header text must name the same grade as the index 34 bound in the cell template.
-            var Label22 = new Label() { Text="35",FontSize=Device.OnIdiom<double>(14,16),Padding=new Thickness(14,0,0,0),BackgroundColor=Color.White,HorizontalTextAlignment=TextAlignment.Center,VerticalTextAlignment=TextAlignment.Center,FontAttributes=FontAttributes.Bold,TextColor=Color.FromRgba(41,28,100,255) };
+            var Label22 = new Label() { Text="35",FontSize=new OnIdiom<double> { Phone=14,Tablet=16 },Padding=new Thickness(14,0,0,0),BackgroundColor=Color.White,HorizontalTextAlignment=TextAlignment.Center,VerticalTextAlignment=TextAlignment.Center,FontAttributes=FontAttributes.Bold,TextColor=Color.FromRgba(41,28,100,255) };
             return Label22;
         }
     }

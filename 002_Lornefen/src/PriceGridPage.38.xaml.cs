@@ -4,8 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lornefen {
 	public partial class PriceGridPage: ContentPage {
-		private static readonly Color GradeTextColor = Color.FromRgb(41, 28, 100);
-
 		/// <summary>
 		/// Builds a price cell in code; every binding reads index 36 of GradeItems, so a row with
 		/// 36 or fewer items leaves the cell without a value.

@@ -10,7 +10,7 @@ namespace Lornefen
             {
                 var __rootView_Grid_3 = this;
                 __rootView_Grid_3.SetValue(Grid.RowSpacingProperty, 0d);
-                __rootView_Grid_3.SetValue(Layout.PaddingProperty, new Thickness(0, 1, 2, 1));
+                __rootView_Grid_3.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0, 1, 2, 1));
                 __rootView_Grid_3.SetValue(CompressedLayout.IsHeadlessProperty, true);
 
                 var __rootView_StackLayout_4 = new StackLayout() { };

@@ -5,22 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
     {
-        private static readonly Color GradeTextColor = Color.FromHex("#291C64");
-
-        /// <summary>
-        /// Only phone and tablet are set; any other idiom keeps the label's default font size.
-        /// </summary>
-        private static void ApplyIdiomFontSize(Label label, double phone, double tablet)
-        {
-            if (Device.Idiom == TargetIdiom.Phone)
-                label.FontSize = phone;
-            else if (Device.Idiom == TargetIdiom.Tablet)
-                label.FontSize = tablet;
-        }
-
         private static DataTemplate CreateGrade39CellTemplate()
         {
             return new DataTemplate(() =>

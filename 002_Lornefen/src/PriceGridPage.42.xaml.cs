@@ -2,7 +2,6 @@ using DataAccess.Models;
 using Lornefen.Controls;
 using Plugin.StoreReview;
 using Syncfusion.SfDataGrid.XForms;
-using Syncfusion.SfDataGrid.XForms.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Shapes;
 using Xamarin.Forms.Xaml;
@@ -15,27 +14,9 @@ using Lornefen.Converters;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
 
     {
-        private static readonly Color GradeTextColor = Color.FromRgb(41, 28, 100);
-
-        public PriceGridPage()
-        {
-            InitializeComponent();
-        }
-
-        private static void SetIdiomFontSize(Label label, double phone, double tablet)
-        {
-            // Only phones and tablets get a size; other idioms such as desktop or TV keep the
-            // label's default font size.
-            if (Device.Idiom == TargetIdiom.Phone)
-                label.FontSize = phone;
-            else if (Device.Idiom == TargetIdiom.Tablet)
-                label.FontSize = tablet;
-        }
-
         private static DataTemplate CreateGrade41CellTemplate()
         {
             // The factory runs once per realized cell, so every cell gets its own controls and

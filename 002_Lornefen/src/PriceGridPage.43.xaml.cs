@@ -3,28 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Lornefen
 {
-	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class PriceGridPage : ContentPage
 	{
-		static readonly Color GridTextColor = Color.FromRgb (41, 28, 100);
-
-		public PriceGridPage ()
-		{
-			InitializeComponent ();
-		}
-
-		/// <summary>
-		/// Only phones and tablets are handled; on any other idiom the label keeps its default font
-		/// size.
-		/// </summary>
-		static void SetIdiomFontSize (Label label, double phone, double tablet)
-		{
-			if (Device.Idiom == TargetIdiom.Phone)
-				label.FontSize = phone;
-			else if (Device.Idiom == TargetIdiom.Tablet)
-				label.FontSize = tablet;
-		}
-
 		/// <summary>
 		/// The DataTemplate factory runs once per created cell, so each cell gets its own grid,
 		/// stack and labels.

@@ -4,14 +4,11 @@ using Syncfusion.SfDataGrid.XForms;
 using AutoMapper;
 using DataAccess.Models;
 using Xamarin.Essentials;
-using Xamarin.CommunityToolkit.Extensions;
 using EventTracker = Microsoft.AppCenter.Analytics.Analytics;
 using System.Runtime.CompilerServices;
-using Xamarin.CommunityToolkit.Converters;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
     {
         /// <summary>
@@ -19,7 +16,7 @@ namespace Lornefen
         /// header built below labels this column "43", so the slot index is one less than the grade
         /// number shown.
         /// </summary>
-        private static DataTemplate CreateGrade42CellTemplate()
+        private static DataTemplate CreateGrade43CellTemplate()
         {
             return new DataTemplate(() =>
             {
@@ -70,7 +67,7 @@ namespace Lornefen
         /// Header text "43" must stay one above the GradeItems index bound in the cell template, or
         /// the column is labelled with the wrong grade.
         /// </summary>
-        private static DataTemplate CreateGrade42HeaderTemplate()
+        private static DataTemplate CreateGrade43HeaderTemplate()
         {
             return new DataTemplate(() => new Label
             {

@@ -3,34 +3,18 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Syncfusion.SfDataGrid.XForms;
 using System.Windows.Input;
-using Syncfusion.Data.Extensions;
 using Newtonsoft.Json;
 using FreshMvvm;
-using Xamarin.CommunityToolkit.Extensions;
-using static Xamarin.CommunityToolkit.Extensions.ViewExtensions;
 using Xamarin.Essentials;
-using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.CommunityToolkit.Helpers;
-using Xamarin.CommunityToolkit.UI.Views.Options;
 using Syncfusion.SfChart.XForms;
-using Syncfusion.Core.XForms;
 using Newtonsoft.Json.Linq;
-using Sharpnado.Shadows;
 using AutoMapper;
-using TabbedPageExtensions = Xamarin.CommunityToolkit.Extensions.TabbedPageExtensions;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
     {
-        private static readonly Color GridTextColor = Color.FromRgb(41, 28, 100);
-
-        public PriceGridPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the body cell for the grade 44 column. The bindings read index 43 of GradeItems,
         /// so each row's GradeItems must hold at least 44 entries with grade 44 at the zero-based

@@ -1,3 +1,5 @@
+using Xamarin.Forms;
+
 namespace Lornefen
 {
     public partial class PriceGridPage : global::Xamarin.Forms.ContentPage

@@ -8,17 +8,6 @@ namespace Lornefen
     public partial class PriceGridPage : ContentPage
     {
         /// <summary>
-        /// Shared by the grade-50 cell value and its header so both render in the same colour;
-        /// changing it changes both.
-        /// </summary>
-        private static readonly Color GradeTextColor = Color.FromRgb(41, 28, 100);
-
-        public PriceGridPage()
-        {
-            InitializeComponent();
-        }
-
-        /// <summary>
         /// Builds the grade-50 cell: a status icon followed by the price, right-aligned in the
         /// column.
         /// </summary>

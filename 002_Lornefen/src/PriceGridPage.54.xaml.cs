@@ -4,7 +4,6 @@ using FreshMvvm;
 using DataAccess.Models;
 using Xamarin.Essentials;
 using Syncfusion.SfDataGrid.XForms;
-using Syncfusion.SfDataGrid.XForms.Control;
 using System.ComponentModel;
 using Xamarin.Forms.Shapes;
 using Syncfusion.Licensing;
@@ -15,26 +14,6 @@ namespace Lornefen
 {
     public partial class PriceGridPage : ContentPage
     {
-        private static readonly Color GradeTextColor = Color.FromRgb(41, 28, 100);
-
-        /// <summary>
-        /// Picks a font size by device type. Any idiom other than phone or tablet, such as desktop
-        /// or TV, falls back to the Label default size, so these grade cells use the platform size
-        /// there.
-        /// </summary>
-        private static double IdiomFontSize(double phone, double tablet)
-        {
-            switch (Device.Idiom)
-            {
-                case TargetIdiom.Phone:
-                    return phone;
-                case TargetIdiom.Tablet:
-                    return tablet;
-                default:
-                    return (double)Label.FontSizeProperty.DefaultValue;
-            }
-        }
-
         private static DataTemplate CreateGrade53CellTemplate()
         {
             // The factory runs once per created cell, so each cell gets its own grid, icon and

@@ -7,17 +7,6 @@ namespace Lornefen
 {
     public partial class PriceGridPage : ContentPage
     {
-        static readonly Color GridTextColor = Color.FromRgb(41, 28, 100);
-
-        public PriceGridPage()
-        {
-            InitializeComponent();
-
-            // The page takes the view model's binding context rather than the view model itself,
-            // so the bindings resolve against whatever that context holds.
-            BindingContext = FreshPageModelResolver.ResolvePageModel<PriceGridPageModel>().BindingContext;
-        }
-
         static DataTemplate CreateGrade58CellTemplate()
         {
             return new DataTemplate(() =>

@@ -9,7 +9,7 @@ namespace Lornefen
         /// Builds the data cell for grade 58: an icon followed by the price value, pushed to the
         /// right edge of the cell.
         /// </summary>
-        private static DataTemplate CreateGrade58CellTemplate()
+        private static DataTemplate CreateGrade59CellTemplate()
         {
             return new DataTemplate(() =>
             {

@@ -5,7 +5,6 @@ using Lornefen.Converters;
 using Lornefen.Models;
 using Plugin.StoreReview;
 using Syncfusion.SfDataGrid.XForms;
-using Syncfusion.XForms.Comboboxes;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

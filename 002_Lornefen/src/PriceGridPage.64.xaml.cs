@@ -1,5 +1,4 @@
 using DataAccess.Models;
-using Syncfusion.Data.Extensions;
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -7,14 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
     {
-        public PriceGridPage()
-        {
-            InitializeComponent();
-        }
-
         private static DataTemplate CreateGrade63CellTemplate()
         {
             return new DataTemplate(() =>

@@ -4,8 +4,6 @@ namespace Lornefen
 {
     public partial class PriceGridPage
     {
-        private static readonly Color GradeTextColor = Color.FromHex("#291C64");
-
         /// <summary>
         /// Cell for grade 66: the grade's icon and price sit together at the right edge of the
         /// cell. Returns object so it can serve as a template factory.

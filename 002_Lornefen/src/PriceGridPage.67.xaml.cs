@@ -8,14 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
     {
-        public PriceGridPage()
-        {
-            InitializeComponent();
-        }
-
         private static DataTemplate CreateGrade67CellTemplate()
         {
             // The factory runs once per realized cell, so every cell gets its own grid, icon and

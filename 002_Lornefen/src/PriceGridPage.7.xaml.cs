@@ -166,44 +166,6 @@ namespace Lornefen
             }
         }
 
-        // return a DataTemplate for the given price for grading
-        protected DataTemplate DataFormat()
-        {
-            DataTemplate dataTemplate = new DataTemplate(() =>
-                                                            {
-                                                                Label addMe = new Label();
-                                                                // Every cell made by this template binds to
-                                                                // GradeItems[5], whichever column uses it.
-                                                                addMe.SetBinding(Label.TextProperty, new Binding("GradeItems[5].Value"));
-                                                                addMe.FontSize = Device.Idiom == TargetIdiom.Tablet ? 15 : 13;
-                                                                addMe.HorizontalTextAlignment = TextAlignment.End;
-                                                                addMe.VerticalTextAlignment = TextAlignment.Center;
-                                                                addMe.FontAttributes = FontAttributes.None;
-                                                                addMe.TextColor = Color.FromHex("#291C64");
-                                                                Image addMeIcon = new Image();
-                                                                addMeIcon.SetBinding(Image.SourceProperty, new Binding("GradeItems[5].Icon"));
-                                                                addMeIcon.WidthRequest = 14;
-                                                                addMeIcon.HeightRequest = 14;
-                                                                addMeIcon.Margin = new Thickness(0, 0, 0, 0);
-
-                                                                StackLayout cellView = new StackLayout { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.EndAndExpand };
-                                                                // Headless layouts get no native view, so they must
-                                                                // not be given a background colour or gestures.
-                                                                CompressedLayout.SetIsHeadless(cellView, true);
-                                                                // The icon is added first so it sits to the left of
-                                                                // the price.
-                                                                cellView.Children.Add(addMeIcon);
-                                                                cellView.Children.Add(addMe);
-
-                                                                Grid grid = new Grid { RowSpacing = 0, Padding = new Thickness(0, 1, 2, 1) };
-                                                                CompressedLayout.SetIsHeadless(grid, true);
-                                                                grid.Children.Add(cellView, 0, 0);
-
-                                                                return grid;
-                                                            });
-
-            return dataTemplate;
-        }
 
         // return a DataTemplate for the given price for grading
         protected DataTemplate SeriesDataFormat()
@@ -221,28 +183,6 @@ namespace Lornefen
             return dataTemplate;
         }
 
-        // grade labels shown at the top of the grid, specifically column 6
-        protected DataTemplate GradeDataFormat()
-        {
-            DataTemplate dataTemplate = new DataTemplate(() =>
-            {
-                Label addMe = new Label();
-                addMe.BackgroundColor = Color.White;
-                // The text is fixed, so every header built from this template shows the same
-                // label.
-                addMe.Text = "6";
-                addMe.Padding = new Thickness(14,0, 0, 0);
-                addMe.FontSize = Device.Idiom == TargetIdiom.Tablet ? 16 : 14;
-                addMe.HorizontalTextAlignment = TextAlignment.Center;
-                addMe.VerticalTextAlignment = TextAlignment.Center;
-                addMe.FontAttributes = FontAttributes.Bold;
-                addMe.TextColor = Color.FromHex("#291C64");
-
-                return addMe;
-            });
-
-            return dataTemplate;
-        }
 
     }
 }

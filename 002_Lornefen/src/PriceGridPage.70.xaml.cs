@@ -3,15 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage
     {
-        /// <summary>
-        /// Shared by every grade cell and header so the text colour stays the same across the grid.
-        /// Components are 0–1 fractions, not 0–255.
-        /// </summary>
-        private static readonly Color GradeTextColor = new Color(0.16078431904315948, 0.10980392247438431, 0.3921568691730499, 1d);
-
         private static DataTemplate CreateGrade69CellTemplate()
         {
             // The factory runs once for each cell it realises, so each cell gets its own views

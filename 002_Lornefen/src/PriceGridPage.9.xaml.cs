@@ -7,10 +7,7 @@ namespace Lornefen {
     /// <summary>
     ///PriceGridPage
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceGridPage : ContentPage {
-
-        private static readonly Color GradeTextColor = Color.FromRgb(41, 28, 100);
 
         private static DataTemplate CreateGradeEightCellTemplate() {
             return new DataTemplate(() => {
