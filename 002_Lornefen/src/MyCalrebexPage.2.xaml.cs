@@ -8,6 +8,9 @@ namespace Lornefen
     {
         private sealed partial class jg
         {
+            /// <summary>The elements whose name scopes and resources the tile's references are looked up in, nearest first.</summary>
+            internal object[] parentValues;
+
             internal object LoadDataTemplate()
             {
                 // Each tile gets its own name scope, so names inside one tile cannot clash with

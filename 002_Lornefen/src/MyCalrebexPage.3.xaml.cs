@@ -7,15 +7,6 @@ namespace Lornefen
 {
     public partial class MyCalrebexPage
     {
-        #region Constructor
-
-        public MyCalrebexPage()
-        {
-            InitializeComponent();
-        }
-
-        #endregion
-
         #region Templates
 
         private DataTemplate CreateDeleteEntrySwipeTemplate()

@@ -3,14 +3,10 @@ using Xamarin.Forms.Xaml;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyCalrebexPage : ContentPage
     {
-        public MyCalrebexPage()
-        {
-            InitializeComponent();
-            InitializeDataTemplate();
-        }
+        /// <summary>The recently viewed list's tile, made by InitializeDataTemplate.</summary>
+        private DataTemplate DataTemplate;
 
         private void InitializeDataTemplate()
         {

@@ -5,6 +5,7 @@ using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace Lornefen
@@ -12,8 +13,6 @@ namespace Lornefen
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyCalrebexPage : ContentPage
     {
-        SwipeItemView rightSwipeGridView, leftSwipeListView;
-
         /// <summary>
         /// Holds this page so tab bindings can use it as an explicit source and read
         /// BindingContext.SelectedTab even though each tab frame inherits the same context.
@@ -28,15 +27,16 @@ namespace Lornefen
 
         public MyCalrebexPage()
         {
+            InitializeDataTemplate();
             InitializeComponent();
-
-            rightSwipeGridView = new Genesis.Controls.SwipeItemView();
-            leftSwipeListView = new Genesis.Controls.SwipeItemView();
         }
 
         private void InitializeComponent()
         {
             ThisPage = this;
+            // x:Name="ThisPage": the favourite tiles (jg) find the page by this name.
+            NameScope.SetNameScope(this, new NameScope());
+            ((INameScope)NameScope.GetNameScope(this)).RegisterName("ThisPage", this);
             BackgroundColor = Color.FromHex("#F6F7FB");
 
             Resources.Add("StringToMovementArrowConverter", new StringToMovementArrowConverter());
@@ -136,8 +136,8 @@ namespace Lornefen
             var favoritesLayout = new GridLayout();
             favoritesLayout.SetBinding(GridLayout.SpanCountProperty, "SpanCount");
             listView.LayoutManager = favoritesLayout;
-            listView.ItemTemplate = new DataTemplate(LoadFavoriteItemTemplate);
-            RightSwipeTemplate = new DataTemplate(LoadFavoriteSwipeTemplate);
+            listView.ItemTemplate = new DataTemplate(new jg { parentValues = new object[] { this } }.LoadDataTemplate);
+            RightSwipeTemplate = CreateDeleteEntrySwipeTemplate();
             listView.RightSwipeTemplate = RightSwipeTemplate;
             favoritesGrid.Children.Add(listView);
 
@@ -165,7 +165,7 @@ namespace Lornefen
             {
                 SpanCount = Device.Idiom == TargetIdiom.Tablet ? 4 : 2
             };
-            recentListView.ItemTemplate = new DataTemplate(LoadRecentItemTemplate);
+            recentListView.ItemTemplate = DataTemplate;
             recentListView.RightSwipeTemplate = new DataTemplate(LoadRecentSwipeTemplate);
             recentGrid.Children.Add(recentListView);
 
@@ -245,6 +245,28 @@ namespace Lornefen
                 Margin = new Thickness(20, 0, 20, 0),
                 Text = text
             };
+        }
+
+        /// <summary>
+        /// The recently viewed list's delete swipe (the lines of MyCalrebexPage.xaml): a red
+        /// "Delete" whose tap deletes the swiped entry.
+        /// </summary>
+        private View LoadRecentSwipeTemplate()
+        {
+            var deleteLabel = new Label { Text = "Delete", TextColor = Color.White, LineBreakMode = LineBreakMode.TailTruncation };
+            Grid.SetColumn(deleteLabel, 0);
+            var deleteButtonGrid = new Grid { HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, Padding = new Thickness(6) };
+            deleteButtonGrid.Children.Add(deleteLabel);
+            var deleteTap = new TapGestureRecognizer();
+            deleteTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.OnDeleteRecentItemTapped", source: ThisPage));
+            deleteTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
+            deleteButtonGrid.GestureRecognizers.Add(deleteTap);
+            var deleteBackgroundGrid = new Grid { HorizontalOptions = LayoutOptions.Fill, VerticalOptions = LayoutOptions.Fill, BackgroundColor = Color.Red };
+            Grid.SetColumn(deleteBackgroundGrid, 0);
+            deleteBackgroundGrid.Children.Add(deleteButtonGrid);
+            var swipeGrid = new Grid();
+            swipeGrid.Children.Add(deleteBackgroundGrid);
+            return swipeGrid;
         }
     }
 }

@@ -276,7 +276,7 @@ namespace Lornefen
             {
                 if (string.IsNullOrEmpty(fav.ImageUrl))
                 {
-                    if (fav.CatalogEntryId == 12)
+                    if (fav.XCatalogId == 12)
                     {
                         fav.ImageUrl = "https://images.lornefen.example/l/images/bnblogo.png";
                     }
