@@ -117,12 +117,9 @@ namespace Lornefen.Tests
             var list = Descendants(TestApp.Top).OfType<SfListView>().Single();
             Assert.Equal("The Banknote Book", Title(Assert.Single(list.ItemViews)));
 
-            // ByCountryPage is joined by issue 8: until then the push would stop at the resolver.
-            if (!Built("ByCountryPage"))
-                return;
             var open = Tap(list.ItemViews[0]);
             TestApp.Tap(open.Command, open.CommandParameter);
-            await TestApp.Until(() => TestApp.Top.BindingContext is ByCountryPageModel);
+            await TestApp.Until(() => TestApp.Top is ByCountryPage);
         }
 
         /// <summary>Starts the app (signed in with the id, else as a guest from Login) and opens Publications from the home page's bottom bar.</summary>
@@ -138,8 +135,6 @@ namespace Lornefen.Tests
         }
 
         static bool Shown(View list) => ((View)list.Parent).IsVisible;
-
-        static bool Built(string page) => typeof(App).Assembly.GetType("Lornefen." + page) != null;
 
         /// <summary>The tap a tile or swipe view takes (its first tap gesture).</summary>
         static TapGestureRecognizer Tap(View view) =>

@@ -149,7 +149,7 @@ namespace Lornefen.Tests
         public async Task A13_EachBottomNavEntryShowsItsPage()
         {
             await OpenMore(102);
-            foreach (var (entry, page) in new[] { ("values", typeof(ValuesPage)), ("news", typeof(NewsPage)), ("more", typeof(MorePage)), ("home", typeof(DashboardPage)) })
+            foreach (var (entry, page) in new[] { ("values", typeof(ValuesPage)), ("news", typeof(NewsPage)), ("events", typeof(EventsPage)), ("dealers", typeof(DealersPage)), ("more", typeof(MorePage)), ("home", typeof(DashboardPage)) })
             {
                 var nav = Descendants(TestApp.Top).OfType<BottomNav>().Single();
                 var button = nav.Children.OfType<StackLayout>().Single(s => s.ClassId == entry && s.IsVisible);

@@ -75,15 +75,14 @@ namespace Lornefen.Tests
             Assert.Equal(new long[] { 1000, 1001, 1002, 1003, 0 }, list.ItemViews.Select(v => ((SeriesResult)v.BindingContext).Id));
             Assert.Equal("close.png", results.SeriesResults[0].ImageExpand);
 
-            var error = await TapCatching(EntryTap(list.ItemViews[1]), () => TestApp.Top.BindingContext is DetailMainPageModel);
+            var (command, parameter) = EntryTap(list.ItemViews[1]);
+            TestApp.Tap(command, parameter);
+            await TestApp.Until(() => TestApp.Top is DetailMainPage);
             var recent = await new ValuesProcessor(new ApiService()).GetCustomerRecentlyViewed(0, 5);
             Assert.Equal(1001, Assert.Single(recent.Data).CatalogEntryId);
             var handedOn = results.Breadcrumb;
             Assert.Equal((1, 10, 100, 1001L, 1001L), (handedOn.CatalogId, handedOn.GroupId, handedOn.SeriesId, handedOn.EntryId, handedOn.ItemId));
             Assert.Equal("1909-S", handedOn.CoinDateList[1001]);
-            // DetailMainPage is joined by issue 9: until then the resolver finds no page to push.
-            if (error != null)
-                Assert.Equal("No page Lornefen.DetailMainPage for DetailMainPageModel", error.Message);
         }
 
         [Fact]
@@ -125,13 +124,8 @@ namespace Lornefen.Tests
             search.Text = "CAN";
             Assert.Equal(new[] { "Canada" }, list.ItemViews.Select(v => ((CountryItem)v.BindingContext).Chapter));
 
-            var error = await TapCatching(list.TapCommand, new Syncfusion.ListView.XForms.ItemTappedEventArgs(list.ItemViews[0].BindingContext),
-                () => TestApp.Top.BindingContext is PdfViewPageModel);
-            // PdfViewPage is joined by issue 14: until then the resolver finds no page to push.
-            if (error != null)
-                Assert.Equal("No page Lornefen.PdfViewPage for PdfViewPageModel", error.Message);
-            else
-                await TestApp.Until(() => TestApp.Model<PdfViewPageModel>().PdfFileStream != null);
+            list.TapItem(list.ItemViews[0].BindingContext);
+            await TestApp.Until(() => TestApp.Top is PdfViewPage && TestApp.Model<PdfViewPageModel>().PdfFileStream != null);
         }
 
         [Fact]
@@ -183,42 +177,6 @@ namespace Lornefen.Tests
             var tap = Descendants(row).OfType<View>().Where(v => v.IsVisible)
                 .SelectMany(v => v.GestureRecognizers.OfType<TapGestureRecognizer>()).Single(t => t.Command != null && t.Parent is StackLayout);
             return (tap.Command, tap.CommandParameter);
-        }
-
-        static Task<Exception> TapCatching((ICommand command, object parameter) tap, Func<bool> pushed) =>
-            TapCatching(tap.command, tap.parameter, pushed);
-
-        /// <summary>
-        /// Taps, and waits until the push happened or the async command failed; gives what it threw
-        /// (a page joined by another issue is missing on this branch).
-        /// </summary>
-        static async Task<Exception> TapCatching(ICommand command, object parameter, Func<bool> pushed)
-        {
-            var context = new CatchingContext();
-            var outer = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(context);
-            try
-            {
-                TestApp.Tap(command, parameter);
-            }
-            finally
-            {
-                SynchronizationContext.SetSynchronizationContext(outer);
-            }
-            await TestApp.Until(() => context.Error != null || pushed());
-            return context.Error;
-        }
-
-        sealed class CatchingContext : SynchronizationContext
-        {
-            public volatile Exception Error;
-
-            public override void Post(SendOrPostCallback callback, object state) => ThreadPool.QueueUserWorkItem(_ =>
-            {
-                SetSynchronizationContext(this);
-                try { callback(state); }
-                catch (Exception e) { Error = e; }
-            });
         }
     }
 }
