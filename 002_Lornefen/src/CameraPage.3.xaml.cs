@@ -6,17 +6,12 @@ using Plugin.Media;
 
 namespace Lornefen
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class CameraPage : ContentPage
 	{
 		private static readonly Color AccentColor = Color.FromRgb(79, 68, 126);
 		private static readonly Color TitleColor = Color.FromRgb(30, 19, 78);
 		private static readonly Color CardBorderColor = Color.FromRgb(191, 189, 203);
 		private static readonly Color TypeBorderColor = Color.FromRgb(182, 232, 233);
-
-		public CameraPage()
-		{
-		}
 
 		/// <summary>
 		/// Looks in the page's own resources first and falls back to the application's; a key

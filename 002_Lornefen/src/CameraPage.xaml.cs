@@ -1,9 +1,12 @@
+using System;
+using System.IO;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using System.Net.Http;
 using Plugin.Media;
+using Plugin.Media.Abstractions;
 using FreshMvvm;
 using Lornefen.Controls;
 using Lornefen.Converters;
@@ -13,6 +16,11 @@ namespace Lornefen
 {
     public partial class CameraPage : ContentPage
     {
+        private CameraPage ThisPage;
+        private Button doCameraThings;
+        private SfListView listView;
+        private AnimationView animationView;
+
         /// <summary>
         /// Order matters: converters go into Resources first, and overlays added last stack on top
         /// across all three rows.
@@ -43,6 +51,7 @@ namespace Lornefen
 
             doCameraThings = new Button();
             doCameraThings.SetBinding(Button.TextProperty, "TakePhotoText");
+            doCameraThings.Clicked += OnTakePhotoClicked;
 
             var header = new Grid
             {
@@ -74,7 +83,7 @@ namespace Lornefen
                 ItemSpacing = new Thickness(14),
                 Orientation = Syncfusion.ListView.XForms.Orientation.Horizontal,
                 AutoFitMode = AutoFitMode.Height,
-                ItemTemplate = new DataTemplate(CreateFilterCategoryTemplate)
+                ItemTemplate = CreateFilterCategoryTemplate()
             };
             filterListView.SetBinding(VisualElement.IsVisibleProperty, new Binding("ResultsCount", converter: stringToBoolConverter));
             filterListView.SetBinding(SfListView.ItemsSourceProperty, "FilterCategories");
@@ -84,7 +93,7 @@ namespace Lornefen
                 AutoFitMode = AutoFitMode.DynamicHeight,
                 SelectionMode = Syncfusion.ListView.XForms.SelectionMode.Multiple,
                 LayoutManager = new GridLayout { SpanCount = new OnIdiom<int> { Phone = 1, Tablet = 2 } },
-                ItemTemplate = new DataTemplate(CreateImageSearchResultTemplate)
+                ItemTemplate = new DataTemplate(CreateEntryItemView)
             };
             listView.SetBinding(SfListView.ItemsSourceProperty, "ImageSearchResults");
 
@@ -113,6 +122,31 @@ namespace Lornefen
             noResultsGrid.SetBinding(VisualElement.IsVisibleProperty, "HasNoResults");
             noResultsGrid.Children.Add(noResultsLayout);
 
+            // The photo taken, shown until it is accepted
+            var photoPreview = new Image { Aspect = Aspect.AspectFit, Margin = new Thickness(16) };
+            photoPreview.SetBinding(Image.SourceProperty, "ImageSource");
+            photoPreview.SetBinding(VisualElement.IsVisibleProperty, "ShowCameraView");
+
+            // Coin or note search, accept or cancel the photo
+            var coinChoice = new RadioButton { Content = "Coin" };
+            coinChoice.SetBinding(RadioButton.IsCheckedProperty, "IsCoinSearch");
+            var noteChoice = new RadioButton { Content = "Note" };
+            noteChoice.SetBinding(RadioButton.IsCheckedProperty, new Binding("IsCoinSearch", converter: new ReverseBoolConverter()));
+            var acceptButton = new Button { Text = "ACCEPT" };
+            acceptButton.SetBinding(Button.CommandProperty, "OnAcceptClicked");
+            var cancelButton = new Button { Text = "CANCEL" };
+            cancelButton.SetBinding(Button.CommandProperty, "OnCancelClicked");
+            var photoActions = new StackLayout
+            {
+                Padding = new Thickness(16),
+                Children =
+                {
+                    new StackLayout { Orientation = StackOrientation.Horizontal, Children = { coinChoice, noteChoice } },
+                    new StackLayout { Orientation = StackOrientation.Horizontal, Children = { cancelButton, acceptButton } }
+                }
+            };
+            photoActions.SetBinding(VisualElement.IsVisibleProperty, "ShowTakePhoto");
+
             var resultsGrid = new Grid
             {
                 RowDefinitions =
@@ -127,6 +161,7 @@ namespace Lornefen
             resultsGrid.Children.Add(listView, 0, 2);
             resultsGrid.Children.Add(noResultsGrid, 0, 0);
             Grid.SetRowSpan(noResultsGrid, 3);
+            resultsGrid.SetBinding(VisualElement.IsVisibleProperty, "ShowImageSearchResults");
 
             // Busy overlay
             animationView = new AnimationView
@@ -169,13 +204,39 @@ namespace Lornefen
                 }
             };
             layoutRoot.Children.Add(header, 0, 0);
+            layoutRoot.Children.Add(photoPreview, 0, 1);
             layoutRoot.Children.Add(resultsGrid, 0, 1);
+            layoutRoot.Children.Add(photoActions, 0, 2);
             layoutRoot.Children.Add(busyGrid, 0, 0);
             Grid.SetRowSpan(busyGrid, 3);
             layoutRoot.Children.Add(noInternetGrid, 0, 0);
             Grid.SetRowSpan(noInternetGrid, 3);
 
             Content = new Grid { Children = { layoutRoot } };
+        }
+
+        /// <summary>
+        /// Takes a photo (a new photo first clears the last results) and shows it with the coin/note
+        /// choice and accept/cancel; a cancelled capture changes nothing.
+        /// </summary>
+        private async void OnTakePhotoClicked(object sender, EventArgs e)
+        {
+            var model = (CameraPageModel)BindingContext;
+            if (model.IsNewPhoto)
+                model.ResetTakePhoto();
+
+            await CrossMedia.Current.Initialize();
+            using var photo = await CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions());
+            if (photo == null)
+                return;
+
+            using var stream = photo.GetStream();
+            using var memory = new MemoryStream();
+            stream.CopyTo(memory);
+            var imageData = memory.ToArray();
+            model.ImageData = imageData;
+            model.ImageSource = ImageSource.FromStream(() => new MemoryStream(imageData));
+            model.ShowTakePhoto = true;
         }
     }
 }

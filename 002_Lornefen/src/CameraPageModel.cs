@@ -8,6 +8,7 @@ using DataAccess.Models;
 using FreshMvvm;
 using Lornefen.Models;
 using Microsoft.AppCenter.Crashes;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace Lornefen
@@ -319,6 +320,7 @@ namespace Lornefen
         protected override void ViewIsAppearing(object sender, EventArgs e)
         {
             base.ViewIsAppearing(sender, e);
+            custId = Preferences.Get(nameof(custId), 0L);
         }
 
         #endregion

@@ -10,6 +10,15 @@ namespace Lornefen
 
     #endregion
 
+    /// <summary>Loads one filter tile from the category template for the filter list.</summary>
+    private sealed class pg
+    {
+      internal SearchPage root;
+      internal object[] parentValues;
+
+      internal object LoadDataTemplate() => root.CreateFilterCategoryTemplate().CreateContent();
+    }
+
     /// <summary>
     /// Builds one tile per category: name, a colon and the count in a row, all three coloured by
     /// the item's TextColor.

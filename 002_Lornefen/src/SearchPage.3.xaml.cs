@@ -6,6 +6,9 @@ using Xamarin.Forms.Internals;
 namespace Lornefen {
     public partial class SearchPage : ContentPage {
         private sealed partial class ph {
+            internal SearchPage root;
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds one search-result card. It is called once per item, and every value shown
             /// comes from bindings on the item set as the card's BindingContext.
@@ -244,7 +247,15 @@ namespace Lornefen {
 
                 rowLayout.Children.Add(detailsGrid);
                 card.Content = rowLayout;
-                return card;
+
+                // History items are grouped by date: the first item of each date shows it above its card.
+                var dateLabel = new Label {
+                    Margin = new Thickness(9, 9, 9, 0),
+                    Style = (Style)FindResource("MainSubTitleStyle"),
+                };
+                dateLabel.SetBinding(Label.TextProperty, new Binding("SearchDate"));
+                dateLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsFirstInList"));
+                return new StackLayout { Spacing = 0, Children = { dateLabel, card } };
             }
 
             /// <summary>

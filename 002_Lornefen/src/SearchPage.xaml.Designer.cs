@@ -10,6 +10,11 @@ namespace Lornefen
 {
     public partial class SearchPage : ContentPage
     {
+        private SearchPage ThisPage;
+        private SearchBar searchBar;
+        private SfListView listView;
+        private AnimationView animationView;
+
         private void InitializeComponent()
         {
             var pageBackground = Color.FromHex("#F6F7FB");

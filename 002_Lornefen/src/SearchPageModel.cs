@@ -191,10 +191,9 @@ public class SearchPageModel : BasePageModel
                         // A full copy of the results is kept so that clearing a catalog filter can
                         // restore the list without searching again.
                         allSearchResults = searchResults.hits?.Select((h) => h.document.ToSearchResult()).ToList();
-                        // Groups hits by EntryName and takes the Catalog_id of the first hit in
-                        // each group; Count is the number of hits in that group, shown as the
-                        // filter's badge.
-                        FilterCategories = searchResults.hits.Select((t) => new SearchResultCategory() { Id = t.document.Catalog_id, Name = t.document.EntryName }).GroupBy((t) => t.Name).Select((t) => new SearchResultCategory() { Count = t.Count(), Id = t.First().Id, Name = t.First().Name }).ToList();
+                        // Groups hits by catalog, the key the filter tap matches; Count is the
+                        // number of hits in that catalog, shown as the filter's badge.
+                        FilterCategories = searchResults.hits.Select((t) => new SearchResultCategory() { Id = t.document.Catalog_id, Name = t.document.Catalog }).GroupBy((t) => t.Id).Select((t) => new SearchResultCategory() { Count = t.Count(), Id = t.First().Id, Name = t.First().Name }).ToList();
                         ResultsCount = $"{SearchResults?.Count ?? 0} results found";
                     }
                 }
@@ -281,13 +280,11 @@ public class SearchPageModel : BasePageModel
                             SeriesId = value.SeriesId,
                             DorletorNumber = value.DorletorNumber,
                             ImageUrlSource = value.ImageUrlSource,
-                            IsFirstInList = i.SearchedAt.Date != lastSearchDateTime.Date,
+                            IsFirstInList = i.SearchedAt.ToLocalTime().Date != lastSearchDateTime.Date,
                             SearchDate = i.SearchedAt.ToLocalTime().ToString("MM/dd/yyyy"),
                         };
 
                         results.Add(result);
-                        // Stored as local time but compared above by Date in its own offset, so
-                        // the grouping uses the previous item's local date.
                         lastSearchDateTime = i.SearchedAt.ToLocalTime();
                     }
                 }
