@@ -48,11 +48,12 @@ namespace Lornefen.Tests
             await TestApp.Until(() => App.Database.GetItems(1100, customer.Id).Result.Any());
 
             (page, search) = await OpenSearch(customer.Id);
-            await TestApp.Until(() => search.SearchResults?.Count == 1);
+            var history = page.FindByName<SfListView>("listView");
+            await TestApp.Until(() => history.ItemViews.Count == 1);
             var item = search.SearchResults.Single();
             Assert.Equal(1100, item.EntryId);
             Assert.True(item.IsFirstInList);
-            var date = Tree(page.FindByName<SfListView>("listView").ItemViews.Single()).OfType<Label>().First();
+            var date = Tree(history.ItemViews.Single()).OfType<Label>().First();
             Assert.True(date.IsVisible);
             Assert.Equal(DateTime.Now.ToString("MM/dd/yyyy"), date.Text);
         }
