@@ -85,7 +85,7 @@ namespace Lornefen.Tests
             var results = Tree(page).OfType<SfListView>().Single(l => l.ItemsSource == camera.ImageSearchResults);
             Assert.Equal(2, results.ItemViews.Count);
 
-            Assert.True(await Catching(() => TapOn(results.ItemViews[0])));
+            Assert.True(await OpensDetail(results.ItemViews[0]));
             var recent = await new ValuesProcessor(new ApiService()).GetCustomerRecentlyViewed();
             Assert.Equal(1100, recent.Data.First().CatalogEntryId);
         }
@@ -152,13 +152,13 @@ namespace Lornefen.Tests
             ((ISearchBarController)box).OnSearchButtonPressed();
         }
 
-        /// <summary>Searches "morgan" and taps the result with this title; true once entry detail was pushed.</summary>
+        /// <summary>Searches "morgan" and taps the result with this title; true once entry detail is on top.</summary>
         static async Task<bool> OpenResult(Page page, SearchPageModel search, string title)
         {
             Type(page, "morgan");
             await TestApp.Until(() => search.SearchResults?.Count == 2 && !search.IsBusy);
             var card = page.FindByName<SfListView>("listView").ItemViews.Single(v => ((SearchResult)v.BindingContext).DisplayTitle == title);
-            return await Catching(() => TapOn(card));
+            return await OpensDetail(card);
         }
 
         static async Task TakeAndAccept(Page page, CameraPageModel camera, string photo)
@@ -193,33 +193,12 @@ namespace Lornefen.Tests
             TestApp.Tap(tap.Command, tap.CommandParameter);
         }
 
-        /// <summary>
-        /// Runs a tap whose async command ends by pushing entry detail, and waits for the push: true when
-        /// entry detail is on top, or when the resolver was asked for it but this branch has no
-        /// DetailMainPage yet (that throw is kept here instead of ending the test run).
-        /// </summary>
-        static async Task<bool> Catching(Action tap)
+        /// <summary>Taps a result card; true once entry detail is on top.</summary>
+        static async Task<bool> OpensDetail(View card)
         {
-            var context = new CatchingContext();
-            var previous = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(context);
-            try { tap(); }
-            finally { SynchronizationContext.SetSynchronizationContext(previous); }
-            await TestApp.Until(() => TestApp.Top.BindingContext is DetailMainPageModel || context.Errors.Any());
-            return TestApp.Top.BindingContext is DetailMainPageModel
-                || context.Errors.Single().Message == "No page Lornefen.DetailMainPage for DetailMainPageModel";
-        }
-
-        sealed class CatchingContext : SynchronizationContext
-        {
-            public readonly List<Exception> Errors = new();
-
-            public override void Post(SendOrPostCallback callback, object state) => ThreadPool.QueueUserWorkItem(_ =>
-            {
-                SetSynchronizationContext(this);
-                try { callback(state); }
-                catch (Exception e) { lock (Errors) Errors.Add(e); }
-            });
+            TapOn(card);
+            await TestApp.Until(() => TestApp.Top is DetailMainPage);
+            return true;
         }
     }
 }
