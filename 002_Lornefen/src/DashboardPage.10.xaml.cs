@@ -7,13 +7,6 @@ namespace Lornefen
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DashboardPage : ContentPage
     {
-        #region CONSTRUCTOR
-        public DashboardPage()
-        {
-            InitializeComponent();
-        }
-        #endregion
-
         private void panel_dashboardFooter_Clicked(object sender, View e)
         {
         }

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DashboardPage : ContentPage
     {
         /// <summary>

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DashboardPage : ContentPage
     {
         /// <summary>
@@ -134,19 +133,6 @@ namespace Lornefen
                 cardFrame.Content = cardGrid;
                 return cardFrame;
             });
-        }
-
-        /// <summary>
-        /// Page resources win over application resources with the same key. A missing key gives
-        /// null, which the style casts accept and the converter binding treats as no converter.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-                return value;
-            return null;
         }
     }
 }

@@ -9,7 +9,6 @@ using Xamarin.Essentials;
 
 namespace Lornefen
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DashboardPage : ContentPage
     {
         /// <summary>

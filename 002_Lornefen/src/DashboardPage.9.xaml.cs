@@ -10,7 +10,7 @@ namespace Lornefen
         /// Builds a fresh card view tree each time the template is inflated; the address line is
         /// hidden when DisplayAddress converts to false.
         /// </summary>
-        private DataTemplate LoadDataTemplate()
+        private DataTemplate LoadDealerTemplate()
         {
             return new DataTemplate(() =>
             {

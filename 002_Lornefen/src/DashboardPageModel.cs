@@ -280,9 +280,7 @@ namespace Lornefen
                 }
                 CatalogItems = tempCatList;
 
-                // Skip is the current news count, so on a repeat appearance this fetches the page
-                // after the items already shown and replaces the collection with it.
-                var response = await _newsProcessor.GetFeed(NewsItems.Count, 25);
+                var response = await _newsProcessor.GetFeed(0, 25);
                 if (response.Blogs != null && response.Blogs.Any())
                 {
                     // Strips newlines and collapses double spaces so summaries fit on one line; a

@@ -1,4 +1,4 @@
-// Stand-in for the phone's Xamarin.Forms platform services: main thread, timers, named sizes, hashes, system resources.
+// Stand-in for the phone's Xamarin.Forms platform services: main thread, timers, named sizes, hashes, the app's private store, system resources.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -60,7 +60,9 @@ namespace StubPlatform
 
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => http.GetStreamAsync(uri, cancellationToken);
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("The phone stand-in has no isolated storage.");
+        /// <summary>The app's private store (UriImageSource keeps its image cache there): a folder in the local data folder.</summary>
+        public IIsolatedStorageFile GetUserStoreForApplication() =>
+            new FolderStore(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "IsolatedStorage"));
 
         public void OpenUriAction(Uri uri) => Console.WriteLine($"Open: {uri}");
 
@@ -88,6 +90,31 @@ namespace StubPlatform
             }
 
             protected override void DisableTimer() => running?.Cancel();
+        }
+    }
+
+    class FolderStore : IIsolatedStorageFile
+    {
+        readonly string root;
+
+        public FolderStore(string root) => this.root = root;
+
+        string Full(string path) => Path.Combine(root, path);
+
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Full(path)));
+            return Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
         }
     }
 
