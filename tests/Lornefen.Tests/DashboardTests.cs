@@ -22,7 +22,7 @@ namespace Lornefen.Tests
             await values.AddCustomerRecentlyViewed(new AddRecentlyViewedRequest { CustomerId = customer.Id, CatalogEntryId = 1001 });
             await values.AddCustomerPricingToolFavorites(new AddCustomerPricingToolFavoritesRequest { CustomerId = customer.Id, CatalogEntryId = 1003 });
 
-            var (home, model) = await Home(customer.Id);
+            var (home, _) = await Home(customer.Id);
             Assert.Empty(PhonePlatform.Alerts);
             var spot = await values.GetSnapPrices();
             Assert.Subset(Texts(home.FindByName<SpotPricesScroller>("spotPrices")).ToHashSet(), new HashSet<string> { spot.Gold, spot.Silver, spot.Platinum, spot.Palladium });
@@ -39,7 +39,7 @@ namespace Lornefen.Tests
             Assert.All(offers, o => Assert.True(o.MustSubscribe));
 
             TestApi.Server.GrantSubscription(customer.Id, "Lornefen");
-            (home, model) = await Home(customer.Id);
+            (home, _) = await Home(customer.Id);
             await TestApp.Until(() => PhonePlatform.Alerts.Any(a => a.Title == "Subscription successful!"));
             var shown = List(home, "publicationsList").ItemViews.Select(v => (CustomerMobileProductPdfDto)v.BindingContext).ToList();
             Assert.Equal(6, shown.Count(p => p.MustSubscribe));
@@ -123,7 +123,7 @@ namespace Lornefen.Tests
         [Fact]
         public async Task D6_NewsEventAndDealerTilesOpenTheirDetails_AndSeeAllOpensTheList()
         {
-            var (home, model) = await Home(102);
+            var (home, _) = await Home(102);
 
             await Opens<NewItemPageModel>(() => TapOn(List(home, "newsList").ItemViews[0]));
             await Opens<EventDetailPageModel>(() => TapOn(List(home, "eventsList").ItemViews[0]));
