@@ -60,7 +60,8 @@ namespace Lornefen.Tests
             Assert.Subset(Texts(TestApp.Top).ToHashSet(), new HashSet<string> { "$" + spot.Gold, "$" + spot.Silver, "$" + spot.Platinum, "$" + spot.Palladium, spot.GoldChange });
             TestApp.Tap(spotPrices.OnBackButton);
             // Back on the home page, which loads again.
-            await TestApp.Until(() => TestApp.Top == home && model.SponsoredDealers != dealers && Loaded(home, model));
+            await TestApp.Until(() => TestApp.Top == home && model.SponsoredDealers != dealers);
+            await TestApp.Dashboard();
         }
 
         [Fact]
@@ -86,12 +87,15 @@ namespace Lornefen.Tests
             var favourites = List(home, "favoritesList");
 
             await Opens<DetailMainPageModel>(() => TapOn(recent.ItemViews[0]));
+            await Back(home);
             await Opens<DetailMainPageModel>(() => TapOn(favourites.ItemViews[0]));
+            await Back(home);
             // Opening a favourite also logs it as recently viewed.
             Assert.Equal(new long[] { 1003, 1001 }, (await values.GetCustomerRecentlyViewed(0, 5)).Data.Select(r => r.CatalogEntryId));
 
-            TapOn(recent.SwipeItem(model.RecentlyViewedItems[0]));
-            await TestApp.Until(() => recent.ItemViews.Count == 0 && model.NoRecentAvailable);
+            Assert.Equal(2, recent.ItemViews.Count);
+            TapOn(recent.SwipeItem(model.RecentlyViewedItems.Single(r => r.CatalogEntryId == 1001)));
+            await TestApp.Until(() => recent.ItemViews.Count == 1);
             Assert.Equal(new long[] { 1003 }, (await values.GetCustomerRecentlyViewed(0, 5)).Data.Select(r => r.CatalogEntryId));
 
             TapOn(favourites.SwipeItem(model.FavoriteEntries[0]));
@@ -126,8 +130,11 @@ namespace Lornefen.Tests
             var (home, _) = await Home(102);
 
             await Opens<NewItemPageModel>(() => TapOn(List(home, "newsList").ItemViews[0]));
+            await Back(home);
             await Opens<EventDetailPageModel>(() => TapOn(List(home, "eventsList").ItemViews[0]));
+            await Back(home);
             await Opens<DealersDetailPageModel>(() => TapOn(List(home, "dealersList").ItemViews[0]));
+            await Back(home);
             await Opens<EventsPageModel>(() => TapOn(home.FindByName<Label>("seeAllEvents")));
         }
 
@@ -142,23 +149,12 @@ namespace Lornefen.Tests
             await TestApp.Until(() => Opened.Log.Count(o => o == "browser https://www.publisher.example/about/subscribe") == 2);
         }
 
-        /// <summary>Starts the app signed in as the customer and waits until the home page shows its last list.</summary>
+        /// <summary>Starts the app signed in as the customer and waits until the home page has loaded.</summary>
         static async Task<(Page Home, DashboardPageModel Model)> Home(long custId)
         {
             TestApp.Start(custId);
             var model = await TestApp.Dashboard();
-            var home = TestApp.Top;
-            await TestApp.Until(() => PhonePlatform.Alerts.Count > 0 || Loaded(home, model));
-            return (home, model);
-        }
-
-        /// <summary>The dealer cards, which the load sets last, show the dealers it set (read while the load may still realise them).</summary>
-        static bool Loaded(Page home, DashboardPageModel model)
-        {
-            var dealers = model.SponsoredDealers;
-            var views = List(home, "dealersList").ItemViews;
-            try { return dealers != null && views.Count == dealers.Count && views.All(v => dealers.Contains(v.BindingContext)); }
-            catch (Exception e) when (e is InvalidOperationException or ArgumentException) { return false; }
+            return (TestApp.Top, model);
         }
 
         static SfListView List(Page page, string name) => page.FindByName<SfListView>(name);
@@ -176,38 +172,23 @@ namespace Lornefen.Tests
         static void TapOn(View view) =>
             Tree(view).OfType<View>().SelectMany(v => v.GestureRecognizers).OfType<TapGestureRecognizer>().First().SendTapped(view);
 
-        /// <summary>
-        /// Runs a tap and waits until it has pushed a page for TModel. Where that page is not yet in the build
-        /// (other issues join it), the resolver's refusal to build it for TModel stands for the push.
-        /// </summary>
+        /// <summary>Runs a tap and waits until it has pushed a page for TModel.</summary>
         static async Task Opens<TModel>(Action tap)
         {
-            var navigation = Application.Current.MainPage.Navigation;
-            var before = navigation.NavigationStack.Concat(navigation.ModalStack).ToList();
-            var faults = new Faults();
-            var context = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(faults);
-            try { tap(); }
-            finally { SynchronizationContext.SetSynchronizationContext(context); }
-            await TestApp.Until(() => navigation.NavigationStack.Concat(navigation.ModalStack).Except(before).Any(p => p.BindingContext is TModel)
-                || faults.Error is InvalidOperationException e && e.Message.EndsWith(" for " + typeof(TModel).Name));
+            tap();
+            await TestApp.Until(() => TestApp.Top.BindingContext is TModel);
         }
 
-        /// <summary>Runs the tap's async work on the thread pool and keeps what it throws.</summary>
-        sealed class Faults : SynchronizationContext
+        /// <summary>Goes back to the home page and waits until it has loaded again.</summary>
+        static async Task Back(Page home)
         {
-            public volatile Exception Error;
-
-            public override void Post(SendOrPostCallback d, object state) => ThreadPool.QueueUserWorkItem(_ => Send(d, state));
-
-            public override void Send(SendOrPostCallback d, object state)
-            {
-                var context = Current;
-                SetSynchronizationContext(this);
-                try { d(state); }
-                catch (Exception e) { Error = e; }
-                finally { SetSynchronizationContext(context); }
-            }
+            var shown = (BasePageModel)TestApp.Top.BindingContext;
+            var model = (DashboardPageModel)home.BindingContext;
+            var dealers = model.SponsoredDealers;
+            await TestApp.Until(() => !shown.IsBusy);
+            TestApp.Tap(shown.OnBackButtonTapped);
+            await TestApp.Until(() => TestApp.Top == home && model.SponsoredDealers != dealers);
+            await TestApp.Dashboard();
         }
     }
 }

@@ -66,13 +66,22 @@ namespace Lornefen.Tests
             return Model<TModel>();
         }
 
-        /// <summary>Waits until the dashboard is on top and has finished loading (its last list is set, or it alerted).</summary>
+        /// <summary>Waits until the dashboard is on top and has finished loading (its dealer cards, set last, are shown; or it alerted).</summary>
         public static async Task<DashboardPageModel> Dashboard()
         {
             await Until(() => Top is DashboardPage);
+            var home = Top;
             var model = Model<DashboardPageModel>();
-            await Until(() => model.SponsoredDealers != null || PhonePlatform.Alerts.Count > 0);
+            await Until(() => PhonePlatform.Alerts.Count > 0 || DealersShown(home, model));
             return model;
+        }
+
+        static bool DealersShown(Page home, DashboardPageModel model)
+        {
+            var dealers = model.SponsoredDealers;
+            var views = home.FindByName<Syncfusion.ListView.XForms.SfListView>("dealersList").ItemViews;
+            try { return dealers != null && views.Count == dealers.Count && views.All(v => dealers.Contains(v.BindingContext)); }
+            catch (Exception e) when (e is InvalidOperationException or ArgumentException) { return false; }
         }
     }
 }
