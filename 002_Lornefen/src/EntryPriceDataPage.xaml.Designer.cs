@@ -148,25 +148,7 @@ namespace Lornefen
             rootGrid.Children.Add(scroll);
 
             // Gallery over the whole page
-            var galleryGrid = new Grid { BackgroundColor = Color.FromRgba(0d, 0d, 0d, 0.9d) };
-            Grid.SetRowSpan(galleryGrid, 2);
-            galleryGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-            galleryGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
-            galleryGrid.SetBinding(VisualElement.IsVisibleProperty, new Binding("GallaryIsVisible"));
-            var closeImage = new Image { Source = "close.png", WidthRequest = 32, HeightRequest = 32, Margin = new Thickness(16), HorizontalOptions = LayoutOptions.EndAndExpand };
-            var closeTap = new TapGestureRecognizer();
-            closeTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("OnCloseGallary"));
-            closeImage.GestureRecognizers.Add(closeTap);
-            galleryGrid.Children.Add(closeImage);
-            modalGallery.Orientation = Syncfusion.ListView.XForms.Orientation.Horizontal;
-            modalGallery.ItemSize = 350;
-            modalGallery.IsScrollBarVisible = false;
-            modalGallery.SelectionMode = Syncfusion.ListView.XForms.SelectionMode.None;
-            modalGallery.ItemTemplate = CreateGalleryItemTemplate();
-            modalGallery.SetBinding(SfListView.ItemsSourceProperty, new Binding("AllImages"));
-            Grid.SetRow(modalGallery, 1);
-            galleryGrid.Children.Add(modalGallery);
-            rootGrid.Children.Add(galleryGrid);
+            rootGrid.Children.Add(GalleryOverlay.Build(modalGallery, CreateGalleryItemTemplate(), "AllImages"));
 
             Grid.SetRowSpan(Popover, 2);
             rootGrid.Children.Add(Popover);
