@@ -35,9 +35,9 @@ namespace StubPlatform
             MessagingCenter.Unsubscribe<Page, AlertArguments>(subscriber, Page.AlertSignalName);
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(subscriber, Page.ActionSheetSignalName);
             MessagingCenter.Subscribe<Page, AlertArguments>(subscriber, Page.AlertSignalName,
-                (page, alert) => alert.SetResult(Answer(alert.Title, alert.Message, new[] { alert.Accept, alert.Cancel }, alert.Cancel) == alert.Accept));
+                (page, alert) => alert.SetResult(Gone(page) ? false : Answer(alert.Title, alert.Message, new[] { alert.Accept, alert.Cancel }, alert.Cancel) == alert.Accept));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(subscriber, Page.ActionSheetSignalName,
-                (page, sheet) => sheet.SetResult(Answer(sheet.Title, null, new[] { sheet.Destruction }.Concat(sheet.Buttons).Append(sheet.Cancel), sheet.Cancel)));
+                (page, sheet) => sheet.SetResult(Gone(page) ? sheet.Cancel : Answer(sheet.Title, null, new[] { sheet.Destruction }.Concat(sheet.Buttons).Append(sheet.Cancel), sheet.Cancel)));
         }
 
         /// <summary>Runs the application as the phone does: starts it (OnStart) and shows its MainPage.</summary>
@@ -75,6 +75,14 @@ namespace StubPlatform
             }
             Console.WriteLine($"Alert: {title} | {message} [{string.Join(", ", shown)}] -> {answer}");
             return answer;
+        }
+
+        /// <summary>A page of an application that no longer runs: its dialogs are never seen, so they are dismissed unshown.</summary>
+        static bool Gone(Element page)
+        {
+            while (page.Parent != null)
+                page = page.Parent;
+            return page is Application application && application != app;
         }
 
         static Page Top() => modals.LastOrDefault() ?? app?.MainPage;
