@@ -77,12 +77,12 @@ namespace StubPlatform
             return answer;
         }
 
-        /// <summary>A page of an application that no longer runs: its dialogs are never seen, so they are dismissed unshown.</summary>
+        /// <summary>A page no longer on the running application's screen (replaced, or of an application that no longer runs): its dialogs are never seen, so they are dismissed unshown.</summary>
         static bool Gone(Element page)
         {
             while (page.Parent != null)
                 page = page.Parent;
-            return page is Application application && application != app;
+            return page != app && !modals.Contains(page);
         }
 
         static Page Top() => modals.LastOrDefault() ?? app?.MainPage;

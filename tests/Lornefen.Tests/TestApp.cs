@@ -47,16 +47,25 @@ namespace Lornefen.Tests
                 command.Execute(parameter);
         }
 
-        /// <summary>Waits until the condition holds (async commands finish on their own).</summary>
+        /// <summary>
+        /// Waits until the condition holds (async commands finish on their own). A condition that reads a
+        /// list while the app is still filling it is read again.
+        /// </summary>
         public static async Task Until(Func<bool> condition, int seconds = 15)
         {
             var end = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition())
+            while (!Holds(condition))
             {
                 if (DateTime.UtcNow > end)
                     throw new TimeoutException($"Still on {Top?.GetType().Name}; alerts: {string.Join(" / ", PhonePlatform.Alerts.Select(a => a.Message))}");
                 await Task.Delay(20);
             }
+        }
+
+        static bool Holds(Func<bool> condition)
+        {
+            try { return condition(); }
+            catch (InvalidOperationException) { return false; }
         }
 
         /// <summary>Waits until a page of type T is on top and gives its page model.</summary>
@@ -66,13 +75,18 @@ namespace Lornefen.Tests
             return Model<TModel>();
         }
 
-        /// <summary>Waits until the dashboard is on top and has finished loading (its dealer cards, set last, are shown; or it alerted).</summary>
+        /// <summary>
+        /// Waits until the dashboard is on top and has finished loading: its dealer cards are shown and
+        /// the customer's tier is stored (the load's last step, after any "Subscription successful!"); or it failed.
+        /// </summary>
         public static async Task<DashboardPageModel> Dashboard()
         {
             await Until(() => Top is DashboardPage);
             var home = Top;
             var model = Model<DashboardPageModel>();
-            await Until(() => PhonePlatform.Alerts.Count > 0 || DealersShown(home, model));
+            // The load's error alert is titled "LorneFen"; the subscription alert comes before the tier is stored.
+            await Until(() => PhonePlatform.Alerts.Any(a => a.Title == "LorneFen")
+                || DealersShown(home, model) && Xamarin.Essentials.Preferences.Get("UserIsFreeTier", !model.UserIsFreeTier) == model.UserIsFreeTier);
             return model;
         }
 

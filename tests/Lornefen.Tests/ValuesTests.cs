@@ -110,7 +110,7 @@ namespace Lornefen.Tests
             var page = TestApp.Top;
             var model = TestApp.Model<ByCountryPageModel>();
             var list = page.FindByName<SfListView>("listView");
-            await TestApp.Until(() => list.ItemViews.Count > 0);
+            await TestApp.Until(() => list.ItemViews.Count == 2);
             Assert.Equal(new[] { "Canada", "France" }, list.ItemViews.Select(v => ((CountryItem)v.BindingContext).Chapter));
 
             var letters = Descendants(page).OfType<SfListView>().Single(l => l.ItemsSource == model.Alphabet);
