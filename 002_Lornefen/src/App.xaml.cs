@@ -110,6 +110,10 @@ namespace Lornefen
             Page p = null;
             if (cid > 0)
                 p = FreshPageModelResolver.ResolvePageModel<DashboardPageModel>();
+            // OnStart counts launches after this, so only the very first start shows the tutorial,
+            // which ends on the login page.
+            else if (Preferences.Get("launches", 0) == 0)
+                p = FreshPageModelResolver.ResolvePageModel<Onboarding1PageModel>();
             else
                 p = FreshPageModelResolver.ResolvePageModel<LoginPageModel>();
 

@@ -108,6 +108,12 @@ namespace Lornefen
             await CoreMethods.PushPageModel<PdfViewPageModel>(dto);
             tcs?.SetResult(true);
         });
+
+        public FreshAwaitCommand OnCameraTapped => new FreshAwaitCommand(async (par, tcs) =>
+        {
+            await CoreMethods.PushPageModel<CameraPageModel>(null, true, true);
+            tcs?.SetResult(true);
+        });
         #endregion
 
         #region Overrides

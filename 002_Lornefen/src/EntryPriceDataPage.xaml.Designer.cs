@@ -2,6 +2,7 @@ using Lornefen.Controls;
 using Lornefen.Converters;
 using Lottie.Forms;
 using Syncfusion.ListView.XForms;
+using Syncfusion.XForms.Buttons;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -46,10 +47,11 @@ namespace Lornefen
             rootGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             rootGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
 
-            // Header: back button, logo and the bookmark heart
+            // Header: back button, logo, search and camera icons, the bookmark heart, and the breadcrumb chips below
             var headerGrid = new Grid { BackgroundColor = Color.White, Padding = new Thickness(16, 16) };
             headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(42) });
             headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+            headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
             headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(42) });
             var backImage = new Image { Source = "backIcon.png", WidthRequest = 32, HeightRequest = 32, HorizontalOptions = LayoutOptions.StartAndExpand };
             var backTap = new TapGestureRecognizer();
@@ -60,7 +62,7 @@ namespace Lornefen
             Grid.SetColumn(logo, 1);
             headerGrid.Children.Add(logo);
             var heartImage = new Image { WidthRequest = 28, HeightRequest = 28, HorizontalOptions = LayoutOptions.EndAndExpand };
-            Grid.SetColumn(heartImage, 2);
+            Grid.SetColumn(heartImage, 3);
             heartImage.SetBinding(Image.SourceProperty, new Binding("HeartIcon"));
             heartImage.SetBinding(VisualElement.OpacityProperty, new Binding("HeartOpacity"));
             heartImage.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsLoggedIn"));
@@ -68,6 +70,33 @@ namespace Lornefen
             heartTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("OnBookmarkTapped"));
             heartImage.GestureRecognizers.Add(heartTap);
             headerGrid.Children.Add(heartImage);
+            var iconStack = new StackLayout { Orientation = StackOrientation.Horizontal, Spacing = 12 };
+            Grid.SetColumn(iconStack, 2);
+            foreach (var (icon, command) in new[] { ("search.png", "OnSearchTapped"), ("camera.png", "OnCameraTapped") })
+            {
+                var iconImage = new Image { Source = icon, WidthRequest = 32, HeightRequest = 32 };
+                var iconTap = new TapGestureRecognizer();
+                iconTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(command));
+                iconImage.GestureRecognizers.Add(iconTap);
+                iconStack.Children.Add(iconImage);
+            }
+            headerGrid.Children.Add(iconStack);
+            var breadCrumbs = new SfChipGroup
+            {
+                ChipPadding = new Thickness(8, 8, 0, 0),
+                Margin = new Thickness(2, 4, 2, 0),
+                ChipTextSize = 13d,
+                ChipBackgroundColor = Color.FromRgb(236, 236, 245),
+                ChipTextColor = Color.FromRgb(100, 92, 135),
+                Type = SfChipsType.Action,
+                DisplayMemberPath = "Name",
+                ChipLayout = new FlexLayout { Direction = FlexDirection.Row, Wrap = FlexWrap.Wrap, JustifyContent = FlexJustify.Start }
+            };
+            Grid.SetRow(breadCrumbs, 1);
+            Grid.SetColumnSpan(breadCrumbs, 4);
+            breadCrumbs.SetBinding(SfChipGroup.CommandProperty, new Binding("OnBreadCrumbItemTapped"));
+            breadCrumbs.SetBinding(SfChipGroup.ItemsSourceProperty, new Binding("TopTabs"));
+            headerGrid.Children.Add(breadCrumbs);
             rootGrid.Children.Add(headerGrid);
 
             var content = new StackLayout { Spacing = 12, Padding = new Thickness(0, 0, 0, 18) };

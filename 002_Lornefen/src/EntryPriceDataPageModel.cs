@@ -655,25 +655,11 @@ namespace Lornefen
         }
 
         /// <summary>
-        /// Builds the gallery caption with one line per present field. GalItem must be set before
-        /// this is called. Each " - " in the description becomes a line break, so "A - B" shows as
-        /// two lines. Sold price appears only when above 0, and the auction house only when not
-        /// blank.
+        /// Shows the gallery caption of GalItem, which must be set before this is called.
         /// </summary>
         private void GenerateGalItemDescription()
         {
-            var desc = "";
-
-            if (!string.IsNullOrWhiteSpace(GalItem.ItemDescription))
-                desc += $"{GalItem.ItemDescription.Replace(" - ", Environment.NewLine)}{Environment.NewLine}";
-
-            if (GalItem.PriceRealized > 0)
-                desc += $"Sold ${GalItem.PriceRealized}{Environment.NewLine}";
-
-            if (!string.IsNullOrWhiteSpace(GalItem.AuctionHouse))
-                desc += $"{GalItem.AuctionHouse}{Environment.NewLine}";
-
-            GalItemDescription = desc;
+            GalItemDescription = GalItem.GalItemDescription;
         }
 
         public FreshAwaitCommand OnViewMoreTapped

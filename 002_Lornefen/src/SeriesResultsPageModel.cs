@@ -237,7 +237,7 @@ namespace Lornefen
         }
         public FreshAwaitCommand OnFilterButtonTapped => new FreshAwaitCommand(async (par, tcs) =>
         {
-            await CoreMethods.PushPageModel<ValuesFilterPageModel>();
+            await CoreMethods.PushPageModel<ValuesFilterPageModel>(SeriesId);
             tcs?.SetResult(true);
         });
         public FreshAwaitCommand OnSearchTapped => new FreshAwaitCommand(async (par, tcs) =>

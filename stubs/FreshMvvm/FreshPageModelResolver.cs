@@ -8,7 +8,7 @@ namespace FreshMvvm
     {
         /// <summary>
         /// Creates page model T with its services, and the page of the same name less "Model"
-        /// (LoginPageModel → LoginPage) from T's namespace and assembly; binds them and calls Init(initData).
+        /// (LoginPageModel → LoginPage) from T's namespace and assembly; calls Init(initData), then binds them.
         /// </summary>
         public static Page ResolvePageModel<T>(object initData = null) where T : FreshBasePageModel
         {
@@ -23,11 +23,12 @@ namespace FreshMvvm
                 ?? throw new InvalidOperationException($"No page {pageName} for {pageModelType.Name}");
             var page = (Page)Activator.CreateInstance(pageType);
 
-            page.BindingContext = pageModel;
             pageModel.AttachPage(page);
             pageModel.PreviousPageModel = previous;
             pageModel.CoreMethods = new PageModelCoreMethods(page, pageModel);
+            // Init runs before the page is bound, so what Init fills is there when the bindings first read it.
             pageModel.Init(initData);
+            page.BindingContext = pageModel;
             return page;
         }
     }

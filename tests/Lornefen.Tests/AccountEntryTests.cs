@@ -67,12 +67,9 @@ namespace Lornefen.Tests
         }
 
         [Fact]
-        public async Task A7_TutorialShowsTheServersThreeSlidesInOrder_ThenLogin()
+        public async Task A7_FirstStartShowsTheServersThreeSlidesInOrder_ThenLogin_AndLaterStartsShowLogin()
         {
-            TestApp.Start();
-            // The tutorial's own start (More's tutorial entry makes this call), without the replay flag.
-            Preferences.Remove("IsTutorial");
-            await TestApp.Model<LoginPageModel>().CoreMethods.PushPageModel<Onboarding1PageModel>();
+            TestApp.Start(firstStart: true);
             var tutorial = await TestApp.On<Onboarding1Page, Onboarding1PageModel>();
             var slides = (await new DataAccess.BusinessLogic.UserProcessor(new DataAccess.ApiAccess.ApiService()).GetTutorial()).Data;
             Assert.Equal(3, slides.Count);
@@ -80,14 +77,13 @@ namespace Lornefen.Tests
             for (int i = 0; i < 3; i++)
             {
                 if (i > 0)
-                    TestApp.Tap(tutorial.NextButtonTapped);
+                    TestApp.TapText("Read on...");
                 await TestApp.Until(() => tutorial.WebView.Source is HtmlWebViewSource page && page.Html.Contains(slides[i].BodyText));
                 Assert.Equal(slides[i].Headline, tutorial.Headline);
                 Assert.Equal(slides[i].ImageUrl, tutorial.ImageUrl);
             }
-            Assert.Equal("Get Started", tutorial.ButtonText);
 
-            TestApp.Tap(tutorial.NextButtonTapped);
+            TestApp.TapText("Get Started");
             await TestApp.On<LoginPage, LoginPageModel>();
             Assert.Empty(PhonePlatform.Alerts);
 
@@ -95,6 +91,10 @@ namespace Lornefen.Tests
             await TestApp.Top.Navigation.PopAsync();
             Assert.Same(tutorial, TestApp.Model<Onboarding1PageModel>());
             Assert.False(tutorial.IsBusy);
+
+            Assert.Equal(1, Preferences.Get("launches", 0));
+            TestApp.Start();
+            Assert.IsType<LoginPage>(TestApp.Top);
         }
 
         [Fact]

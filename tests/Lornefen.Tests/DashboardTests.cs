@@ -58,6 +58,9 @@ namespace Lornefen.Tests
 
             var spot = await new ValuesProcessor(new ApiService()).GetSnapPrices();
             Assert.Subset(Texts(TestApp.Top).ToHashSet(), new HashSet<string> { "$" + spot.Gold, "$" + spot.Silver, "$" + spot.Platinum, "$" + spot.Palladium, spot.GoldChange });
+            // Gold rose, silver fell, platinum stayed, palladium rose by 0.35.
+            Assert.Equal(new[] { "UpGreen.png", "redDown.png", "flatArrow.png", "UpGreen.png" },
+                Tree(TestApp.Top).OfType<Image>().Where(i => Grid.GetColumn(i) == 2 && i.WidthRequest == 15).Select(i => ((FileImageSource)i.Source).File));
             TestApp.Tap(spotPrices.OnBackButton);
             // Back on the home page, which loads again.
             await TestApp.Until(() => TestApp.Top == home && model.SponsoredDealers != dealers);

@@ -7,6 +7,7 @@ using StubPlatform;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfChart.XForms;
 using Syncfusion.SfDataGrid.XForms;
+using Syncfusion.XForms.Buttons;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
@@ -60,6 +61,11 @@ namespace Lornefen.Tests
             Assert.True(prices.InitData.ItemIsCac);
             Assert.Equal("MS-63 CAC", prices.InitData.ItemGradeLabel);
             Assert.Equal(1001, prices.EntryPrice.EntryData.Id);
+
+            // The breadcrumb's series chip opens that series.
+            TestApp.Descendants(TestApp.Top).OfType<SfChipGroup>().Single().Chips.Single(c => c.Text == "Lincoln Cents").SendClicked();
+            await TestApp.Until(() => TestApp.Top is SeriesResultsPage);
+            Assert.Equal(100, TestApp.Model<SeriesResultsPageModel>().SeriesId);
         }
 
         [Fact]
@@ -77,9 +83,16 @@ namespace Lornefen.Tests
             Assert.Equal("browser https://auctions.example/lots/3012", Opened.Log[0]);
 
             Assert.Equal(2, prices.AllImages.Count);
-            TestApp.Tap(prices.OnViewMoreTapped);
+            // The carousel's second picture, realised from its template as the phone shows it, is tapped.
+            var carousel = TestApp.Descendants(TestApp.Top).OfType<CarouselView>().Single();
+            var picture = (View)carousel.ItemTemplate.CreateContent();
+            picture.BindingContext = prices.Images[1];
+            picture.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(picture);
             Assert.True(prices.GallaryIsVisible);
-            Assert.Equal(2, TestApp.Top.FindByName<SfListView>("modalGallery").ItemViews.Count);
+            var gallery = TestApp.Top.FindByName<SfListView>("modalGallery").ItemViews;
+            Assert.Equal(2, gallery.Count);
+            var caption = string.Join(Environment.NewLine, "1909-S VDB 1C MS63 Brown", "PCGS", "Sold $1680", "Stack's Bowers", "");
+            Assert.Equal(caption, TestApp.Descendants(gallery.Single(v => v.BindingContext == prices.Images[1])).OfType<Label>().Single().Text);
 
             TestApp.Tap(prices.OnBackButtonTapped);
             await TestApp.On<DetailMainPage, DetailMainPageModel>();

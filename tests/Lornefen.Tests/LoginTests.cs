@@ -82,7 +82,7 @@ namespace Lornefen.Tests
         public async Task A4_GuestOpensTheDashboardWithoutAnAccount()
         {
             TestApp.Start();
-            TestApp.Tap(TestApp.Model<LoginPageModel>().OnGuestButtonTapped);
+            TestApp.TapText("Continue as guest");
             await TestApp.Dashboard();
             Assert.Equal(-1L, Preferences.Get("custId", -1L));
         }

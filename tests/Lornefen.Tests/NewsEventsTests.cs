@@ -40,7 +40,8 @@ namespace Lornefen.Tests
             TestApp.Tap(search.PerformSearch, "Morgan");
             await TestApp.Until(() => search.ResultsCount == "1 results found");
             Assert.Equal("Morgan dollars hold steady", search.SearchResults.Single().PostTitle);
-            Assert.Single(TestApp.Top.FindByName<SfListView>("listView").ItemViews);
+            var result = TestApp.Top.FindByName<SfListView>("listView").ItemViews.Single();
+            Assert.Equal(new[] { "Coins" }, TestApp.Descendants(result).OfType<Syncfusion.XForms.Buttons.SfChip>().Select(c => c.Text));
         }
 
         [Fact]

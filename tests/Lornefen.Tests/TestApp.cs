@@ -10,13 +10,20 @@ namespace Lornefen.Tests
     /// </summary>
     static class TestApp
     {
-        /// <summary>Starts a new App; with a customer id it starts signed in, as after a log-in.</summary>
-        public static App Start(long? custId = null)
+        /// <summary>
+        /// Starts a new App; with a customer id it starts signed in, as after a log-in. It is a later
+        /// start (the app has been started before) unless firstStart.
+        /// </summary>
+        public static App Start(long? custId = null, bool firstStart = false)
         {
             if (custId is long id)
                 TestApi.SignIn(id);
             else
                 TestApi.SignOut();
+            if (firstStart)
+                Xamarin.Essentials.Preferences.Remove("launches");
+            else if (Xamarin.Essentials.Preferences.Get("launches", 0) == 0)
+                Xamarin.Essentials.Preferences.Set("launches", 1);
             PhonePlatform.Init();
             DeviceServices.Register();
             PhonePlatform.Alerts.Clear();
@@ -46,6 +53,19 @@ namespace Lornefen.Tests
             if (command.CanExecute(parameter))
                 command.Execute(parameter);
         }
+
+        /// <summary>A tap on the shown label with this text: the tap gesture of the label or of its nearest ancestor with one fires.</summary>
+        public static void TapText(string text)
+        {
+            Element view = Descendants(Top).OfType<Label>().First(l => l.Text == text && l.IsVisible);
+            while (view is not View { GestureRecognizers.Count: > 0 })
+                view = view.Parent;
+            ((View)view).GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped((View)view);
+        }
+
+        /// <summary>The element and all its logical descendants.</summary>
+        public static IEnumerable<Element> Descendants(Element element) =>
+            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
 
         /// <summary>
         /// Waits until the condition holds (async commands finish on their own). A condition that reads a

@@ -91,6 +91,7 @@ namespace Lornefen.Tests
             var results = await OpenSeries100(102);
             TapView(Descendants(TestApp.Top).OfType<Image>().Single(i => i.Source is FileImageSource f && f.File == "filter.png"));
             await TestApp.Until(() => TestApp.Top is ValuesFilterPage);
+            Assert.Equal(100, TestApp.Model<ValuesFilterPageModel>().SeriesId);
 
             TapView(Descendants(TestApp.Top).OfType<Image>().Single(i => i.Source is FileImageSource f && f.File == "close.png"));
             await TestApp.Until(() => TestApp.Top is SeriesResultsPage);
@@ -103,6 +104,8 @@ namespace Lornefen.Tests
         {
             var (customer, _) = await TestApi.RegisterCustomer();
             TestApi.Server.GrantSubscription(customer, "Banknote Book");
+            // The camera icon shows to beta testers, as their log-in stores.
+            Preferences.Set("IsBetaTester", true);
             TestApp.Start(customer);
             var home = await TestApp.Dashboard();
             TestApp.Tap(home.OnPublicationTapped, home.PdfList.Single(p => p.IssueName == "The Banknote Book" && !p.MustSubscribe));
@@ -126,6 +129,10 @@ namespace Lornefen.Tests
 
             list.TapItem(list.ItemViews[0].BindingContext);
             await TestApp.Until(() => TestApp.Top is PdfViewPage && TestApp.Model<PdfViewPageModel>().PdfFileStream != null);
+
+            await TestApp.Top.Navigation.PopAsync();
+            TapView(Descendants(page).OfType<Image>().Single(i => i.Parent is View { IsVisible: true } && i.Source is FileImageSource f && f.File == "camera.png"));
+            await TestApp.Until(() => TestApp.Top is CameraPage);
         }
 
         [Fact]

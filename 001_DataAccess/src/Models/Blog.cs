@@ -21,11 +21,19 @@ namespace DataAccess.Models
         public string PostMainImageUrl { get; set; }
         public string FeaturedYouTubeId { get; set; }
         public List<object> CatalogEntries { get; set; }
-        public List<string> XCategories { get; set; }
+        public List<NewsCategory> XCategories { get; set; }
         public int NumberOfComments { get; set; }
         public bool IsSponsor { get; set; }
         public bool IsNotSponsor => !IsSponsor;
         public string SponsorWebUrl { get; set; }
         public string SponsorText { get; set; }
+    }
+
+    /// <summary>
+    /// One category of a post, as its chip shows it.
+    /// </summary>
+    public class NewsCategory
+    {
+        public string CategoryName { get; set; }
     }
 }

@@ -38,7 +38,8 @@ namespace DataAccess.Models
                 PostDate = DatePosted,
                 PostMainImageUrl = FeaturedImageUrl,
                 FeaturedYouTubeId = FeaturedYouTubeId,
-                XCategories = (Categories ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).ToList(),
+                XCategories = (Categories ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
+                    .Select(c => new NewsCategory { CategoryName = c }).ToList(),
                 NumberOfComments = NumberOfComments
             };
         }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using DataAccess.Helpers;
 
 namespace DataAccess.Models
@@ -36,15 +37,17 @@ namespace DataAccess.Models
         public string BlueNIcon => Arrow(BlueNPlusMinus);
 
         /// <summary>
-        /// "-3.00" gives the down arrow, "0" or "0.00" the flat one, anything else the up arrow.
+        /// "-3.00" gives the down arrow, a zero change ("0", "0.00") the flat one, anything else
+        /// ("0.35") the up arrow; no text gives no icon.
         /// </summary>
-        private static string Arrow(string plusMinus)
+        public static string Arrow(string plusMinus)
         {
-            if (string.IsNullOrEmpty(plusMinus))
+            if (string.IsNullOrWhiteSpace(plusMinus))
                 return null;
             if (plusMinus.StartsWith("-"))
                 return Constants.DownArrowIcon;
-            return plusMinus.StartsWith("0") ? Constants.FlatArrowIcon : Constants.UpArrowIcon;
+            return decimal.TryParse(plusMinus, NumberStyles.Number, CultureInfo.InvariantCulture, out var change) && change == 0
+                ? Constants.FlatArrowIcon : Constants.UpArrowIcon;
         }
     }
 }

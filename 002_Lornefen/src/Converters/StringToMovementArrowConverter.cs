@@ -2,30 +2,18 @@ namespace Lornefen.Converters
 {
     using System;
     using System.Globalization;
-    using DataAccess.Helpers;
+    using DataAccess.Models;
     using Xamarin.Forms;
 
     /// <summary>
-    /// Picks the trend icon for a change value: "-" first gives down, "0" first gives flat, other
-    /// text gives up; no text gives no icon.
+    /// Picks the trend icon for a change value by the grade table's rule (PriceDetail.Arrow):
+    /// "-" first gives down, a zero change gives flat, other text gives up; no text gives no icon.
     /// </summary>
     public class StringToMovementArrowConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var movement = value?.ToString();
-
-            if (string.IsNullOrWhiteSpace(movement))
-            {
-                return null;
-            }
-
-            if (movement.StartsWith("-"))
-            {
-                return Constants.DownArrowIcon;
-            }
-
-            return movement.StartsWith("0") ? Constants.FlatArrowIcon : Constants.UpArrowIcon;
+            return PriceDetail.Arrow(value?.ToString());
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
