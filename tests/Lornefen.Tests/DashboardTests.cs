@@ -60,7 +60,7 @@ namespace Lornefen.Tests
             Assert.Subset(Texts(TestApp.Top).ToHashSet(), new HashSet<string> { "$" + spot.Gold, "$" + spot.Silver, "$" + spot.Platinum, "$" + spot.Palladium, spot.GoldChange });
             // Gold rose, silver fell, platinum stayed, palladium rose by 0.35.
             Assert.Equal(new[] { "UpGreen.png", "redDown.png", "flatArrow.png", "UpGreen.png" },
-                Tree(TestApp.Top).OfType<Image>().Where(i => Grid.GetColumn(i) == 2 && i.WidthRequest == 15).Select(i => ((FileImageSource)i.Source).File));
+                TestApp.Descendants(TestApp.Top).OfType<Image>().Where(i => Grid.GetColumn(i) == 2 && i.WidthRequest == 15).Select(i => ((FileImageSource)i.Source).File));
             TestApp.Tap(spotPrices.OnBackButton);
             // Back on the home page, which loads again.
             await TestApp.Until(() => TestApp.Top == home && model.SponsoredDealers != dealers);
@@ -165,15 +165,12 @@ namespace Lornefen.Tests
         /// <summary>The texts each realised card of a list shows, card by card.</summary>
         static List<List<string>> Cards(Page page, string list) => List(page, list).ItemViews.Select(Texts).ToList();
 
-        static IEnumerable<Element> Tree(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Tree));
-
         static List<string> Texts(Element element) =>
-            Tree(element).OfType<Label>().Where(l => l.IsVisible && !string.IsNullOrEmpty(l.Text)).Select(l => l.Text).ToList();
+            TestApp.Descendants(element).OfType<Label>().Where(l => l.IsVisible && !string.IsNullOrEmpty(l.Text)).Select(l => l.Text).ToList();
 
         /// <summary>A tap on the view: its first tap gesture (its own or a child's) fires.</summary>
         static void TapOn(View view) =>
-            Tree(view).OfType<View>().SelectMany(v => v.GestureRecognizers).OfType<TapGestureRecognizer>().First().SendTapped(view);
+            TestApp.Descendants(view).OfType<View>().SelectMany(v => v.GestureRecognizers).OfType<TapGestureRecognizer>().First().SendTapped(view);
 
         /// <summary>Runs a tap and waits until it has pushed a page for TModel.</summary>
         static async Task Opens<TModel>(Action tap)

@@ -51,7 +51,7 @@ namespace Lornefen.Tests
             TapView(TestApp.Top.FindByName<SfListView>("listView").ItemViews[0]);
             var detail = await TestApp.On<DealersDetailPage, DealersDetailPageModel>();
 
-            var webLinks = Walk(TestApp.Top).OfType<Image>().Where(i => (i.Source as FileImageSource)?.File == "OpenWebIcon.png").ToList();
+            var webLinks = TestApp.Descendants(TestApp.Top).OfType<Image>().Where(i => (i.Source as FileImageSource)?.File == "OpenWebIcon.png").ToList();
             Assert.Equal(2, webLinks.Count);
             Assert.All(webLinks, i => Assert.True(i.IsVisible && ((View)i.Parent).IsVisible));
 
@@ -95,11 +95,8 @@ namespace Lornefen.Tests
         /// <summary>A tap on a realised item view: runs its tap gesture's command with its parameter.</summary>
         static void TapView(Element view)
         {
-            var tap = Walk(view).OfType<View>().SelectMany(v => v.GestureRecognizers).OfType<TapGestureRecognizer>().First();
+            var tap = TestApp.Descendants(view).OfType<View>().SelectMany(v => v.GestureRecognizers).OfType<TapGestureRecognizer>().First();
             TestApp.Tap(tap.Command, tap.CommandParameter);
         }
-
-        static IEnumerable<Element> Walk(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Walk));
     }
 }

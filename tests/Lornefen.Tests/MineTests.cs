@@ -27,7 +27,7 @@ namespace Lornefen.Tests
             TestApp.Tap((await TestApp.Dashboard()).BottomNavButtonTapped, "more");
             TestApp.Tap((await TestApp.On<MorePage, MorePageModel>()).OnMyCALREBEXTapped);
             var mine = await TestApp.On<MyCalrebexPage, MyCalrebexPageModel>();
-            var lists = Descendants(TestApp.Top).OfType<SfListView>().ToList();
+            var lists = TestApp.Descendants(TestApp.Top).OfType<SfListView>().ToList();
             var (favourites, recent) = (lists[0], lists[1]);
 
             await TestApp.Until(() => favourites.ItemViews.Count == 2);
@@ -70,7 +70,7 @@ namespace Lornefen.Tests
             var (id, _) = await TestApi.RegisterCustomer();
             TestApi.Server.GrantSubscription(id, "Lornefen");
             var publications = await OpenPublications(id);
-            var list = Descendants(TestApp.Top).OfType<SfListView>().Single();
+            var list = TestApp.Descendants(TestApp.Top).OfType<SfListView>().Single();
             await TestApp.Until(() => list.ItemViews.Count == 2);
             Assert.False(publications.NoData);
             Assert.Equal(new[] { "Lornefen Monthly June 2024", "Lornefen Monthly Special Edition March 2024" }, list.ItemViews.Select(Title));
@@ -79,7 +79,7 @@ namespace Lornefen.Tests
             TestApp.Tap(open.Command, open.CommandParameter);
             var view = await TestApp.On<PdfViewPage, PdfViewPageModel>();
             Assert.Equal("Lornefen Monthly June 2024", view.Title);
-            var viewer = Descendants(TestApp.Top).OfType<SfPdfViewer>().Single();
+            var viewer = TestApp.Descendants(TestApp.Top).OfType<SfPdfViewer>().Single();
             // lornefen-2024-06.pdf has two pages.
             await TestApp.Until(() => viewer.PageCount == 2 && viewer.PageNumber == 1);
             Assert.Empty(PhonePlatform.Alerts);
@@ -93,7 +93,7 @@ namespace Lornefen.Tests
             await TestApp.Until(() => publications.PdfList != null);
             Assert.True(publications.NoData);
             Assert.Empty(publications.PdfList);
-            Assert.Empty(Descendants(TestApp.Top).OfType<SfListView>().Single().ItemViews);
+            Assert.Empty(TestApp.Descendants(TestApp.Top).OfType<SfListView>().Single().ItemViews);
 
             publications = await OpenPublications(null);
             Assert.True(publications.NoData);
@@ -114,7 +114,7 @@ namespace Lornefen.Tests
             TestApp.Tap((await TestApp.On<MorePage, MorePageModel>()).OnPdfViewTapped);
             var publications = await TestApp.On<PdfListPage, PdfListPageModel>();
             await TestApp.Until(() => publications.CanAccessBnB);
-            var list = Descendants(TestApp.Top).OfType<SfListView>().Single();
+            var list = TestApp.Descendants(TestApp.Top).OfType<SfListView>().Single();
             Assert.Equal("The Banknote Book", Title(Assert.Single(list.ItemViews)));
 
             var open = Tap(list.ItemViews[0]);
@@ -138,12 +138,9 @@ namespace Lornefen.Tests
 
         /// <summary>The tap a tile or swipe view takes (its first tap gesture).</summary>
         static TapGestureRecognizer Tap(View view) =>
-            Descendants(view).OfType<View>().SelectMany(v => v.GestureRecognizers).OfType<TapGestureRecognizer>().First();
+            TestApp.Descendants(view).OfType<View>().SelectMany(v => v.GestureRecognizers).OfType<TapGestureRecognizer>().First();
 
         /// <summary>The first label of a tile: its title.</summary>
-        static string Title(View tile) => Descendants(tile).OfType<Label>().First(l => !string.IsNullOrEmpty(l.Text)).Text;
-
-        static IEnumerable<Element> Descendants(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
+        static string Title(View tile) => TestApp.Descendants(tile).OfType<Label>().First(l => !string.IsNullOrEmpty(l.Text)).Text;
     }
 }

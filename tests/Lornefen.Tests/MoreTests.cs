@@ -151,7 +151,7 @@ namespace Lornefen.Tests
             await OpenMore(102);
             foreach (var (entry, page) in new[] { ("values", typeof(ValuesPage)), ("news", typeof(NewsPage)), ("events", typeof(EventsPage)), ("dealers", typeof(DealersPage)), ("more", typeof(MorePage)), ("home", typeof(DashboardPage)) })
             {
-                var nav = Descendants(TestApp.Top).OfType<BottomNav>().Single();
+                var nav = TestApp.Descendants(TestApp.Top).OfType<BottomNav>().Single();
                 var button = nav.Children.OfType<StackLayout>().Single(s => s.ClassId == entry && s.IsVisible);
                 ((TapGestureRecognizer)button.GestureRecognizers[0]).SendTapped(button);
                 await TestApp.Until(() => TestApp.Top.GetType() == page && !((BasePageModel)TestApp.Top.BindingContext).IsBusy);
@@ -180,9 +180,6 @@ namespace Lornefen.Tests
             await TestApp.Until(() => account.EditUser != null && !account.IsBusy);
             return account;
         }
-
-        static IEnumerable<Element> Descendants(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
 
         /// <summary>Undoes the quoted-printable transfer encoding SmtpClient gives the body.</summary>
         static string QuotedPrintable(string mail) =>

@@ -132,11 +132,8 @@ namespace Lornefen.Tests
         /// <summary>A tap on a realised item view: runs its tap gesture's command with its parameter.</summary>
         static void TapView(Element view)
         {
-            var tap = Walk(view).OfType<View>().SelectMany(v => v.GestureRecognizers).OfType<TapGestureRecognizer>().First();
+            var tap = TestApp.Descendants(view).OfType<View>().SelectMany(v => v.GestureRecognizers).OfType<TapGestureRecognizer>().First();
             TestApp.Tap(tap.Command, tap.CommandParameter);
         }
-
-        static IEnumerable<Element> Walk(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Walk));
     }
 }

@@ -117,12 +117,9 @@ namespace Lornefen.Tests
         static string Arrow(SfDataGrid grid, int row, string header)
         {
             var cell = grid.RowCells[row][grid.HeaderCells.Select(Text).ToList().IndexOf(header)];
-            return (Views(cell).OfType<Image>().Single().Source as FileImageSource)?.File;
+            return (TestApp.Descendants(cell).OfType<Image>().Single().Source as FileImageSource)?.File;
         }
 
-        static string Text(View view) => Views(view).OfType<Label>().Select(l => l.Text).FirstOrDefault(t => !string.IsNullOrEmpty(t));
-
-        static IEnumerable<Element> Views(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Views));
+        static string Text(View view) => TestApp.Descendants(view).OfType<Label>().Select(l => l.Text).FirstOrDefault(t => !string.IsNullOrEmpty(t));
     }
 }

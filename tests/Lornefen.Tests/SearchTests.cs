@@ -23,7 +23,7 @@ namespace Lornefen.Tests
             var results = page.FindByName<SfListView>("listView");
             Assert.Equal(expected.Count, results.ItemViews.Count);
 
-            var chipList = Tree(page).OfType<SfListView>().Single(l => l != results);
+            var chipList = TestApp.Descendants(page).OfType<SfListView>().Single(l => l != results);
             Assert.Equal(new[] { ("United States Coins", 6), ("World Coins", 2) },
                 chipList.ItemViews.Select(v => (SearchResultCategory)v.BindingContext).Select(c => (c.Name, c.Count)));
             TapOn(chipList.ItemViews[1]);
@@ -53,7 +53,7 @@ namespace Lornefen.Tests
             var item = search.SearchResults.Single();
             Assert.Equal(1100, item.EntryId);
             Assert.True(item.IsFirstInList);
-            var date = Tree(history.ItemViews.Single()).OfType<Label>().First();
+            var date = TestApp.Descendants(history.ItemViews.Single()).OfType<Label>().First();
             Assert.True(date.IsVisible);
             Assert.Equal(DateTime.Now.ToString("MM/dd/yyyy"), date.Text);
         }
@@ -82,7 +82,7 @@ namespace Lornefen.Tests
             await TakeAndAccept(page, camera, "morgan.png");
             Assert.Equal(new long[] { 1100, 1101 }, camera.ImageSearchResults.Select(r => r.Id));
             Assert.Equal("United States Coins", Assert.Single(camera.FilterCategories).Name);
-            var results = Tree(page).OfType<SfListView>().Single(l => l.ItemsSource == camera.ImageSearchResults);
+            var results = TestApp.Descendants(page).OfType<SfListView>().Single(l => l.ItemsSource == camera.ImageSearchResults);
             Assert.Equal(2, results.ItemViews.Count);
 
             Assert.True(await OpensDetail(results.ItemViews[0]));
@@ -94,7 +94,7 @@ namespace Lornefen.Tests
         public async Task S4_APhotoOfANoteSearchesNotes()
         {
             var (page, camera) = await OpenCamera(102);
-            Tree(page).OfType<RadioButton>().Single(b => (string)b.Content == "Note").IsChecked = true;
+            TestApp.Descendants(page).OfType<RadioButton>().Single(b => (string)b.Content == "Note").IsChecked = true;
             Assert.False(camera.IsCoinSearch);
 
             await TakeAndAccept(page, camera, "note.png");
@@ -181,15 +181,12 @@ namespace Lornefen.Tests
 
         static string Photo(string name) => Path.Combine(AppContext.BaseDirectory, "seed", name);
 
-        static IEnumerable<Element> Tree(Element element) =>
-            ((IElementController)element).LogicalChildren.SelectMany(Tree).Prepend(element);
-
-        static void Click(Page page, string text) => Tree(page).OfType<Button>().Single(b => b.Text == text).SendClicked();
+        static void Click(Page page, string text) => TestApp.Descendants(page).OfType<Button>().Single(b => b.Text == text).SendClicked();
 
         /// <summary>A tap on a realised item: runs the first tap recognizer's command with its parameter.</summary>
         static void TapOn(View view)
         {
-            var tap = Tree(view).OfType<View>().SelectMany(v => v.GestureRecognizers).OfType<TapGestureRecognizer>().First();
+            var tap = TestApp.Descendants(view).OfType<View>().SelectMany(v => v.GestureRecognizers).OfType<TapGestureRecognizer>().First();
             TestApp.Tap(tap.Command, tap.CommandParameter);
         }
 

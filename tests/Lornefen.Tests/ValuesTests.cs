@@ -70,7 +70,7 @@ namespace Lornefen.Tests
             Assert.True(results.SeriesResults[2].IsSponsor);
 
             var list = TestApp.Top.FindByName<SfListView>("listView");
-            TapView(Descendants(list.ItemViews[0]).OfType<Image>().Single(i => i.Source is FileImageSource f && f.File == "right.png"));
+            TapView(TestApp.Descendants(list.ItemViews[0]).OfType<Image>().Single(i => i.Source is FileImageSource f && f.File == "right.png"));
             await TestApp.Until(() => list.ItemViews.Count == 5);
             Assert.Equal(new long[] { 1000, 1001, 1002, 1003, 0 }, list.ItemViews.Select(v => ((SeriesResult)v.BindingContext).Id));
             Assert.Equal("close.png", results.SeriesResults[0].ImageExpand);
@@ -89,11 +89,11 @@ namespace Lornefen.Tests
         public async Task V7_FilterButtonOpensTheFilterPage_AndItsCloseButtonReturns()
         {
             var results = await OpenSeries100(102);
-            TapView(Descendants(TestApp.Top).OfType<Image>().Single(i => i.Source is FileImageSource f && f.File == "filter.png"));
+            TapView(TestApp.Descendants(TestApp.Top).OfType<Image>().Single(i => i.Source is FileImageSource f && f.File == "filter.png"));
             await TestApp.Until(() => TestApp.Top is ValuesFilterPage);
             Assert.Equal(100, TestApp.Model<ValuesFilterPageModel>().SeriesId);
 
-            TapView(Descendants(TestApp.Top).OfType<Image>().Single(i => i.Source is FileImageSource f && f.File == "close.png"));
+            TapView(TestApp.Descendants(TestApp.Top).OfType<Image>().Single(i => i.Source is FileImageSource f && f.File == "close.png"));
             await TestApp.Until(() => TestApp.Top is SeriesResultsPage);
             Assert.Same(results, TestApp.Top.BindingContext);
             Assert.Equal(3, results.SeriesResults.Count);
@@ -116,13 +116,13 @@ namespace Lornefen.Tests
             await TestApp.Until(() => list.ItemViews.Count == 2);
             Assert.Equal(new[] { "Canada", "France" }, list.ItemViews.Select(v => ((CountryItem)v.BindingContext).Chapter));
 
-            var letters = Descendants(page).OfType<SfListView>().Single(l => l.ItemsSource == model.Alphabet);
+            var letters = TestApp.Descendants(page).OfType<SfListView>().Single(l => l.ItemsSource == model.Alphabet);
             Assert.Equal(26, letters.ItemViews.Count);
             letters.TapItem("F");
             Assert.Equal("France", ((CountryItem)list.ScrolledToItem).Chapter);
 
             TestApp.Tap(model.OnSearchIconTapped);
-            var search = Descendants(page).OfType<SearchBar>().Single();
+            var search = TestApp.Descendants(page).OfType<SearchBar>().Single();
             Assert.True(search.IsVisible);
             search.Text = "CAN";
             Assert.Equal(new[] { "Canada" }, list.ItemViews.Select(v => ((CountryItem)v.BindingContext).Chapter));
@@ -131,7 +131,7 @@ namespace Lornefen.Tests
             await TestApp.Until(() => TestApp.Top is PdfViewPage && TestApp.Model<PdfViewPageModel>().PdfFileStream != null);
 
             await TestApp.Top.Navigation.PopAsync();
-            TapView(Descendants(page).OfType<Image>().Single(i => i.Parent is View { IsVisible: true } && i.Source is FileImageSource f && f.File == "camera.png"));
+            TapView(TestApp.Descendants(page).OfType<Image>().Single(i => i.Parent is View { IsVisible: true } && i.Source is FileImageSource f && f.File == "camera.png"));
             await TestApp.Until(() => TestApp.Top is CameraPage);
         }
 
@@ -168,9 +168,6 @@ namespace Lornefen.Tests
             return TestApp.Model<SeriesResultsPageModel>();
         }
 
-        static IEnumerable<Element> Descendants(Element element) =>
-            ((IElementController)element).LogicalChildren.SelectMany(child => Descendants(child).Prepend(child));
-
         /// <summary>What a tap on the view does: its tap recognizer's command with its parameter.</summary>
         static void TapView(View view)
         {
@@ -181,7 +178,7 @@ namespace Lornefen.Tests
         /// <summary>The shown part of an entry row that opens the entry.</summary>
         static (ICommand, object) EntryTap(View row)
         {
-            var tap = Descendants(row).OfType<View>().Where(v => v.IsVisible)
+            var tap = TestApp.Descendants(row).OfType<View>().Where(v => v.IsVisible)
                 .SelectMany(v => v.GestureRecognizers.OfType<TapGestureRecognizer>()).Single(t => t.Command != null && t.Parent is StackLayout);
             return (tap.Command, tap.CommandParameter);
         }
