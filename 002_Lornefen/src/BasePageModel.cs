@@ -224,11 +224,12 @@ namespace Lornefen
             {
                 return new FreshAwaitCommand(async (par, tcs) =>
                 {
-                    var data = new ReverseInitData();
+                    // Double-back data handed down by ReverseInit goes on as it is.
+                    var data = par as ReverseInitData ?? new ReverseInitData();
                     int pars;
 
-                    // A string parameter such as "3" asks for three pops. A parameter that is not
-                    // a string, or does not parse, gives default data and a single pop. "1" gives
+                    // A string parameter such as "3" asks for three pops. Any other parameter, or
+                    // a string that does not parse, gives default data and a single pop. "1" gives
                     // a single pop with a count of 1.
                     if (par is string parsString && int.TryParse(parsString, out pars))
                     {
@@ -279,6 +280,7 @@ namespace Lornefen
                 {
                     if (par == null)
                     {
+                        tcs?.SetResult(true);
                         return;
                     }
 
@@ -290,6 +292,7 @@ namespace Lornefen
                     // name.
                     if (SelectedPage == newButton)
                     {
+                        tcs?.SetResult(true);
                         return;
                     }
 

@@ -156,18 +156,18 @@ namespace Lornefen
                                                + "\n\r";
                 smtpServer.Port = int.TryParse(Environment.GetEnvironmentVariable("LORNEFEN_SMTP_PORT"), out var smtpPort) ? smtpPort : 587;
                 // Setting Host replaces the host given to the SmtpClient constructor. This value
-                // is the one Send uses.
+                // is the one the send uses.
                 smtpServer.Host = Environment.GetEnvironmentVariable("LORNEFEN_SMTP_HOST") ?? "smtp.mandrillapp.com";
 
                 smtpServer.EnableSsl = true;
                 smtpServer.UseDefaultCredentials = false;
                 smtpServer.Credentials = new System.Net.NetworkCredential("SMTP_USERNAME",
                     "SMTP_PASSWORD");
-                // Send is synchronous. Any delivery or authentication error is thrown here and
-                // shown by the catch below.
-                smtpServer.Send(mail);
+                // Sent asynchronously, so the page stays responsive. Any delivery or
+                // authentication error is thrown here and shown by the catch below.
+                await smtpServer.SendMailAsync(mail);
 
-                // Reached only if Send returned without throwing, so the confirmation never
+                // Reached only if the send completed without throwing, so the confirmation never
                 // appears for a failed send.
                 ShowSentModal = true;
             }

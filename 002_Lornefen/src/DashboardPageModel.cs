@@ -358,9 +358,8 @@ namespace Lornefen
                         }
                         else
                         {
-                            // The Banknote Book is browsed by country rather than read as a PDF; a
-                            // null IssueName throws here.
-                            if (dto.IssueName.Contains("Banknote Book"))
+                            // The Banknote Book is browsed by country rather than read as a PDF.
+                            if (dto.IssueName != null && dto.IssueName.Contains("Banknote Book"))
                             {
                                 await CoreMethods.PushPageModel<ByCountryPageModel>(true);
                                 tcs?.SetResult(true);
@@ -574,74 +573,93 @@ namespace Lornefen
         {
             var item = (RecentlyViewed)par;
 
-            CheckInternet();
-
-            var entryResp = await valuesProcessor.GetEntryItem(item.CatalogEntryId);
-            // Assumes the entry lookup returns at least one record; otherwise this throws before
-            // navigation and tcs is never set.
-            var entry = entryResp.Data[0];
-
-            Breadcrumb breadcrumb = new Breadcrumb()
+            try
             {
-                CatalogId = entry.XCatalogId,
-                CatalogName = entry.CatalogName,
-                EntryId = entry.Id,
-                GroupId = entry.GroupId,
-                GroupName = entry.GroupName,
-                ItemId = entry.Id,
-                ItemImageUrl = entry.ImageUrl,
-                ItemName = entry.Title,
-                SeriesId = entry.SeriesId,
-                SeriesName = entry.SeriesName
-            };
+                CheckInternet();
 
-            await CoreMethods.PushPageModel<DetailMainPageModel>(breadcrumb, true);
-            tcs?.SetResult(true);
+                var entryResp = await valuesProcessor.GetEntryItem(item.CatalogEntryId);
+                // A lookup with no record throws here, before navigation, and is shown in the alert.
+                var entry = entryResp.Data[0];
+
+                Breadcrumb breadcrumb = new Breadcrumb()
+                {
+                    CatalogId = entry.XCatalogId,
+                    CatalogName = entry.CatalogName,
+                    EntryId = entry.Id,
+                    GroupId = entry.GroupId,
+                    GroupName = entry.GroupName,
+                    ItemId = entry.Id,
+                    ItemImageUrl = entry.ImageUrl,
+                    ItemName = entry.Title,
+                    SeriesId = entry.SeriesId,
+                    SeriesName = entry.SeriesName
+                };
+
+                await CoreMethods.PushPageModel<DetailMainPageModel>(breadcrumb, true);
+            }
+            catch (Exception ex)
+            {
+                await CoreMethods.DisplayAlert("Lornefen", ex.Message, "Dismiss");
+            }
+            finally
+            {
+                tcs?.SetResult(true);
+            }
         });
 
         public FreshAwaitCommand OnFaveItemTapped => new FreshAwaitCommand(async (par, tcs) =>
         {
             var item = (CustomerPricingToolFavoritesItem)par;
 
-            CheckInternet();
-
-            var entryResp = await valuesProcessor.GetEntryItem(item.CatalogEntryId);
-            var entry = entryResp.Data[0];
-
-            Breadcrumb breadcrumb = new Breadcrumb()
+            try
             {
-                CatalogId = entry.XCatalogId,
-                CatalogName = entry.CatalogName,
-                EntryId = entry.Id,
-                GroupId = entry.GroupId,
-                GroupName = entry.GroupName,
-                ItemId = entry.Id,
-                ItemImageUrl = entry.ImageUrl,
-                ItemName = entry.Title,
-                SeriesId = entry.SeriesId,
-                SeriesName = entry.SeriesName
-            };
+                CheckInternet();
 
-            // Opening a favorite also records it as recently viewed; a failure there is only
-            // reported, and navigation still goes ahead.
-            if (item.CustomerId > 0)
-            {
-                try
+                var entryResp = await valuesProcessor.GetEntryItem(item.CatalogEntryId);
+                var entry = entryResp.Data[0];
+
+                Breadcrumb breadcrumb = new Breadcrumb()
                 {
-                    await valuesProcessor.AddCustomerRecentlyViewed(new AddRecentlyViewedRequest
+                    CatalogId = entry.XCatalogId,
+                    CatalogName = entry.CatalogName,
+                    EntryId = entry.Id,
+                    GroupId = entry.GroupId,
+                    GroupName = entry.GroupName,
+                    ItemId = entry.Id,
+                    ItemImageUrl = entry.ImageUrl,
+                    ItemName = entry.Title,
+                    SeriesId = entry.SeriesId,
+                    SeriesName = entry.SeriesName
+                };
+
+                // Opening a favorite also records it as recently viewed; a failure there is only
+                // reported, and navigation still goes ahead.
+                if (item.CustomerId > 0)
+                {
+                    try
                     {
-                        CustomerId = item.CustomerId,
-                        CatalogEntryId = item.CatalogEntryId
-                    });
+                        await valuesProcessor.AddCustomerRecentlyViewed(new AddRecentlyViewedRequest
+                        {
+                            CustomerId = item.CustomerId,
+                            CatalogEntryId = item.CatalogEntryId
+                        });
+                    }
+                    catch (Exception ex)
+                    {
+                        await CoreMethods.DisplayAlert("Lornefen", ex.Message, "Dismiss");
+                    }
                 }
-                catch (Exception ex)
-                {
-                    await CoreMethods.DisplayAlert("Lornefen", ex.Message, "Dismiss");
-                }
-            }
 
-            await CoreMethods.PushPageModel<DetailMainPageModel>(breadcrumb, true);
-            tcs?.SetResult(true);
+                await CoreMethods.PushPageModel<DetailMainPageModel>(breadcrumb, true);
+            }
+            catch (Exception ex)
+            {
+                await CoreMethods.DisplayAlert("Lornefen", ex.Message, "Dismiss");
+            }
+            finally
+            {
+                tcs?.SetResult(true);
+            }
         });
 
         public FreshAwaitCommand OnDeleteRecentItemTapped => new FreshAwaitCommand(async (par, tcs) =>

@@ -158,10 +158,10 @@ namespace Lornefen
                             SmtpServer.UseDefaultCredentials = false;
                             SmtpServer.Credentials = new NetworkCredential("<SMTP_USERNAME>", "<SMTP_PASSWORD>");
 
-                            // Send is synchronous and blocks the calling thread until the SMTP
-                            // exchange finishes or throws.
-                            SmtpServer.Send(mail);
-                            // Set only after Send returns, so a failed send never shows the
+                            // Sent asynchronously, so the page stays responsive during the SMTP
+                            // exchange.
+                            await SmtpServer.SendMailAsync(mail);
+                            // Set only after the send completes, so a failed send never shows the
                             // confirmation.
                             ShowSentModal = true;
                         }

@@ -402,29 +402,38 @@ namespace Lornefen
                 {
                     RecentlyViewed rev = (RecentlyViewed)par;
 
-                    CheckInternet();
-
-                    var res = await valuesProcessor.GetEntryItem(rev.CatalogEntryId);
-
-                    var item = res.Data[0];
-
-                    Models.Breadcrumb bc = new Models.Breadcrumb()
+                    try
                     {
-                        CatalogId = item.XCatalogId,
-                        CatalogName = item.CatalogName,
-                        EntryId = item.Id,
-                        GroupId = item.GroupId,
-                        GroupName = item.GroupName,
-                        ItemId = item.Id,
-                        ItemImageUrl = item.ImageUrl,
-                        ItemName = item.Title,
-                        SeriesId = item.SeriesId,
-                        SeriesName = item.SeriesName
-                    };
+                        CheckInternet();
 
-                    await CoreMethods.PushPageModel<Lornefen.DetailMainPageModel>(bc, true, true);
+                        var res = await valuesProcessor.GetEntryItem(rev.CatalogEntryId);
 
-                    tcs?.SetResult(true);
+                        var item = res.Data[0];
+
+                        Models.Breadcrumb bc = new Models.Breadcrumb()
+                        {
+                            CatalogId = item.XCatalogId,
+                            CatalogName = item.CatalogName,
+                            EntryId = item.Id,
+                            GroupId = item.GroupId,
+                            GroupName = item.GroupName,
+                            ItemId = item.Id,
+                            ItemImageUrl = item.ImageUrl,
+                            ItemName = item.Title,
+                            SeriesId = item.SeriesId,
+                            SeriesName = item.SeriesName
+                        };
+
+                        await CoreMethods.PushPageModel<Lornefen.DetailMainPageModel>(bc, true, true);
+                    }
+                    catch (Exception ex)
+                    {
+                        await CoreMethods.DisplayAlert("Lornefen", ex.Message, "Dismiss");
+                    }
+                    finally
+                    {
+                        tcs?.SetResult(true);
+                    }
                 });
             }
         }

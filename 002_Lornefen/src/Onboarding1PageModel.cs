@@ -202,21 +202,28 @@ namespace Lornefen
 				}
 				else
 				{
-					CheckInternet();
-
-					// The tutorial is fetched again on every step, and the screen at index page is
-					// shown.
-					Tutorial = await _userProcessor.GetTutorial();
-
-					Headline = Tutorial.Data[page]?.Headline;
-					BodyText = Tutorial.Data[page]?.BodyText;
-					ImageUrl = Tutorial.Data[page].ImageUrl;
-
-					WebView.Source = new HtmlWebViewSource()
+					try
 					{
-						Html =
-							$"<body style='background-color: #F6F7FB;color: #1E134E;font-size: 14px;text-align: center;font-family: Arial, sans-serif;'><meta name='viewport' content='width=device-width,initial-scale=1,maximum-scale=1'/>{BodyText?.Replace("\\",string.Empty)}</body>"
-					};
+						CheckInternet();
+
+						// The tutorial is fetched again on every step, and the screen at index page is
+						// shown.
+						Tutorial = await _userProcessor.GetTutorial();
+
+						Headline = Tutorial.Data[page]?.Headline;
+						BodyText = Tutorial.Data[page]?.BodyText;
+						ImageUrl = Tutorial.Data[page].ImageUrl;
+
+						WebView.Source = new HtmlWebViewSource()
+						{
+							Html =
+								$"<body style='background-color: #F6F7FB;color: #1E134E;font-size: 14px;text-align: center;font-family: Arial, sans-serif;'><meta name='viewport' content='width=device-width,initial-scale=1,maximum-scale=1'/>{BodyText?.Replace("\\",string.Empty)}</body>"
+						};
+					}
+					catch (Exception ex)
+					{
+						await CoreMethods.DisplayAlert("Lornefen", ex.Message, "Dismiss");
+					}
 				}
 
 				tcs?.SetResult(true);

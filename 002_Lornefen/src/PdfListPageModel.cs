@@ -88,9 +88,9 @@ namespace Lornefen
                 NoData = !all.Any();
                 if (all.Any())
                 {
-                    // Issues present in both current and single purchases share a WebLink; only
+                    // Issues present in both current and single purchases share their links; only
                     // the first of each group is kept, so current issues win over single ones.
-                    all = all.GroupBy(t => t.WebLink).Select(g => g.FirstOrDefault()).ToList();
+                    all = all.GroupBy(t => t.WebLink ?? t.MobileLink ?? t.BettyLink).Select(g => g.FirstOrDefault()).ToList();
                 }
 
                 // Only current issues grant access to the reference book, and its entry is renamed
@@ -121,7 +121,7 @@ namespace Lornefen
                 {
                     // The cover is shown for half a second before navigating so the user sees the
                     // book open; it is hidden again once the push completes.
-                    BnBCover = PdfList.FirstOrDefault(t => t.IssueName.Contains("Banknote Book"))?.IssueCoverUrl;
+                    BnBCover = PdfList.FirstOrDefault(t => t.IssueName != null && t.IssueName.Contains("Banknote Book"))?.IssueCoverUrl;
                     ShowBankNoteBookCover = true;
                     
                     await Task.Delay(500);
@@ -169,7 +169,7 @@ namespace Lornefen
                     {
                         // The reference book is browsed by country rather than opened as a single
                         // PDF.
-                        if (pdf.IssueName.Contains("Banknote Book"))
+                        if (pdf.IssueName != null && pdf.IssueName.Contains("Banknote Book"))
                         {
                             await CoreMethods.PushPageModel<ByCountryPageModel>(true);
                         }

@@ -115,7 +115,7 @@ namespace Lornefen
                 if (pdfs.Any())
                 {
                     //Trick to check the duplicates
-                    pdfs = pdfs.GroupBy(t => t.WebLink)
+                    pdfs = pdfs.GroupBy(t => t.WebLink ?? t.MobileLink ?? t.BettyLink)
                             .Select(g => g.FirstOrDefault()).ToList();
                 }
 
@@ -152,7 +152,7 @@ namespace Lornefen
 
                     if (obj != null)
                     {
-                        if (obj.IssueName.Contains("Banknote Book"))
+                        if (obj.IssueName != null && obj.IssueName.Contains("Banknote Book"))
                         {
                             await CoreMethods.PushPageModel<ByCountryPageModel>(true);
                         }
@@ -212,7 +212,7 @@ namespace Lornefen
                 return new FreshAwaitCommand(async (par, tcs) =>
                 {
                     // Null when no listed issue carries the banknote name.
-                    BnBCover = PdfList.FirstOrDefault(t => t.IssueName.Contains("Banknote Book"))?.IssueCoverUrl;
+                    BnBCover = PdfList.FirstOrDefault(t => t.IssueName != null && t.IssueName.Contains("Banknote Book"))?.IssueCoverUrl;
                     ShowBankNoteBookCover = true;
                     // Lets the cover image show for half a second before the browse page is
                     // pushed.

@@ -106,8 +106,8 @@ namespace Lornefen
             if (RedirectData != null)
             {
                 // Both branches clear RedirectData before pushing, so returning to this page does
-                // not follow the same link twice. Any other destination keeps RedirectData set, so
-                // LoadData never runs on appearing.
+                // not follow the same link twice. Any other destination is dropped and the page
+                // loads its own data.
                 if ((string)RedirectData["DestinationPageModel"] == nameof(EntryPriceDataPageModel))
                 {
                     Breadcrumb bc = JsonConvert.DeserializeObject<Breadcrumb>((string)RedirectData["InitData"]);
@@ -119,6 +119,11 @@ namespace Lornefen
                     Breadcrumb bc = JsonConvert.DeserializeObject<Breadcrumb>((string)RedirectData["InitData"]);
                     RedirectData = null;
                     await CoreMethods.PushPageModel<DetailMainPageModel>(bc, false, true);
+                }
+                else
+                {
+                    RedirectData = null;
+                    await LoadData();
                 }
             }
         }
@@ -132,7 +137,7 @@ namespace Lornefen
             IsBusy = true;
 
             // While a redirect is pending the data load is skipped, since OnViewAppeared will
-            // navigate away.
+            // navigate away (or load the data for a destination it does not know).
             if (RedirectData == null) {
                 await LoadData();
             }
@@ -219,13 +224,13 @@ namespace Lornefen
                 }
 
                 // A preselected id kept in preferences wins over the init value and is used only
-                // once. First throws if that id is not in the catalog, and the catch shows it as
-                // an alert.
+                // once: it is removed first, so an id that is not in the catalog throws (the catch
+                // shows it as an alert) on this load only.
                 long preSelectedId = Preferences.Get("PreselectedCatalogItem", -1L);
                 if (preSelectedId != -1)
                 {
-                    catalogItems.First(t => t.Id == preSelectedId).IsSelected = true;
                     Preferences.Remove("PreselectedCatalogItem");
+                    catalogItems.First(t => t.Id == preSelectedId).IsSelected = true;
                 }
                 else if (PreselectedCatalogItem != null)
                 {
@@ -288,21 +293,30 @@ namespace Lornefen
                 {
                     CatalogItem newSelection = (CatalogItem)par;
 
-                    // Only one category is kept selected; the old one is cleared before the new
-                    // one is set.
-                    if (CatalogItems.Any(t => t.IsSelected))
+                    try
                     {
-                        CatalogItems.First(t => t.IsSelected).IsSelected = false;
+                        // Only one category is kept selected; the old one is cleared before the new
+                        // one is set.
+                        if (CatalogItems.Any(t => t.IsSelected))
+                        {
+                            CatalogItems.First(t => t.IsSelected).IsSelected = false;
+                        }
+
+                        newSelection.IsSelected = true;
+
+                        var group_items = await getGroupsWithSponsors(newSelection.Id);
+                        GroupItems = group_items;
                     }
-
-                    newSelection.IsSelected = true;
-
-                    var group_items = await getGroupsWithSponsors(newSelection.Id);
-                    GroupItems = group_items;
-                    
-                    // The command is marked done before SelectedCategoryName is raised, so the
-                    // title refresh comes after the caller resumes.
-                    tcs?.SetResult(true);
+                    catch (Exception ex)
+                    {
+                        await CoreMethods.DisplayAlert("Something went wrong!", ex.Message, "Dismiss");
+                    }
+                    finally
+                    {
+                        // The command is marked done before SelectedCategoryName is raised, so the
+                        // title refresh comes after the caller resumes.
+                        tcs?.SetResult(true);
+                    }
 
                     RaisePropertyChanged(nameof(SelectedCategoryName));
                 });

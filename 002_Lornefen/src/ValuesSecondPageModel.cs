@@ -255,6 +255,10 @@ namespace Lornefen
             {
                 foreach (GroupItem groupItem in GroupItems)
                 {
+                    // Names reshaped on an earlier appearance (they end with a line break) stay as
+                    // they are.
+                    if (groupItem.DisplayName.EndsWith(Environment.NewLine))
+                        continue;
                     // Group names are reshaped into one word per line for the narrow group tiles.
                     // Each word is cut to 13 characters, with "..." added when longer. The loop
                     // stops when the third word is "&" or "-". For example, "Early Half - Dimes"

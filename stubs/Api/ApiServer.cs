@@ -363,7 +363,7 @@ public sealed class ApiServer : IAsyncDisposable
                 {
                     p.Id, IssueName = $"{p.Name} {p.Date.ToString("MMMM yyyy", Inv)}", IssueNameWithoutDate = p.Name, IssueDate = p.Date.ToString("MMMM yyyy", Inv),
                     IssueCoverUrl = Img(web, p.Cover), MobileLink = p.File == null ? null : $"{web}/content/files/{p.File}", BettyLink = (string?)null,
-                    WebLink = $"{web}/publications/{p.Id}", ProductCategoryName = p.Product,
+                    WebLink = p.NoWebLink ? null : $"{web}/publications/{p.Id}", ProductCategoryName = p.Product,
                 };
                 return new { CurrentIssues = mine.Where(p => p.Current).Select(Issue).ToList(), SingleIssues = mine.Where(p => !p.Current).Select(Issue).ToList() };
             }

@@ -52,7 +52,7 @@ sealed class Customer
 sealed record Mark(long Id, long EntryId, DateTime When);
 
 sealed class Product { public string Name = "", Catalogs = ""; public bool AllowRetail, AllowWholesale; }
-sealed class Publication { public long Id; public string Name = "", Product = "", Cover = ""; public string? File; public DateTime Date; public bool Current; }
+sealed class Publication { public long Id; public string Name = "", Product = "", Cover = ""; public string? File; public DateTime Date; public bool Current, NoWebLink; }
 sealed class Country { public string Filename = "", Chapter = "", Region = ""; }
 sealed class Catalog { public long Id; public string Name = "", Kind = ""; public int SortOrder; public string? Image; }
 sealed class Group { public long Id, CatalogId; public string Name = ""; public int SortOrder; public string? Image; }

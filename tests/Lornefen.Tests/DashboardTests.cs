@@ -62,9 +62,10 @@ namespace Lornefen.Tests
             Assert.Equal(new[] { "UpGreen.png", "redDown.png", "flatArrow.png", "UpGreen.png" },
                 TestApp.Descendants(TestApp.Top).OfType<Image>().Where(i => Grid.GetColumn(i) == 2 && i.WidthRequest == 15).Select(i => ((FileImageSource)i.Source).File));
             TestApp.Tap(spotPrices.OnBackButton);
-            // Back on the home page, which loads again.
+            // Back on the home page, which loads again, with the newest news still shown.
             await TestApp.Until(() => TestApp.Top == home && model.SponsoredDealers != dealers);
             await TestApp.Dashboard();
+            Assert.Equal(25, model.NewsItems.Count);
         }
 
         [Fact]

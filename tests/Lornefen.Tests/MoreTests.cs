@@ -157,6 +157,8 @@ namespace Lornefen.Tests
                 await TestApp.Until(() => TestApp.Top.GetType() == page && !((BasePageModel)TestApp.Top.BindingContext).IsBusy);
             }
             await TestApp.Dashboard();
+            // A phone shows the phone's more tab, not the tablet's.
+            Assert.True(TestApp.Descendants(TestApp.Top).OfType<BottomNav>().Single().FindByName<StackLayout>("MoreButtonContainer").IsVisible);
         }
 
         /// <summary>Starts the app (signed in with the id, else as a guest from Login) and opens More from the home page's bottom bar.</summary>

@@ -3,6 +3,7 @@ using DataAccess.ApiAccess;
 using DataAccess.BusinessLogic;
 using DataAccess.Models;
 using Lornefen.Models;
+using StubPlatform;
 using Syncfusion.ListView.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -35,6 +36,14 @@ namespace Lornefen.Tests
             TestApp.Tap(values.OnGroupItemTapped, sponsor);
             await TestApp.Until(() => Opened.Log.Contains("browser https://grading.example"));
             Assert.IsType<ValuesPage>(TestApp.Top);
+
+            // A stored catalog choice that the catalog no longer has fails one load only.
+            Preferences.Set("PreselectedCatalogItem", 99L);
+            await OpenValues(102);
+            Assert.Equal("Something went wrong!", Assert.Single(PhonePlatform.Alerts).Title);
+            values = await OpenValues(102);
+            Assert.Empty(PhonePlatform.Alerts);
+            Assert.Equal("United States Coins: ", values.SelectedCategoryName);
         }
 
         [Fact]
@@ -53,6 +62,14 @@ namespace Lornefen.Tests
             TestApp.Tap(second.OnGroupItemTapped, second.GroupItems.Single(g => g.Id == 11));
             await TestApp.Until(() => second.SeriesItems.Any(s => s.Id == 110));
             Assert.Equal("Silver Dollars: ", second.SelectedGroupName);
+
+            // Back from a series, the group tiles keep their names.
+            var names = second.GroupItems.Select(g => g.DisplayName).ToList();
+            TestApp.Tap(second.OnSeriesItemTapped, second.SeriesItems.Single(s => s.Id == 110));
+            await TestApp.Until(() => TestApp.Top is SeriesResultsPage && TestApp.Model<SeriesResultsPageModel>().CoinDateList != null);
+            TestApp.Tap(TestApp.Model<SeriesResultsPageModel>().OnBackButtonTapped);
+            await TestApp.Until(() => TestApp.Top is ValuesSecondPage);
+            Assert.Equal(names, second.GroupItems.Select(g => g.DisplayName));
 
             TapView(TestApp.Top.FindByName<SfListView>("toplist").ItemViews[2]);
             await TestApp.Until(() => TestApp.Top is ValuesPage && !TestApp.Model<ValuesPageModel>().IsBusy);
@@ -83,6 +100,10 @@ namespace Lornefen.Tests
             var handedOn = results.Breadcrumb;
             Assert.Equal((1, 10, 100, 1001L, 1001L), (handedOn.CatalogId, handedOn.GroupId, handedOn.SeriesId, handedOn.EntryId, handedOn.ItemId));
             Assert.Equal("1909-S", handedOn.CoinDateList[1001]);
+
+            // Back asked for three pops goes down the stack, one page at a time, to the catalogs.
+            TestApp.Tap((await TestApp.On<DetailMainPage, DetailMainPageModel>()).OnBackButtonTapped, "3");
+            await TestApp.Until(() => TestApp.Top is ValuesPage);
         }
 
         [Fact]

@@ -56,10 +56,10 @@ namespace Lornefen.Controls
             Grid.SetColumnSpan(this.MoreButtonContainer, 1);
             Grid.SetColumnSpan(this.EventsButtonContainer, 1);
             Grid.SetColumnSpan(this.DealersButtonContainer, 1);
-            // TabletMoreButtonContainer is shown and MoreButtonContainer is hidden on every idiom,
-            // which overrides the IsVisible values set in the XAML.
-            this.TabletMoreButtonContainer.IsVisible = true;
-            this.MoreButtonContainer.IsVisible = false;
+            // TabletMoreButtonContainer is shown on tablets only, MoreButtonContainer on every
+            // other idiom.
+            this.TabletMoreButtonContainer.IsVisible = Device.Idiom == TargetIdiom.Tablet;
+            this.MoreButtonContainer.IsVisible = Device.Idiom != TargetIdiom.Tablet;
         }
         #endregion Constructors
 

@@ -26,7 +26,10 @@ namespace Lornefen.Controls
 
         protected override SizeRequest OnMeasure(double widthConstraint, double heightConstraint)
         {
-            // heightConstraint is ignored: width 300 with AspectRatio 0.5 requests 300 by 150.
+            // heightConstraint is ignored: width 300 with AspectRatio 0.5 requests 300 by 150. An
+            // unbounded width (a horizontal stack or scroll view) is measured as a plain view.
+            if (double.IsInfinity(widthConstraint))
+                return base.OnMeasure(widthConstraint, heightConstraint);
             return new SizeRequest(new Size(widthConstraint, widthConstraint * AspectRatio));
         }
     }

@@ -20,9 +20,8 @@ namespace Lornefen.Converters
                     return "Child.png";
                 }
 
-                // The whole series, not a string, is passed on, so this gives the placeholder
-                // picture.
-                return new ImageUrlConverter().Convert(value, targetType, null, culture);
+                // A row without an image gets the placeholder picture.
+                return new ImageUrlConverter().Convert(serie.ImageUrl, targetType, null, culture);
             }
 
             return "";
