@@ -53,9 +53,10 @@ namespace Lornefen
                 if (PriceGrids.SelectedItem != null && AppUtils.DataMangagerInstance.IsDataGridTapEnabled == true)
                 {
                     (BindingContext as LineItemParameter).SelectedPriceForSeries = PriceGrids.SelectedItem as PriceForSeries;
-                    PriceGrids.SelectedItem = null;
 
+                    // DetailPopupNavigation reads SelectedItem, so it is cleared only after the call.
                     DetailPopupNavigation();
+                    PriceGrids.SelectedItem = null;
                 }
             }
             catch(Exception ex)

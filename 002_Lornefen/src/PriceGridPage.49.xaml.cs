@@ -14,6 +14,7 @@ namespace Lornefen
 
         public PriceGridPage(CollectibleSeries series)
         {
+            InitializeComponent();
             Title.Text = series.DisplayName;
 
             Image.Source = LornefenService.GetTypeImage(series.Type);

@@ -23,11 +23,10 @@ namespace Lornefen
     {
        
         /// <summary>
-        /// Kept static, so the grade chosen by one page instance carries over to later instances
-        /// and to picker changes. While it holds a value, ComboBoxIndexChanged skips the rebuild
-        /// switch.
+        /// The grade passed to this page instance, held only while its constructor builds the grid.
+        /// While it holds a value, ComboBoxIndexChanged skips the rebuild switch.
         /// </summary>
-        static string currentGrade;
+        string currentGrade;
         /// <summary>
         /// Builds only the XAML. No grid is built and no ad is shown until something else triggers
         /// a build.
@@ -162,6 +161,8 @@ namespace Lornefen
 
 
                 }
+                // The grade has served this build; later picker choices rebuild the grid.
+                currentGrade = null;
             }
 
 
@@ -197,7 +198,7 @@ namespace Lornefen
 
          
 
-            // A rebuild happens only when no grade was passed in through the constructor and a
+            // A rebuild happens only when no constructor is building for a passed-in grade and a
             // service name is selected. The name is matched exactly, and unmatched names get the
             // standard grid.
             if (string.IsNullOrEmpty(currentGrade) && !string.IsNullOrEmpty(PriceDataModel.currentGradingServiceName) )
@@ -386,8 +387,8 @@ namespace Lornefen
 
         /// <summary>
         /// Returns the header text shown for a grade column. When the grade has a nickname, it is
-        /// added as a second line, for example "MS65" becomes "MS65\n(Gem)". SortColumns and
-        /// OnSortClick split on '\n' to get the bare grade back.
+        /// added as a second line, for example "MS65" becomes "MS65\n(Gem)". OnSortClick
+        /// splits on '\n' to get the bare grade back.
         /// </summary>
         String GetGradeName(String headerText)
         {
@@ -519,12 +520,11 @@ namespace Lornefen
 
             foreach (var column in columns)
             {
-                // The first header line is the bare grade name, with any nickname line removed.
-                // Only columns whose bare name appears in sortOrder take part.
-                var split = column.HeaderText?.Split('\n');
-                if (PriceDataModel.sortOrder.Contains(split[0]))
+                // SetPossibleSortOrder records mapping names in sortOrder, so only columns whose
+                // MappingName appears there take part.
+                if (PriceDataModel.sortOrder.Contains(column.MappingName))
                 {
-                    var target = split[0];
+                    var target = column.MappingName;
 
                     var order = PriceDataModel.sortOrder.IndexOf(target);
 

@@ -85,7 +85,8 @@ namespace Lornefen
             // freeze the headers so that we can move the Columns
             //
             this.dataGrid.FrozenColumnCount = 1;
-            foreach ( GridColumn c in dataGrid.Columns )
+            // A snapshot is walked, since the loop moves columns within dataGrid.Columns.
+            foreach ( GridColumn c in dataGrid.Columns.ToList() )
             {
                 // Model and grid columns are matched by ToString() against HeaderText. The first
                 // match wins, and a header with no match is never moved.

@@ -256,7 +256,6 @@ namespace Lornefen
 		public override void Init(object initData)
 		{
 			base.Init(initData);
-			App.OnAppResumed += App_OnAppResumed;
 
 			if (initData is Breadcrumb breadcrumb)
 			{
@@ -269,7 +268,16 @@ namespace Lornefen
 		protected async override void ViewIsAppearing(object sender, EventArgs e)
 		{
 			base.ViewIsAppearing(sender, e);
+			// App.OnAppResumed is static: only a shown page reloads on resume, and a page model
+			// whose page has gone is not kept alive by it.
+			App.OnAppResumed += App_OnAppResumed;
 			await PrepareView();
+		}
+
+		protected override void ViewIsDisappearing(object sender, EventArgs e)
+		{
+			base.ViewIsDisappearing(sender, e);
+			App.OnAppResumed -= App_OnAppResumed;
 		}
 
 		async Task PrepareView()

@@ -72,6 +72,26 @@ namespace Lornefen.Tests
         }
 
         [Fact]
+        public async Task V6_OnResumeOnlyTheShownGridReloads_AGridLeftEarlierIsLeftAlone()
+        {
+            var (page, left) = await OpenGrid(await Subscriber());
+            var search = page.FindByName<SearchBar>("_search_bar");
+            search.Text = "VDB";
+            ((ISearchBarController)search).OnSearchButtonPressed();
+            await TestApp.Until(() => left.SearchText == "VDB" && !left.IsBusy);
+            TestApp.Tap(left.OnBackButtonTapped);
+            var shown = await OpenGrid(await TestApp.On<DashboardPage, DashboardPageModel>());
+            var prices = shown.PriceCollection;
+
+            Application.Current.SendResume();
+            await TestApp.Until(() => shown.PriceCollection != prices && !shown.IsBusy);
+            await Task.Delay(200);
+
+            // The left grid's model would clear its search as the first step of a reload.
+            Assert.Equal("VDB", left.SearchText);
+        }
+
+        [Fact]
         public async Task V6_EveryGradeColumnShowsItsOwnGradeUnderItsNumber()
         {
             var (page, _) = await OpenGrid(101);
@@ -102,10 +122,17 @@ namespace Lornefen.Tests
             TestApp.Start(custId);
             var dashboard = await TestApp.Dashboard();
             PhonePlatform.Alerts.Clear();
+            var model = await OpenGrid(dashboard);
+            return ((PriceGridPage)TestApp.Top, model);
+        }
+
+        /// <summary>Opens series 100's price grid from the shown dashboard and waits until it has loaded.</summary>
+        static async Task<PriceGridPageModel> OpenGrid(DashboardPageModel dashboard)
+        {
             await dashboard.CoreMethods.PushPageModel<PriceGridPageModel>(new Breadcrumb { CatalogId = 1, GroupId = 10, SeriesId = 100, SeriesName = "Lincoln Cents" });
             var model = await TestApp.On<PriceGridPage, PriceGridPageModel>();
             await TestApp.Until(() => model.PriceForSeriesCollection != null && !model.IsBusy);
-            return ((PriceGridPage)TestApp.Top, model);
+            return model;
         }
 
         static SfDataGrid Grid(Page page) => page.FindByName<SfDataGrid>("_pricing_grid");
