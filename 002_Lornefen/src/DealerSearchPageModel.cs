@@ -1,7 +1,9 @@
 using DataAccess.BusinessLogic;
 using DataAccess.Models;
 using FreshMvvm;
+using Microsoft.AppCenter.Crashes;
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
@@ -17,7 +19,8 @@ namespace Lornefen
     {
         private IDealersProcessor _dealerProcessor;
         /// <summary>
-        /// Holds the pending debounce timer. Disposing it cancels a search that has not fired yet.
+        /// Holds the pending debounce timer. Disposing it cancels a search that has not fired yet;
+        /// a search already running is cancelled through its TimerState's token.
         /// </summary>
         private Timer timer;
         private string searchText;
@@ -98,6 +101,10 @@ namespace Lornefen
             // view already holds.
             searchText = query;
             ResultsCount = string.Empty;
+            // Every earlier search is cancelled, so a request still awaiting its results cannot
+            // overwrite the list after the query was cleared or changed.
+            while (timerStates.Count > 0)
+                timerStates.Dequeue().CancellationToken.Cancel();
             // Queries shorter than 2 characters clear the results and cancel any pending search
             // without calling the server.
             if (string.IsNullOrWhiteSpace(query) || query.Length < 2)
@@ -108,35 +115,49 @@ namespace Lornefen
                 return;
             }
             // Each keystroke disposes the previous timer and starts a new one-shot 250 ms timer,
-            // so only the last input within 250 ms runs a search.
+            // so only the last input within 250 ms runs a search. The timer fires on a thread-pool
+            // thread and hands the search to the main thread, which owns the bound properties.
             timer?.Dispose();
-            var state = new TimerState { Counter = 0 };
-            timer = new Timer(TimerTask, state, 250, Timeout.Infinite);
+            var state = new TimerState { Counter = 0, CancellationToken = new CancellationTokenSource() };
+            timerStates.Enqueue(state);
+            timer = new Timer(s => Device.BeginInvokeOnMainThread(() => TimerTask(s)), state, 250, Timeout.Infinite);
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread. It reads SearchText again so the search uses the newest
-        /// text. Exceptions here escape an async void method and are not caught.
+        /// Runs on the main thread. It reads SearchText again so the search uses the newest
+        /// text. It is async void, so errors are reported and swallowed here.
         /// </summary>
         private async void TimerTask(object timerState)
         {
-            if (string.IsNullOrWhiteSpace(SearchText) || SearchText.Length < 2)
+            try
             {
-                SearchResults = new ObservableCollection<Dealer>();
-                HasNoResults = false;
-                ResultsCount = string.Empty;
-                return;
+                if (string.IsNullOrWhiteSpace(SearchText) || SearchText.Length < 2)
+                {
+                    SearchResults = new ObservableCollection<Dealer>();
+                    HasNoResults = false;
+                    ResultsCount = string.Empty;
+                    return;
+                }
+
+                CheckInternet();
+
+                // Asks for the first 50 matches only. There is no paging on this page.
+                var res = await _dealerProcessor.Search(SearchText, 0, 50);
+                // A search cancelled while awaiting drops its results.
+                if (((TimerState)timerState).CancellationToken.IsCancellationRequested)
+                    return;
+                SearchResults = (res.Data == null || !res.Data.Any()) ? new ObservableCollection<Dealer>() : new ObservableCollection<Dealer>(res.Data.ToList());
+                HasNoResults = !SearchResults.Any();
+                // Example: 7 dealers returned gives "7 results found".
+                ResultsCount = $"{SearchResults?.Count ?? 0} results found";
             }
-
-            CheckInternet();
-
-            // Asks for the first 50 matches only. There is no paging on this page.
-            var res = await _dealerProcessor.Search(SearchText, 0, 50);
-            SearchResults = (res.Data == null || !res.Data.Any()) ? new ObservableCollection<Dealer>() : new ObservableCollection<Dealer>(res.Data.ToList());
-            HasNoResults = !SearchResults.Any();
-            // Example: 7 dealers returned gives "7 results found".
-            ResultsCount = $"{SearchResults?.Count ?? 0} results found";
+            catch (Exception ex)
+            {
+                Crashes.TrackError(ex, new Dictionary<string, string>() { ["SearchText"] = SearchText ?? "NULL" });
+            }
         }
+
+        Queue<TimerState> timerStates = new Queue<TimerState>();
 
 
         public DealerSearchPageModel(IDealersProcessor valuesProcessor)
@@ -176,6 +197,7 @@ namespace Lornefen
         class TimerState
         {
             public int Counter;
+            public CancellationTokenSource CancellationToken;
         }
     }
 }

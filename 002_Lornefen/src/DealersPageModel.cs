@@ -81,7 +81,7 @@ namespace Lornefen
                 if (res?.Data != null && res.Data.Any())
                 {
                     // Sponsors are fetched only when the first page has dealers. Otherwise
-                    // Sponsors stays null and LoadMoreItems would throw on it.
+                    // Sponsors stays empty and LoadMoreItems adds no sponsor rows.
                     var sponsorsResponse = await _dealersProcessor.GetSponsors();
                     Sponsors = sponsorsResponse.Data != null ? sponsorsResponse.Data : new List<SponsorDto>();
                     var resData = res.Data.ToList<Dealer>();
@@ -178,17 +178,24 @@ namespace Lornefen
                   }
                   else
                   {
-                      CheckInternet();
-
-                      // Fetches full details. If nothing comes back, the list row's own dealer is
-                      // passed on as it is.
-                      var res = await _dealersProcessor.GetDealerDetails(d.Id);
-                      if (res.Data != null && res.Data.Any())
+                      try
                       {
-                          d = res.Data.FirstOrDefault<Dealer>();
-                      }
+                          CheckInternet();
 
-                      await CoreMethods.PushPageModel<DealersDetailPageModel>(d, false, true);
+                          // Fetches full details. If nothing comes back, the list row's own dealer
+                          // is passed on as it is.
+                          var res = await _dealersProcessor.GetDealerDetails(d.Id);
+                          if (res.Data != null && res.Data.Any())
+                          {
+                              d = res.Data.FirstOrDefault<Dealer>();
+                          }
+
+                          await CoreMethods.PushPageModel<DealersDetailPageModel>(d, false, true);
+                      }
+                      catch (Exception ex)
+                      {
+                          await CoreMethods.DisplayAlert("Something went wrong!", ex.Message, "Dismiss");
+                      }
                   }
                   tcs?.SetResult(true);
 
@@ -206,7 +213,7 @@ namespace Lornefen
                   tcs?.SetResult(true);
               });
 
-        private List<SponsorDto> _sponsors;
+        private List<SponsorDto> _sponsors = new List<SponsorDto>();
         public List<SponsorDto> Sponsors
         {
             get => _sponsors;

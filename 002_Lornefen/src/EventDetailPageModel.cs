@@ -160,11 +160,19 @@ namespace Lornefen
         /// Gets the command to trigger a phone call request.
         /// </summary>
         public FreshAwaitCommand OnPhoneTapped =>
-            new FreshAwaitCommand((par, tcs) =>
+            new FreshAwaitCommand(async (par, tcs) =>
             {
                 // Event is read when the command runs, not when it is created, so the number
-                // dialled always matches the current Event.
-                PhoneDialer.Open(Event?.ContactPhone);
+                // dialled always matches the current Event. The dialer rejects a blank number, so
+                // an event without one gets an alert instead.
+                if (!string.IsNullOrWhiteSpace(Event?.ContactPhone))
+                {
+                    PhoneDialer.Open(Event.ContactPhone);
+                }
+                else
+                {
+                    await CoreMethods.DisplayAlert("LorneFen", "No phone number is available for this event.", "Dismiss");
+                }
                 tcs?.SetResult(true);
             });
 

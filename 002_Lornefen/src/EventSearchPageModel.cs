@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using Xamarin.Forms;
@@ -6,6 +7,7 @@ using FreshMvvm;
 using System.Threading;
 using DataAccess.BusinessLogic;
 using DataAccess.Models;
+using Microsoft.AppCenter.Crashes;
 using System.Collections.ObjectModel;
 
 namespace Lornefen
@@ -95,6 +97,10 @@ namespace Lornefen
             // raised for text the view already holds.
             searchText = query;
             ResultsCount = string.Empty;
+            // Every earlier search is cancelled, so a request still awaiting its results cannot
+            // overwrite the list after the query was cleared or changed.
+            while (timerStates.Count > 0)
+                timerStates.Dequeue().CancellationToken.Cancel();
             // Queries shorter than 2 characters clear the results and cancel any pending search
             // instead of querying.
             if (string.IsNullOrWhiteSpace(query) || query.Length < 2)
@@ -108,37 +114,51 @@ namespace Lornefen
                 // Disposing the previous timer restarts the 250 ms wait on each keystroke, so only
                 // the last query in a burst runs.
                 timer?.Dispose();
-                TimerState tm = new TimerState { Counter = 0 };
+                TimerState tm = new TimerState { Counter = 0, CancellationToken = new CancellationTokenSource() };
+                timerStates.Enqueue(tm);
                 // This is a one-shot timer. Timeout.Infinite means it fires once after 250 ms and
-                // never repeats.
-                timer = new Timer(TimerTask, tm, 250, Timeout.Infinite);
+                // never repeats. It fires on a thread-pool thread and hands the search to the main
+                // thread, which owns the bound properties.
+                timer = new Timer(s => Device.BeginInvokeOnMainThread(() => TimerTask(s)), tm, 250, Timeout.Infinite);
             }
         }
 
         /// <summary>
-        /// The timer callback runs on a thread-pool thread. Because it is async void, an exception
-        /// from Search escapes to the thread pool instead of to a caller.
+        /// The timer callback runs on the main thread. Because it is async void, an exception
+        /// from Search is reported and swallowed here instead of escaping.
         /// </summary>
         private async void TimerTask(object timerState)
         {
-            // The text is checked again at fire time, because SearchText may have changed since
-            // the timer was armed.
-            if (string.IsNullOrWhiteSpace(SearchText) || SearchText.Length < 2)
+            try
             {
-                SearchResults = new ObservableCollection<Event>();
-                HasNoResults = false;
-                ResultsCount = string.Empty;
-                return;
+                // The text is checked again at fire time, because SearchText may have changed since
+                // the timer was armed.
+                if (string.IsNullOrWhiteSpace(SearchText) || SearchText.Length < 2)
+                {
+                    SearchResults = new ObservableCollection<Event>();
+                    HasNoResults = false;
+                    ResultsCount = string.Empty;
+                    return;
+                }
+                CheckInternet();
+                // The search is capped at 50 results, starting at offset 0. There is no paging.
+                EventsResponse res = await _eventProcessor.Search(SearchText, 0, 50);
+                // A search cancelled while awaiting drops its results.
+                if (((TimerState)timerState).CancellationToken.IsCancellationRequested)
+                    return;
+                SearchResults = (res.Data != null && res.Data.Any())? new ObservableCollection<Event>(res.Data.ToList()) : new ObservableCollection<Event>();
+                HasNoResults = !SearchResults.Any();
+                // For example, 12 events give "12 results found". An empty response gives "0 results
+                // found" with HasNoResults true.
+                ResultsCount = string.Format("{0} results found", SearchResults?.Count ?? 0);
             }
-            CheckInternet();
-            // The search is capped at 50 results, starting at offset 0. There is no paging.
-            EventsResponse res = await _eventProcessor.Search(SearchText, 0, 50);
-            SearchResults = (res.Data != null && res.Data.Any())? new ObservableCollection<Event>(res.Data.ToList()) : new ObservableCollection<Event>();
-            HasNoResults = !SearchResults.Any();
-            // For example, 12 events give "12 results found". An empty response gives "0 results
-            // found" with HasNoResults true.
-            ResultsCount = string.Format("{0} results found", SearchResults?.Count ?? 0);
+            catch (Exception ex)
+            {
+                Crashes.TrackError(ex, new Dictionary<string, string>() { ["SearchText"] = SearchText ?? "NULL" });
+            }
         }
+
+        Queue<TimerState> timerStates = new Queue<TimerState>();
 
         public EventSearchPageModel(IEventProcessor eventProcessor)
         {
@@ -160,6 +180,7 @@ namespace Lornefen
         private class TimerState
         {
             public int Counter;
+            public CancellationTokenSource CancellationToken;
         }
 
         protected override void ViewIsAppearing(object sender, EventArgs e)

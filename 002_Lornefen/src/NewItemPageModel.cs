@@ -85,10 +85,9 @@ namespace Lornefen
 
                 var res = await _newsProcessor.GetNewsItem(NewsItem.Id);
 
-                res.PostSummary = res.PostSummary.Trim().Replace(Environment.NewLine, "");
-
 				if (res != null)
 				{
+					res.PostSummary = res.PostSummary?.Trim().Replace(Environment.NewLine, "");
 					NewsItem = res;
 				}
 
@@ -99,7 +98,7 @@ namespace Lornefen
 
 				WebView.Source = source;
 
-				if (!string.IsNullOrWhiteSpace(res.FeaturedYouTubeId))
+				if (!string.IsNullOrWhiteSpace(res?.FeaturedYouTubeId))
 				{
 					YoutubeUrl = "https://www.youtube.com/embed/" + res.FeaturedYouTubeId;
 				}
@@ -181,13 +180,13 @@ namespace Lornefen
                             Uri = "https://www.lornefen.example/news/story/" + NewsItem.Permalink,
                             Title = NewsItem?.PostTitle
                         });
-
-                        tcs?.SetResult(true);
                     }
                     catch (Exception ex)
                     {
-                        throw ex;
+                        await CoreMethods.DisplayAlert("Something went wrong!", ex.Message, "Dismiss");
                     }
+
+                    tcs?.SetResult(true);
                 });
             }
         }

@@ -28,7 +28,7 @@ namespace Lornefen
 			_dealersProcessor = dealersProcessor;
 		}
 
-		protected override void ViewIsAppearing(object sender, EventArgs e)
+		protected override async void ViewIsAppearing(object sender, EventArgs e)
 		{
 			base.ViewIsAppearing(sender, e);
 
@@ -38,7 +38,7 @@ namespace Lornefen
 			{
 				// Only loads when the list is empty. Coming back from an article keeps the pages
 				// already loaded, and the feed scrolls back to the tapped item instead.
-				var _ = Task.Run(() => LoadData());
+				await LoadData();
 			}
 			else
 			{

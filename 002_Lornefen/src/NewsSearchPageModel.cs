@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
@@ -6,6 +7,7 @@ using System.Windows.Input;
 using DataAccess.BusinessLogic;
 using DataAccess.Models;
 using FreshMvvm;
+using Microsoft.AppCenter.Crashes;
 using Xamarin.Forms;
 
 namespace Lornefen
@@ -86,6 +88,11 @@ namespace Lornefen
 			searchText = query;
 			ResultsCount = String.Empty;
 
+			// Every earlier search is cancelled, so a request still awaiting its results cannot
+			// overwrite the list after the query was cleared or changed.
+			while (timerStates.Count > 0)
+				timerStates.Dequeue().CancellationToken.Cancel();
+
 			// Fewer than 2 non-blank characters clears the results and cancels any pending search.
 			if (string.IsNullOrWhiteSpace(query) || query.Length < 2)
 			{
@@ -99,10 +106,13 @@ namespace Lornefen
 			// reaches the server.
 			timer?.Dispose();
 
-			var _timerState = new TimerState {Counter = 0};
+			var _timerState = new TimerState {Counter = 0, CancellationToken = new CancellationTokenSource()};
+			timerStates.Enqueue(_timerState);
 
-			// Fires once after 250 ms. A period of -1 stops it from repeating.
-			timer = new Timer(TimerTask, _timerState, 250, -1);
+			// Fires once after 250 ms. A period of -1 stops it from repeating. The timer fires on
+			// a thread-pool thread and hands the search to the main thread, which owns the bound
+			// properties.
+			timer = new Timer(s => Device.BeginInvokeOnMainThread(() => TimerTask(s)), _timerState, 250, -1);
 		}
 
 		public FreshAwaitCommand LoadMoreNewsIems =>
@@ -135,29 +145,43 @@ namespace Lornefen
 			});
 
 		/// <summary>
-		/// Runs on a timer thread and reads SearchText at that time, so it uses the newest text
-		/// rather than the text that started the timer.
+		/// Runs on the main thread when the timer fires and reads SearchText at that time, so it
+		/// uses the newest text rather than the text that started the timer. It is async void, so
+		/// errors are reported and swallowed here.
 		/// </summary>
 		private async void TimerTask(object timerState)
 		{
-			if (string.IsNullOrWhiteSpace(SearchText) || SearchText.Length < 2)
+			try
 			{
-				SearchResults = new ObservableCollection<Blog>();
-				HasNoResults = false;
-				ResultsCount = String.Empty;
-				return;
+				if (string.IsNullOrWhiteSpace(SearchText) || SearchText.Length < 2)
+				{
+					SearchResults = new ObservableCollection<Blog>();
+					HasNoResults = false;
+					ResultsCount = String.Empty;
+					return;
+				}
+
+				CheckInternet();
+
+				// The first search page holds 50 results, while later pages add 25 each.
+				var newsFeed = await _valuesProcessor.SearchNews(0, 50, SearchText);
+
+				// A search cancelled while awaiting drops its results.
+				if (((TimerState)timerState).CancellationToken.IsCancellationRequested)
+					return;
+
+				SearchResults = newsFeed.Blogs == null || !newsFeed.Blogs.Any() ? new ObservableCollection<Blog>() : new ObservableCollection<Blog>(newsFeed.Blogs.ToList());
+
+				HasNoResults = !SearchResults.Any();
+				ResultsCount = $"{SearchResults?.Count ?? 0} results found";
 			}
-
-			CheckInternet();
-
-			// The first search page holds 50 results, while later pages add 25 each.
-			var newsFeed = await _valuesProcessor.SearchNews(0, 50, SearchText);
-
-			SearchResults = newsFeed.Blogs == null || !newsFeed.Blogs.Any() ? new ObservableCollection<Blog>() : new ObservableCollection<Blog>(newsFeed.Blogs.ToList());
-
-			HasNoResults = !SearchResults.Any();
-			ResultsCount = $"{SearchResults?.Count ?? 0} results found";
+			catch (Exception ex)
+			{
+				Crashes.TrackError(ex, new Dictionary<string, string>() { ["SearchText"] = SearchText ?? "NULL" });
+			}
 		}
+
+		Queue<TimerState> timerStates = new Queue<TimerState>();
 
 		public NewsSearchPageModel(INewsProcessor newsProcessor)
 		{
@@ -205,6 +229,7 @@ namespace Lornefen
 		private class TimerState
 		{
 			public int Counter;
+			public CancellationTokenSource CancellationToken;
 		}
 	}
 }

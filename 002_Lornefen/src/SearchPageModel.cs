@@ -118,6 +118,12 @@ public class SearchPageModel : BasePageModel
         searchText = query;
         ResultsCount = string.Empty;
 
+        // Every earlier pending search is cancelled, also when the query is cleared, so at most
+        // one live token exists and a slower earlier response cannot overwrite newer results or
+        // refill a cleared list.
+        while (timerStates.Count > 0)
+            timerStates.Dequeue().CancellationToken.Cancel();
+
         // Queries shorter than two characters clear the list and cancel any pending timer rather
         // than search.
         if (string.IsNullOrWhiteSpace(query) || query.Length < 2)
@@ -131,20 +137,18 @@ public class SearchPageModel : BasePageModel
             timer?.Dispose();
 
             var timerState = new TimerState() { CancellationToken = new CancellationTokenSource() };
-            // Every earlier pending search is cancelled before the new state is queued, so at most
-            // one live token exists and a slower earlier response cannot overwrite newer results.
-            while (timerStates.Count > 0)
-                timerStates.Dequeue().CancellationToken.Cancel();
             timerStates.Enqueue(timerState);
             // Fires once after 250 ms with no repeat, so each keystroke that restarts the timer
-            // pushes the search back and only a pause in typing sends a query.
-            timer = new Timer(TimerTask, timerState, 250, Timeout.Infinite);
+            // pushes the search back and only a pause in typing sends a query. The timer fires on
+            // a thread-pool thread and hands the search to the main thread, which owns the bound
+            // properties.
+            timer = new Timer(s => Device.BeginInvokeOnMainThread(() => TimerTask(s)), timerState, 250, Timeout.Infinite);
         }
     }
 
     /// <summary>
-    /// Runs on a timer thread, not the UI thread, and is async void, so any exception escaping the
-    /// try block would not reach a caller; errors are reported and swallowed instead.
+    /// Runs on the main thread when the timer fires, and is async void, so any exception escaping
+    /// the try block would not reach a caller; errors are reported and swallowed instead.
     /// </summary>
     private async void TimerTask(object timerState)
     {

@@ -1,3 +1,4 @@
+using StubPlatform;
 using Syncfusion.ListView.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -118,6 +119,20 @@ namespace Lornefen.Tests
                 "email info@denverexpo.example ",
                 "browser https://denverexpo.example",
             }, Opened.Log);
+        }
+
+        [Fact]
+        public async Task N6_AnEventWithoutAPhoneNumberAlertsInsteadOfDialling()
+        {
+            var events = await OpenTab<EventsPage, EventsPageModel>("events");
+            await TestApp.Until(() => events.Events.Count > 0 && !events.IsBusy);
+            TapView(TestApp.Top.FindByName<SfListView>("listView").ItemViews.First(v => ((DataAccess.Models.Event)v.BindingContext).EventName == "Coin club meeting 1"));
+
+            var detail = await TestApp.On<EventDetailPage, EventDetailPageModel>();
+            TestApp.Tap(detail.OnPhoneTapped);
+            await TestApp.Until(() => PhonePlatform.Alerts.Count == 1);
+            Assert.Equal("No phone number is available for this event.", PhonePlatform.Alerts[0].Message);
+            Assert.Empty(Opened.Log);
         }
 
         /// <summary>Starts the app signed in and taps a bottom-navigation tab on the dashboard.</summary>

@@ -61,14 +61,10 @@ namespace DataAccess.BusinessLogic
             return await apiService.Get<SponsorsResponseDto>("WebAdRequest", false);
         }
 
-        /// <summary>
-        /// Keywords go into the query without encoding, so '&amp;' or '#' in them changes the
-        /// request.
-        /// </summary>
         public async Task<DealersDirectoryResponse> Search(string keywords, int skip, int take)
         {
             var searchResult = await apiService.Get<TypeSenseSearchResponse<DealerItem>>
-                (string.Format("TypeSenseDealerSearchRequest?skip={0}&take={1}&CompanyName={2}", skip, take, keywords), true);
+                (string.Format("TypeSenseDealerSearchRequest?skip={0}&take={1}&CompanyName={2}", skip, take, Uri.EscapeDataString(keywords)), true);
             return new DealersDirectoryResponse()
             {
                 Data = searchResult.hits.Select(r => r.document.ToDealer()).ToArray(),

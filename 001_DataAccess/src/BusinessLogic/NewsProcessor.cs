@@ -36,8 +36,8 @@ namespace DataAccess.BusinessLogic
         public async Task<Blog> GetNewsItem(int id)
         {
             var n = await apiService.Get<Models.News.NewsResponse>(string.Format("GetNewsRequest?Id={0}&take=1", id), true);
-            // Throws if the list is empty or the response is null.
-            return n.News.FirstOrDefault().ToBlog();
+            // Gives null when the list is empty; throws if the response is null.
+            return n.News.FirstOrDefault()?.ToBlog();
         }
 
         /// <summary>

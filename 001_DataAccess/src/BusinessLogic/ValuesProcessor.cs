@@ -71,7 +71,7 @@ namespace DataAccess.BusinessLogic
         }
         public async Task<TypeSenseSearchResponse<TypesenseCollectible>> Search(string keywords)
         {
-            return await apiService.Get<TypeSenseSearchResponse<TypesenseCollectible>>("TypeSenseCollectibleRequest?Keywords=" + keywords);
+            return await apiService.Get<TypeSenseSearchResponse<TypesenseCollectible>>("TypeSenseCollectibleRequest?Keywords=" + System.Uri.EscapeDataString(keywords));
         }
         #endregion
 
