@@ -22,12 +22,12 @@ namespace DataAccess.BusinessLogic
         }
 
         /// <summary>
-        /// Keywords go in as EventType without encoding.
+        /// Keywords go in as EventType.
         /// </summary>
         public async Task<EventsResponse> Search(string keywords, int skip, int take)
         {
             var searchResult = await apiService.Get<EventsResponse>
-                (string.Format("EventCalendarRequest?skip={0}&take={1}&EventType={2}", skip, take, keywords), true);
+                (string.Format("EventCalendarRequest?skip={0}&take={1}&EventType={2}", skip, take, System.Uri.EscapeDataString(keywords)), true);
             return searchResult;
         }
     }

@@ -40,13 +40,10 @@ namespace DataAccess.BusinessLogic
             return n.News.FirstOrDefault()?.ToBlog();
         }
 
-        /// <summary>
-        /// Search text is put into the query without encoding.
-        /// </summary>
         public async Task<NewsFeedResponse> SearchNews(int skip, int take, string search)
         {
             var searchResult = await apiService.Get<TypeSenseSearchResponse<NewsItem>>
-                (string.Format("TypeSenseNewsSearchRequest?skip={0}&take={1}&Keywords={2}", skip, take, search), true);
+                (string.Format("TypeSenseNewsSearchRequest?skip={0}&take={1}&Keywords={2}", skip, take, Uri.EscapeDataString(search)), true);
             return new NewsFeedResponse()
             {
                 Total = searchResult.found,
